@@ -1,0 +1,17 @@
+using System;
+
+namespace Fenrerix
+{
+	[Serializable]
+	public class CantUploadFileException : PrtrackerException
+	{
+		/// <summary>
+		/// The only constructor takes an inner exception, so every upload failure passes its cause.
+		/// </summary>
+		public CantUploadFileException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+
+		}
+	}
+}

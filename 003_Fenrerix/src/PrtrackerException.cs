@@ -1,0 +1,26 @@
+using System;
+
+namespace Fenrerix
+{
+
+	/// <summary>
+	/// Base of the upload, download and web service errors, so one catch handles all four.
+	/// </summary>
+	[Serializable]
+	public class PrtrackerException : Exception
+	{
+
+		public PrtrackerException(string message)
+			: base(message)
+		{
+			
+		}
+
+		public PrtrackerException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+
+		}
+	}
+
+}

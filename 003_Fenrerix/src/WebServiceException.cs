@@ -1,0 +1,17 @@
+using System;
+using Fenrerix;
+
+namespace Fenrerix
+{
+	[Serializable]
+	public class WebServiceException : PrtrackerException
+	{
+		/// <summary>
+		/// The only constructor requires an inner exception, so the failed call's error goes along.
+		/// </summary>
+		public WebServiceException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+		}
+	}
+}
