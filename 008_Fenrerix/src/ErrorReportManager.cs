@@ -349,7 +349,7 @@ namespace Fenrerix
         // add an event to the event list.  Old events will cycle off the event list at the top.
         public static void AddEventTag(string eventTag, params object[] args)
             {
-            AddEventTag(string.Format(eventTag, args));
+            AddEvent(string.Format(eventTag, args));
             }
         // This function produces a string from the event array.
         public static string ListEvents()
