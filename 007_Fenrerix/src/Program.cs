@@ -39,11 +39,9 @@ namespace Fenrerix
 				Text = new PrtrackerStrings();
 				DatabaseFolder = Settings.DatabaseFolder;
 				Key = Key.Load(DatabaseFolder + "\\prtracker.key");
-				// Only the presence of the account is checked here, but the host is what gets
-				// logged.
 				if (Key.EmailNofificationSettings != null)
 				{
-					if (Key.EmailNofificationSettings.EmailAccount != null)
+					if (Key.EmailNofificationSettings.EmailHost != null)
 						ExManager.LogMessage("EmailHost=" + Key.EmailNofificationSettings.EmailHost);
 					else
 						ExManager.LogMessage("EmailHost=");
@@ -125,10 +123,10 @@ namespace Fenrerix
 				int numMessages;
 				int numBytes;
 				string problemReportXml;
-				List<Attachment> attachments;
+				List<System.Net.Mail.Attachment> attachments;
 
 				client.GetMailboxStats(out numMessages, out numBytes);
-				attachments = new List<Attachment>();
+				attachments = new List<System.Net.Mail.Attachment>();
 				int LastMessageProcessed;
 				// At most 99 messages are handled per call. With 150 waiting, messages 1 to 99 are
 				// read now and the rest on a later call.
@@ -144,9 +142,6 @@ namespace Fenrerix
 				for (int i = 1; i <= LastMessageProcessed; i++)
 				{
 					client.GetEmail(i, out problemReportXml, out attachments);
-					// Each message is deleted right after it is fetched, before it is parsed, so a
-					// message that fails to parse or save is not fetched again on the next poll.
-					client.DeleteEmail(i);
 
 					if (problemReportXml != "")
 					{
@@ -178,7 +173,7 @@ namespace Fenrerix
 							// The last PR number is read right after the save, so the attachments
 							// go into the folder of the report just filed.
 							string pathToAttachmentsFolder = DatabaseFolder + "\\" + problemReport.ProjectFolder + @"\Attachments\" + prtrackerInterface.GetLastPrNumber(problemReport.ProjectFolder) + @"\";
-							foreach (Attachment attachment in attachments)
+							foreach (System.Net.Mail.Attachment attachment in attachments)
 							{
 								// Attachment names come from the message, so each one must resolve
 								// to a path inside this report's attachments folder.
@@ -193,6 +188,9 @@ namespace Fenrerix
 									Directory.CreateDirectory(pathToAttachmentsFolder);
 								SaveAttachment(attachment, pathToAttachmentsFolder + attachment.Name);
 							}
+							// A message is deleted only once its report is saved: one that fails to
+							// parse or save stays in the mailbox.
+							client.DeleteEmail(i);
 						}
 						catch (Exception ex)
 						{
@@ -221,7 +219,7 @@ namespace Fenrerix
 			// The comparison ignores case because Windows paths are case-insensitive.
 			return fullPath.StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase);
 		}
-		private static void SaveAttachmentContent(Attachment attachment, string saveTo)
+		private static void SaveAttachmentContent(System.Net.Mail.Attachment attachment, string saveTo)
 		{
 			try
 			{
@@ -244,7 +242,7 @@ namespace Fenrerix
 				Debug.WriteLine(ex.Message);
 			}
 		}
-		private static void SaveAttachment(Attachment attachment, string saveTo)
+		private static void SaveAttachment(System.Net.Mail.Attachment attachment, string saveTo)
 		{
 			// Quoted-printable and text/plain parts are written as decoded text. Everything else
 			// is copied byte for byte.
@@ -293,6 +291,7 @@ namespace Fenrerix
 				mailSettings.EmailPassword = Key.EmailNofificationSettings.EmailPassword;
 				mailSettings.SenderEmail = Key.EmailNofificationSettings.SenderEmail;
 				mailSettings.Port = Key.EmailNofificationSettings.Port;
+				mailSettings.EnableSSL = Key.EmailNofificationSettings.EnableSSL;
 				String subject = "PR-Tracker Daily Reminder";
 				String message;
 				Int32 totalPrsThatNeedAttention;
@@ -430,8 +429,8 @@ namespace Fenrerix
 						{
 							// The queue is moved to sending.txt before records are handled, so new
 							// notifications written to notify.txt during the send start a fresh
-							// file. Any sending.txt left after a crash is removed at startup.
-							File.Copy(notificationFilePath, notificationSendingFilePath);
+							// file. A sending.txt left by a failed send is overwritten.
+							File.Copy(notificationFilePath, notificationSendingFilePath, true);
 							File.Delete(notificationFilePath);
 
 							// The records were read before the file was moved, so this loop works
@@ -477,8 +476,10 @@ namespace Fenrerix
 			// A record has the form date;number;recipients, with '#' around the date. The '#'
 			// characters are turned into spaces and trimmed before parsing.
 			String[] args = s.Split(Convert.ToChar(';'));
+			// The stamp is DateTime.Now in the "u" format, whose "Z" doesn't convert: its digits are
+			// local time and are kept as they are, not shifted as if they were UTC.
 			String stringDate = args[0].Replace('#', ' ').Trim();
-			notification.NotifyDate = DateTime.Parse(stringDate);
+			notification.NotifyDate = DateTime.Parse(stringDate, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
 			notification.ProblemReportNumber = Convert.ToInt32(args[1]);
 			notification.Recipients = args[2];
 			return notification;
