@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Fenrerix
 {
@@ -12,6 +13,11 @@ namespace Fenrerix
 			: base(message, innerException)
 		{
 
+		}
+
+		protected CantUploadFileException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
 		}
 	}
 }

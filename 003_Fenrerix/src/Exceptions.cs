@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Fenrerix
 {
@@ -14,6 +15,7 @@ namespace Fenrerix
         /// file apart from one that fails to read.
         /// </summary>
         public OldKeyFile() : base("An attempt was made to connect to a key file with an old format.") { }
+        protected OldKeyFile(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -27,6 +29,7 @@ namespace Fenrerix
         /// same whatever the cause.
         /// </summary>
         public CantReadKeyFile(Exception innerException) : base("Invalid key file.", innerException) { }
+        protected CantReadKeyFile(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
 
@@ -38,6 +41,7 @@ namespace Fenrerix
     public class ProblemReportDoesntExist : PrtrackerException
     {
         public ProblemReportDoesntExist() : base("Problem report doesn't exist.") { }
+        protected ProblemReportDoesntExist(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
     }
 
@@ -45,6 +49,7 @@ namespace Fenrerix
     public class WindowsFirewallNotInstalledException : PrtrackerException
     {
         public WindowsFirewallNotInstalledException() : base("Windows Firewall is not installed") { }
+        protected WindowsFirewallNotInstalledException(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
     }
 
@@ -56,18 +61,21 @@ namespace Fenrerix
         /// throwing site.
         /// </summary>
         public FolderSharingException(string message) : base(message) { }
+        protected FolderSharingException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable()]
     public class ServiceDoesntExistException : PrtrackerException
     {
         public ServiceDoesntExistException(string message) : base(message) { }
+        protected ServiceDoesntExistException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable()]
     public class CantChangeServiceStartModeException : PrtrackerException
     {
         public CantChangeServiceStartModeException(string message) : base(message) { }
+        protected CantChangeServiceStartModeException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable()]
@@ -77,12 +85,14 @@ namespace Fenrerix
         /// Importing is refused for projects that use SQL Server; the message names no project.
         /// </summary>
         public CantImportSqlProject() : base("Can't import projects using SQL Server") { }
+        protected CantImportSqlProject(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable()]
     public class ImporteeProjectFileNotFound : PrtrackerException
     {
         public ImporteeProjectFileNotFound() : base("Can't import project because one or more project files were missing") { }
+        protected ImporteeProjectFileNotFound(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
     /// <summary>
     /// Exception that is thrown when an illegal operation (such as creating a subdirectory) is attempted on
@@ -96,6 +106,7 @@ namespace Fenrerix
         /// folder.
         /// </summary>
         public InvalidCacheFolder(Exception innerException) : base("Invalid cache folder", innerException) { }
+        protected InvalidCacheFolder(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -108,6 +119,7 @@ namespace Fenrerix
         /// Wraps the error that ended the connection, so the cause can still be inspected.
         /// </summary>
         public LostConnection(Exception innerException) : base("PR-Tracker has lost connection with the server", innerException) { }
+        protected LostConnection(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -117,6 +129,7 @@ namespace Fenrerix
     public class CantOpenProjectOffline : PrtrackerException
     {
         public CantOpenProjectOffline() : base("PR-Tracker can't open the project in offline mode") { }
+        protected CantOpenProjectOffline(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Fenrerix
 {
@@ -20,6 +21,11 @@ namespace Fenrerix
 			: base(message, innerException)
 		{
 
+		}
+
+		protected PrtrackerException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using Fenrerix;
 
 namespace Fenrerix
@@ -11,6 +12,11 @@ namespace Fenrerix
 		/// </summary>
 		public WebServiceException(string message, Exception innerException)
 			: base(message, innerException)
+		{
+		}
+
+		protected WebServiceException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}
