@@ -237,7 +237,7 @@ namespace Fenrerix
          TryDbFileInstall("Example.mdb", "Example\\Example.mdb");
          // The same template database is copied under a second name to seed the cache file.
          TryDbFileInstall("Example.mdb", "Example\\CacheHelper.mdb");
-         TryDbFileInstall("Reports.cfg");
+         TryDbFileInstall("Reports.cfg", "reports.cfg");
          
          // The report and configuration files below are overwritten on each install, unlike the
          // database files above.

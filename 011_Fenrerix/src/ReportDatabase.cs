@@ -47,7 +47,7 @@ namespace Fenrerix
             foreach (ReportSettings rs in ReportList)
             {
                 if (name.ToLower() == rs.ReportName.ToLower())
-                    return rs.ReportName;
+                    return rs.ReportFilename;
             }
             return "";
         }
@@ -56,7 +56,7 @@ namespace Fenrerix
             foreach (ReportSettings rs in ReportList)
             {
                 if (pathname.ToLower() == rs.ReportFilename.ToLower())
-                    return rs.ReportFilename;
+                    return rs.ReportName;
             }
             return "";
         }
@@ -185,7 +185,7 @@ namespace Fenrerix
             set
             {
                 m_NoWeek = value;
-                if (m_ReportType == ReportType.Weekly)
+                if (m_ReportType == ReportType.SummaryReport)
                 {
                     ConvertWeektoDate();
                 }
@@ -272,17 +272,17 @@ namespace Fenrerix
                     m_ReportTitle = m_ReportName;
                     break;
                 case "transaction log":
-                    m_ReportType = ReportType.Transaction;
+                    m_ReportType = ReportType.ModifierLog;
                     m_ReportTitle = m_ReportName;
                     break;
                 case "daily transaction summary":
                 case "daily transaction summary by priority":
-                    m_ReportType = ReportType.Daily;
+                    m_ReportType = ReportType.TransactionLog;
                     m_ReportTitle = m_ReportName;
                     break;
                 case "weekly transaction summary":
                 case "weekly transaction summary by priority":
-                    m_ReportType = ReportType.Weekly;
+                    m_ReportType = ReportType.SummaryReport;
                     m_ReportTitle = m_ReportName;
                     break;
                 default:
@@ -292,10 +292,10 @@ namespace Fenrerix
         }
         public void ConvertWeektoDate()
         {
-            System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.InvariantInfo;
+            System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             int today = WeekDay(DateTime.Today.DayOfWeek);
 
-            m_StartDate = DateTime.Today.AddDays(-((WEEKDAYS * m_NoWeek) - today + 1)).ToString("d", dtfi);
+            m_StartDate = DateTime.Today.AddDays(-((WEEKDAYS * m_NoWeek) + today - 1)).ToString("d", dtfi);
             m_EndDate = DateTime.Today.AddDays(WEEKDAYS - today).ToString("d", dtfi);
         }
         private int WeekDay(DayOfWeek dayOfWeek)

@@ -8,8 +8,6 @@ using DataDynamics.ActiveReports.Export.Rtf;
 using DataDynamics.ActiveReports.Export.Pdf;
 using DataDynamics.ActiveReports.Export.Xls;
 
-using ExceptionManager;
-
 
 namespace Fenrerix
 {
@@ -19,16 +17,19 @@ namespace Fenrerix
         Pdf, 
         Xls,
         Rtf,
-        Txt
+        Text
     }
     public enum ReportType
     {
         Normal,
-        Transaction,
+        ModifierLog,
         Work,
-        Daily,
-        Weekly,
-        Custom
+        TransactionLog,
+        SummaryReport,
+        Custom,
+        SingleProblemReport,
+        ChangeLog,
+        MSWord
     }
 
 
@@ -102,10 +103,7 @@ namespace Fenrerix
                         sql = sql + whereClause;
                         if (reportSettings.WhereClause != "")
                         {
-                            if(reportSettings.ReportType == ReportType.Work)
-                                sql = sql + " and " + reportSettings.WhereClause.Substring(5)+ " ";
-                            else
-                                sql = sql + " " + reportSettings.WhereClause.Substring(5) + " ";
+                            sql = sql + " and " + reportSettings.WhereClause.Substring(5)+ " ";
                         }
                     }
                     else
@@ -119,7 +117,7 @@ namespace Fenrerix
                     
                     return sql;
                    
-                case ReportType.Transaction:
+                case ReportType.ModifierLog:
 
                     string innerClause = string.Empty;
 
@@ -155,25 +153,31 @@ namespace Fenrerix
                         whereClause = whereClause + innerClause;
                    
 
-                    return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + reportSettings.EndDate + " 23:59:59#").Replace("#StartDate#", "#" + reportSettings.StartDate + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
+                    return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + JetDate(reportSettings.EndDate) + " 23:59:59#").Replace("#StartDate#", "#" + JetDate(reportSettings.StartDate) + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
                 case ReportType.Custom:
                 
                     
                     break;
                 
-                case ReportType.Daily:
-                case ReportType.Weekly:
+                case ReportType.TransactionLog:
+                case ReportType.SummaryReport:
 
                     if (reportSettings.WhereClause != "")
                         whereClause = whereClause + " AND " + (reportSettings.WhereClause).Replace("WHERE", "");
 
-                    return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + reportSettings.EndDate + " 23:59:59#").Replace("#StartDate#", "#" + reportSettings.StartDate + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
+                    return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + JetDate(reportSettings.EndDate) + " 23:59:59#").Replace("#StartDate#", "#" + JetDate(reportSettings.StartDate) + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
                     
             }
 
             return "";
         }
        
+        // Dates are entered in the culture's short format; Jet date literals take yyyy-MM-dd.
+        private static string JetDate(string date)
+        {
+            return DateTime.Parse(date).ToString("yyyy-MM-dd");
+        }
+
         private string CombineOrderBy(string reportOrderBy, string sqlOrderBy)
         {
             string orderBy = reportOrderBy;
@@ -214,7 +218,7 @@ namespace Fenrerix
                     RtfExport rtfExport = new RtfExport();
                     rtfExport.Export(rpt.Document, fileName);
                     break;
-                case ExportType.Txt:
+                case ExportType.Text:
                     TextExport textExport = new TextExport();
                     textExport.Encoding = Encoding.Default;
                     textExport.PageDelimiter = "\nEnd of Page\n\n";
@@ -303,7 +307,7 @@ namespace Fenrerix
                             fromTablesString = fromTablesString + "," + MakeUsersTable();
                         }
                     }
-                    else if ((reportSettings.ReportType == ReportType.Transaction) || (reportSettings.ReportType == ReportType.Daily) || (reportSettings.ReportType == ReportType.Weekly)) 
+                    else if ((reportSettings.ReportType == ReportType.ModifierLog) || (reportSettings.ReportType == ReportType.TransactionLog) || (reportSettings.ReportType == ReportType.SummaryReport)) 
                     {
                         fromTablesString = "FROM " + MakeStatusLookUpForTransactionsReport();
                     }
