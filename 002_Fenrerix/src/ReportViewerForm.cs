@@ -849,19 +849,19 @@ namespace Fenrerix{
 			switch (exportType)
 			{
 				case "Export To HTML":
-					reports.ExportReport(this.rpt, ExportType.HTML, FilePath);
+					reports.ExportReport(this.rpt, ExportType.Html, FilePath);
 					break;
 				case "Export To PDF":
-					reports.ExportReport(this.rpt, ExportType.PDF, FilePath);
+					reports.ExportReport(this.rpt, ExportType.Pdf, FilePath);
 					break;
 				case "Export To Excel":
-					reports.ExportReport(this.rpt, ExportType.XLS, FilePath);
+					reports.ExportReport(this.rpt, ExportType.Xls, FilePath);
 					break;
 				case "Export To Text":
 					reports.ExportReport(this.rpt, ExportType.Text, FilePath);
 					break;
 				case "Export To RTF":
-					reports.ExportReport(this.rpt, ExportType.RTF, FilePath);
+					reports.ExportReport(this.rpt, ExportType.Rtf, FilePath);
 					break;
 			}
 		}
