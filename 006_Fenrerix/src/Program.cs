@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Zenbeto.Common;
-using Zenbeto.ExceptionHandling;
 
 namespace Fenrerix
 {
@@ -18,7 +16,7 @@ namespace Fenrerix
 
         #region Variables
 
-        internal static ZenbetoStrings Text;
+        internal static PrtrackerStrings Text;
         static string m_State = "SelectAction";
         internal static DatabaseAction Action = DatabaseAction.Nothing;
         internal static int Top;
@@ -43,7 +41,7 @@ namespace Fenrerix
             {
                 // Created first, because the error dialog captions below and every UIMessageBox
                 // caption come from it.
-                Text = new ZenbetoStrings();
+                Text = new PrtrackerStrings();
 
                 // Exception Manager intialization
                 ExManager.ErrorDialogMessage = Text.MsgUnexpectedError;
@@ -53,8 +51,8 @@ namespace Fenrerix
                 ExManager.ErrorDialogCaption = Text.SendZenbetoErrorInformation;
                 ExManager.AddConfigurationValue("WindowsVersion", ExManager.GetWindowsVersion());
                 ExManager.ExceptionLoggerAsmx = "http://exceptions.example/ExceptionManagementService/ExceptionLogger.asmx";
-                ExManager.ZenbetoProjectFolder = "PR-Tracker Exceptions";
-                ExManager.AddConfigurationValue("Component", "Zenbeto.DbRepairUtility.exe");
+                ExManager.PrtrackerProjectFolder = "PR-Tracker Exceptions";
+                ExManager.AddConfigurationValue("Component", "Prtracker.DbRepairUtility.exe");
                 ExManager.LogFilePath = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\DatabaseRepairUtility.log";
 
                 Application.EnableVisualStyles();
@@ -67,22 +65,11 @@ namespace Fenrerix
                 // Settings file name
                 string settingsFileName = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\Settings.xml";
                 
-                // Everything after this depends on Settings. The server check runs before the key
-                // file is opened.
-                Settings = Helper<Settings>.LoadFromXmlFile(settingsFileName);
-                if(!Settings.IsServer)
+                // Everything after this depends on Settings.
+                string refusal = Refusal(settingsFileName);
+                if (refusal != null)
                 {
-                    UIMessageBox.Show(Text.MsgMustRunDbRepairFromServer, Text.DatabaseRepairUtility, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                    return 0;
-                }
-                
-                // The key file is in the database folder named by Settings, and the user is looked
-                // up in it by the name Settings holds.
-                Key = Key.Load(Settings.DatabaseFolder + @"\" + "zenbeto.key");
-                User = Key.GetUser(Settings.User);
-                if(!User.Privileges.SetupPrivilege)
-                {
-                    UIMessageBox.Show("#You do not have Setup privilege. You may only run the database repair utility if you have Setup privilege.", Text.DatabaseRepairUtility, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    UIMessageBox.Show(refusal, Text.DatabaseRepairUtility, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return 0;
                 }
 
@@ -141,6 +128,51 @@ namespace Fenrerix
             }
             return 0;
 
+        }
+
+        /// <summary>
+        /// The server check runs before the key file is opened. The key file is in the database
+        /// folder named by Settings, and the user is looked up in it by the name Settings holds.
+        /// Returns the message that refuses the run, or null when the run may go on.
+        /// </summary>
+        internal static string Refusal(string settingsFileName)
+        {
+            Settings = Helper<Settings>.LoadFromXmlFile(settingsFileName);
+            if (!Settings.IsServer)
+                return Text.MsgMustRunDbRepairFromServer;
+            Key = Key.Load(Settings.DatabaseFolder + @"\" + "prtracker.key");
+            User = Key.GetUser(Settings.User);
+            if (!User.Privileges.SetupPrivilege)
+                return Text.MsgMustRunDbRepairWithSetupPrivilege;
+            return null;
+        }
+
+        /// <summary>
+        /// Runs a repair, regenerate or compact action and ends with its finished message, or
+        /// with the message that names the log when the action logged errors or failed.
+        /// </summary>
+        internal static void RunAction(Func<bool> action, string finishedMessage)
+        {
+            bool noErrors;
+            try
+            {
+                noErrors = action();
+            }
+            catch (Exception ex)
+            {
+                ExManager.LogException(ex);
+                noErrors = false;
+            }
+            if (noErrors)
+                UIMessageBox.Show(finishedMessage, Text.DatabaseRepairUtility, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                UIMessageBox.Show(string.Format(Text.DatabaseRepairCompletedWithErrors, ExManager.LogFilePath), Text.DatabaseRepairUtility, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        }
+
+        internal static void ShowStatus(Label status, string text)
+        {
+            status.Text = text;
+            status.Refresh();
         }
         #endregion
     }

@@ -331,7 +331,7 @@ namespace Fenrerix
                 {
                     // The file is named after the view, so making a template for the same view
                     // again overwrites it.
-                    fileTemplatePath = TEMPLATE_LIST_PATH + "\\" + viewName + ".html";
+                    fileTemplatePath = TEMPLATE_LIST_PATH + viewName + ".html";
                 }
                 if(!Directory.Exists(TEMPLATE_LIST_PATH)) Directory.CreateDirectory(TEMPLATE_LIST_PATH);
 

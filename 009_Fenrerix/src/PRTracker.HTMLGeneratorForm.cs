@@ -359,7 +359,8 @@ namespace Fenrerix {
 			// 
 			// imageListMain
 			// 
-			this.imageListMain.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListMain.ImageStream")));
+			// Blank placeholder images: Mono can't keep an ImageListStreamer in the .resx.
+			for (int i = 0; i < 7; i++) this.imageListMain.Images.Add(new System.Drawing.Bitmap(16, 16));
 			this.imageListMain.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageListMain.Images.SetKeyName(0, "New.png");
 			this.imageListMain.Images.SetKeyName(1, "Open.png");
@@ -494,6 +495,12 @@ namespace Fenrerix {
 		void HTMLGeneratorForm_Load(object sender, EventArgs e) {
 			LocalizeToolsCaptions();
 			LoadDefaultValues();
+			// A .prh named on the command line opens in the window.
+			if (Program.CurrentPrhSettings != null) {
+				m_PrhPathname = Program.CurrentPrhPathname;
+				m_Settings = Program.CurrentPrhSettings;
+				LoadPrhSettingsToForm(m_Settings);
+			}
 			// Filling the combos and setting SelectedIndex raises the TextChanged handlers, which
 			// set the flag. It is cleared here so a fresh window doesn't ask to save changes.
 			m_SettingsChanged = false;
@@ -849,11 +856,10 @@ namespace Fenrerix {
             if (File.Exists(filename)) {
                 //read the settings for the selected file
                 m_Settings = Helper<PrhSettings>.LoadFromXmlFile(filename);
-                LoadPrhSettingsToForm(m_Settings);
-                // The path is set only after LoadPrhSettingsToForm, so the recent-list update
-                // inside it still uses the previously open file. The caption is then rebuilt here.
+                // The path is set before LoadPrhSettingsToForm, so that its caption and the
+                // recent-list update name this file.
                 m_PrhPathname = filename;
-                this.Text = MakeCaption();
+                LoadPrhSettingsToForm(m_Settings);
             } else {
                 string msg = string.Format(Program.Text.MsgFileDoesntExists, filename);
                 UIMessageBox.Show(msg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

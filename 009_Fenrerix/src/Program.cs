@@ -19,10 +19,11 @@ namespace Fenrerix
         public static string DatabaseFolder;
         public static Key Key;
         public static Settings Settings=new Settings();
-        public static ZenbetoStrings Text;
+        public static PrtrackerStrings Text;
         public static QuerySettings QuerySettings;
         public static ViewSettings ViewSettings;
         public static PrhSettings CurrentPrhSettings;
+        public static string CurrentPrhPathname = "";
         public static bool IsSilent = false;
         public static bool IsFromCommandLine = false;
         public static User User;
@@ -35,7 +36,7 @@ namespace Fenrerix
             try
             {
  
-                Text = new ZenbetoStrings();
+                Text = new PrtrackerStrings();
                 
                 ExManager.ErrorDialogMessage = Text.MsgUnexpectedError;
                 ExManager.SendButtonText = Text.SendWAmp;
@@ -45,8 +46,8 @@ namespace Fenrerix
                 ExManager.AddConfigurationValue("WindowsVersion", ExManager.GetWindowsVersion());
                 
                 ExManager.ExceptionLoggerAsmx = "http://www.errorlog.example/ExceptionManagementService/ExceptionLogger.asmx";
-                ExManager.ZenbetoProjectFolder = "PR-Tracker Exceptions";
-                ExManager.AddConfigurationValue("Component","Zenbeto.HtmlGenerator.exe");
+                ExManager.PrtrackerProjectFolder = "PR-Tracker Exceptions";
+                ExManager.AddConfigurationValue("Component","Prtracker.HtmlGenerator.exe");
                 ExManager.LogFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\HtmlGenerator.log";
                 
                 Application.EnableVisualStyles();
@@ -64,8 +65,9 @@ namespace Fenrerix
                         IsFromCommandLine=true;
                         prhPathfile=commandLineArgs[i];
                         CurrentPrhSettings = Helper<PrhSettings>.LoadFromXmlFile(prhPathfile);
+                        CurrentPrhPathname = prhPathfile;
                     }
-                    if (commandLineArgs[i].Contains("/s"))
+                    if (commandLineArgs[i].ToLower() == "/s")
                     {
                         IsSilent=true;
                     }
@@ -75,8 +77,9 @@ namespace Fenrerix
                 InitViewSettings();
                                 
                 if (Settings.IsServer) DatabaseFolder = Settings.DatabaseFolder;
-                else DatabaseFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\ZENBETODB";
-                Key = Key.Load(DatabaseFolder + "\\zenbeto.key");
+                else DatabaseFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\PRTRACKERDB";
+                Key = Key.Load(DatabaseFolder + "\\prtracker.key");
+                User = Key.GetUser(Settings.User);
                 
                 if (!IsSilent)
                 {
@@ -191,7 +194,10 @@ namespace Fenrerix
 
         public static string MakeHyperlink(string url, string linkText)
         {
-            return string.Format("{0}\"http://{1}\"{2}{3}{4}", "<a href=", WebUtility.HtmlEncode(url), ">", WebUtility.HtmlEncode(linkText), "</a>");
+            // A URL without a scheme, such as www.example.com, is taken as a web address.
+            Uri absoluteUri;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out absoluteUri)) url = "http://" + url;
+            return string.Format("{0}\"{1}\"{2}{3}{4}", "<a href=", WebUtility.HtmlEncode(url), ">", WebUtility.HtmlEncode(linkText), "</a>");
         }
 
         private static List<Hyperlink> GetFieldHyperlinks(string fieldName, List<Hyperlink> hyperlinks)
@@ -290,12 +296,12 @@ namespace Fenrerix
                 content = dataRow[index].ToString();
 
                 tag = "[$" + fieldLabel + "]";
-                if (FieldNameToType(fieldName, projectConfiguration) == FieldType.TXT_Memo.ToString())
+                if (FieldNameToType(fieldName, projectConfiguration) == FieldType.Memo.ToString())
                 {
                     content = InsertHyperlinksToMemoField(problemReport, fieldName, dataRow[index].ToString());
                     contentDetail = contentDetail.Replace(tag, content);
                 }
-                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.NUM_Choice.ToString())
+                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.NumberedChoice.ToString())
                 {
                     if (contentDetail.Contains("[$" + fieldLabel + ":n]"))
                     {
@@ -330,7 +336,7 @@ namespace Fenrerix
                         contentDetail = contentDetail.Replace(tag, content);
                     }
                 }
-                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.NUM_Sectioned.ToString())
+                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.SectionedNumber.ToString())
                 {
                     SectionedNumber sectionedNumber = new SectionedNumber();
 
@@ -338,7 +344,7 @@ namespace Fenrerix
                     content = sectionedNumber.DisplayValue;
                     contentDetail = contentDetail.Replace(tag, content);
                 }
-                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.NUM_Logical.ToString())
+                else if (FieldNameToType(fieldName, projectConfiguration) == FieldType.CheckBox.ToString())
                 {
                     tag = "[$" + fieldLabel + "]";
                     content = (bool)dataRow[index] ? "Yes" : "No";
@@ -382,6 +388,7 @@ namespace Fenrerix
                     query.Name = Text.ListAllProblems;
                     query.Condition = "B";
                     queryRule = new QueryRule("Number", "greater than", "0", "B");
+                    query.Rules.Add(queryRule);
                 }
                 else
                 {
@@ -396,7 +403,7 @@ namespace Fenrerix
                                                   "SELECT * FROM  [Problem Reports]  INNER JOIN StatusLookup ON [Problem Reports].StatusId = StatusLookup.StatusId ",
                                                   query.SqlWhereClause(projectConfiguration), " ORDER BY ",
                                                   "[Problem Reports].[" + (currentView.SortField ?? "").Replace("]", "]]") + "]",
-                                                  currentView.SortDirection.ToString().Substring(0, 3));
+                                                  currentView.SortDirection == SortDirection.Descending ? "DESC" : "ASC");
 
             string databaseFileExtension = string.Empty;
             if (projectConfiguration.DatabaseProvider == "Microsoft.Jet.OLEDB.4.0")
@@ -472,7 +479,7 @@ namespace Fenrerix
                         }
                         else
                         {
-                            string[] strArr = prhPathfile.Split(new char[] { '\\', '.' });
+                            string[] strArr = prhPathfile.Split(new char[] { '\\', '/', '.' });
                             htmlPath = strArr[strArr.Length - 2] + ".html";
                         }
                         if (mainForm != null)

@@ -91,6 +91,7 @@ namespace Fenrerix {
 		}
 
 		private void MessageBox_Load(object sender, EventArgs e) {
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) // user32 is Windows only
 			EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_GRAYED);
 		}
 
@@ -378,7 +379,7 @@ namespace Fenrerix {
 			newMessageBox.ResumeLayout(false);
 
 			//If something other than allowing the user to close the form
-			if (m_MessageBoxButtons == MessageBoxButtons.YesNo) {
+			if (m_MessageBoxButtons == MessageBoxButtons.YesNo && Environment.OSVersion.Platform == PlatformID.Win32NT) {
 				// YesNo has no Cancel, so the Close item is greyed to require a Yes or No answer.
 				// Other sets keep Close enabled.
 				EnableMenuItem(GetSystemMenu(newMessageBox.Handle, false), SC_CLOSE, MF_GRAYED);

@@ -686,5 +686,24 @@ namespace Fenrerix
 		public String YesWAmp { get { return m_YesWAmp; } }
 		public String YouMayNotEditProtectedText { get { return m_YouMayNotEditProtectedText; } }
 		public String ZeroLengthFileWarning { get { return m_ZeroLengthFileWarning; } }
+		public String SelectAction { get { return m_SelectAction; } }
+		public String RepairDatabase { get { return m_RepairDatabase; } }
+		public String RegenerateXmlFiles { get { return m_RegenerateXmlFiles; } }
+		public String CompactDatabase { get { return m_CompactDatabase; } }
+		public String DatabaseRepairInfo { get { return m_DatabaseRepairInfo; } }
+		public String RegenerateXmlInfo { get { return m_RegenerateXmlInfo; } }
+		public String SelectProject { get { return m_SelectProject; } }
+		public String RepairProjectDatabase { get { return m_RepairProjectDatabase; } }
+		public String CompactProjectDatabase { get { return m_CompactProjectDatabase; } }
+		public String CompactingDatabase { get { return m_CompactingDatabase; } }
+		public String MakingXmlFile { get { return m_MakingXmlFile; } }
+		public String XmlRegenerationFinished { get { return m_XmlRegenerationFinished; } }
+		public String DatabaseCompactionFinished { get { return m_DatabaseCompactionFinished; } }
+		public String ApproximateDatabaseSize { get { return m_ApproximateDatabaseSize; } }
+		public String SelectSmallestNumber { get { return m_SelectSmallestNumber; } }
+		public String AddingProblemReport { get { return m_AddingProblemReport; } }
+		public String DatabaseRepairComplete { get { return m_DatabaseRepairComplete; } }
+		public String DatabaseRepairCompletedWithErrors { get { return m_DatabaseRepairCompletedWithErrors; } }
+		public String MsgMustRunDbRepairWithSetupPrivilege { get { return m_MsgMustRunDbRepairWithSetupPrivilege; } }
 	}
 }
