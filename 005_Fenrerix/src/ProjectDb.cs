@@ -86,7 +86,7 @@ namespace Fenrerix
 			object[] oParams = new object[2];
 
 			// create the JRO object
-			tCompactDB = Type.GetTypeFromProgID("JRO.JetEngine");
+			tCompactDB = typeof(JRO.JetEngine);
 
 			if (tCompactDB == null)
 			{
@@ -124,7 +124,7 @@ namespace Fenrerix
 				File.Move(tmpDbPathname, this.m_DbPathname);
 			}
 
-			Marshal.ReleaseComObject(bobj);  // clean up
+			if (Marshal.IsComObject(bobj)) Marshal.ReleaseComObject(bobj);  // clean up
 			bobj = null;
 		}
 
