@@ -198,7 +198,7 @@ namespace Fenrerix
 		/// </summary>
 		public static void UpdateMdbFile( string relativeMdbPathname, ProjectConfiguration projectConfiguration )
 		{
-			if( Program.ConnectionMode != ConnectionMode.Network )
+			if( !Program.IsClient() )
 				return;
 
 			if(	Program.OperationMode != OperationMode.Online )
@@ -360,7 +360,7 @@ namespace Fenrerix
 
 		public static void DeleteProblemReport( int prNumber, string projectFolder )
 		{
-			if( Program.ConnectionMode != ConnectionMode.Network )
+			if( !Program.IsClient() )
 				return;
 
 			if( Program.OperationMode != OperationMode.Online )
@@ -374,7 +374,7 @@ namespace Fenrerix
 
 		public static void UpdateDBFile( string relativePathname )
 		{
-			if( Program.ConnectionMode != ConnectionMode.Network )
+			if( !Program.IsClient() )
 				return;
 
 			if( Program.OperationMode != OperationMode.Online )
@@ -389,7 +389,7 @@ namespace Fenrerix
 		//Replace the corresponding file in client with one that comes from the server
 		public static void ReplaceDBFile( string relativePathname )
 		{
-			if( Program.ConnectionMode != ConnectionMode.Network )
+			if( !Program.IsClient() )
 				return;
 
 			if( Program.OperationMode != OperationMode.Online )

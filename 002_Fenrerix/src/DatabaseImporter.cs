@@ -337,17 +337,17 @@ namespace Fenrerix
 							switch(parts[1])
 							{
 								case "2":
-									config.WhenToAssign = AssignmentOption.AfterInvestigationPhase;
+									config.WhenToAssign = AssignmentOption.Overt;
 									break;
 
 								case "3":
-									config.WhenToAssign = AssignmentOption.AfterResolutionPhase;
+									config.WhenToAssign = AssignmentOption.Transient;
 									break;
 
 								// Any value other than "2" or "3", including an unknown one, maps
-								// to AfterClosing.
+								// to Mandatory.
 								default:
-									config.WhenToAssign = AssignmentOption.AfterClosing;
+									config.WhenToAssign = AssignmentOption.Mandatory;
 									break;
 							}
 							break;
@@ -443,14 +443,14 @@ namespace Fenrerix
 								break;
 
 							case "Text Choice Restricted":
-								field.Type = FieldType.Choice;
+								field.Type = FieldType.TextChoice;
 								field.Mode = "Restricted";
 								field.Length = 40;
 								field.Choices = new List<string>();
 								break;
 
 							case "Text Choice Unrestricted":
-								field.Type = FieldType.Choice;
+								field.Type = FieldType.TextChoice;
 								field.Mode = "Unrestricted";
 								field.Length = 40;
 								field.Choices = new List<string>();
@@ -828,7 +828,7 @@ namespace Fenrerix
 			// Gather a list of existing problem reports.
 			switch(Program.ConnectionMode)
 			{
-				case ConnectionMode.Web:
+				case ConnectionMode.WebClientServer:
 					// Requests XML for every report 1..last. This relies on report numbers being
 					// contiguous.
 					lastPrNumber = ((WebServiceInterface)Program.Server).GetLastPrNumber(projectFolder);
@@ -837,7 +837,7 @@ namespace Fenrerix
 						((WebServiceInterface)Program.Server).GetProblemReportsXml(reportList, projectFolder);
 					break;
 
-				case ConnectionMode.Network:
+				case ConnectionMode.ClientServer:
 					lastPrNumber = ((NetworkServiceInterface)Program.Server).GetLastPrNumber(projectFolder);
 					// Network mode passes only the last number, so reportList is never empty here.
 					reportList = lastPrNumber.ToString() + ";";

@@ -243,7 +243,7 @@ namespace Fenrerix
 		{
 			Field controlField = new Field();
 			controlField.Name = this.FieldName;
-			controlField.Type = FieldType.textArea;
+			controlField.Type = FieldType.Memo;
 			controlField.Label = this.Text;
 			controlField.TabPosition = (this.VisibleIndex + 1).ToString();
 			controlField.LabelPosition = null;

@@ -1120,11 +1120,11 @@ namespace Fenrerix
       exceptionReport.Fields.Add(new FieldSetting("First Version Reported", exInfo.Version, FieldType.SectionedNumber));
       exceptionReport.Fields.Add(new FieldSetting("Last Version Reported", exInfo.Version, FieldType.SectionedNumber));
       exceptionReport.Fields.Add(new FieldSetting("Product", (object)exInfo.Product, FieldType.Text));
-      exceptionReport.Fields.Add(new FieldSetting("Stack Trace", exInfo.Trace, FieldType.MemoText));
-      exceptionReport.Fields.Add(new FieldSetting("Error Data", exInfo.ErrorData, FieldType.MemoText));
-      exceptionReport.Fields.Add(new FieldSetting("Response", "", FieldType.MemoText));
-      exceptionReport.Fields.Add(new FieldSetting("Collect More Data", false, FieldType.Checkbox));
-      exceptionReport.Fields.Add(new FieldSetting("Publish Response", false, FieldType.Checkbox));
+      exceptionReport.Fields.Add(new FieldSetting("Stack Trace", exInfo.Trace, FieldType.Memo));
+      exceptionReport.Fields.Add(new FieldSetting("Error Data", exInfo.ErrorData, FieldType.Memo));
+      exceptionReport.Fields.Add(new FieldSetting("Response", "", FieldType.Memo));
+      exceptionReport.Fields.Add(new FieldSetting("Collect More Data", false, FieldType.CheckBox));
+      exceptionReport.Fields.Add(new FieldSetting("Publish Response", false, FieldType.CheckBox));
       return exceptionReport;
     }
     private void UpdateExceptionReport(ExceptionInfo exInfo, ProblemReport exceptionReport)
@@ -1568,7 +1568,7 @@ namespace Fenrerix
       string operand = "";
       foreach (Field field in m_ProjectConfiguration.ProblemReportConfiguration.Fields)
       {
-        if (field.Type == FieldType.MemoText)
+        if (field.Type == FieldType.Memo)
         {
           // Memo operands start at "C" plus MemoFieldCount and go up by one per memo field.
           // Example: with MemoFieldCount 2, the first memo field gets "E" and the next "F", giving
@@ -1635,7 +1635,7 @@ namespace Fenrerix
           operand = secondCharacter;
           foreach (Field field in m_ProjectConfiguration.ProblemReportConfiguration.Fields)
           {
-            if (field.Type == FieldType.MemoText)
+            if (field.Type == FieldType.Memo)
             {
               // Memo operands continue from the Details letter offset by MemoFieldCount. Example:
               // Details "F" and MemoFieldCount 1 gives "G" for the first memo field, then "H".
@@ -2758,7 +2758,7 @@ namespace Fenrerix
         Cursor = Cursors.WaitCursor;
         // In remote mode the project configuration and database are refreshed from the cache
         // first, so the query runs against current data.
-        if (Program.ConnectionMode == ConnectionMode.Remote)
+        if (Program.IsClient())
         {
           string projectConfigXmlPathname = string.Format("{0}\\ProjectConfiguration.xml", ProjectConfiguration.Folder);
           CacheManager.UpdateDBFile(projectConfigXmlPathname);

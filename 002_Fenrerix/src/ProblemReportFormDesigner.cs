@@ -1156,7 +1156,7 @@ namespace Fenrerix
 		private FieldType ControlTypeToFieldType(string controlType){
 			switch(controlType){
 				case "Checkbox":
-					return FieldType.Checkbox;
+					return FieldType.CheckBox;
 				case "Date":
 					return FieldType.Date;
 				case "Memo":
@@ -1416,7 +1416,7 @@ namespace Fenrerix
 						case FieldType.Number:
 							userDefinedFieldControl=new NumberFieldControl(field);
 							break;
-						case FieldType.Checkbox:
+						case FieldType.CheckBox:
 							userDefinedFieldControl=new CheckboxFieldControl(field);
 							break;
 						case FieldType.Date:

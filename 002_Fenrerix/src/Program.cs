@@ -164,7 +164,7 @@ namespace Fenrerix
                     
 					// Only client-server sessions count toward ConnectionCount. A local offline
 					// session leaves it at zero, so AddNewUser runs again next time.
-					if (OperationMode == OperationMode.ClientServer)
+					if (OperationMode == OperationMode.Online)
 						Settings.ConnectionCount += 1;
 					ExManager.AddConfigurationValue("OperationMode", OperationMode.ToString());
 
@@ -204,7 +204,7 @@ namespace Fenrerix
 				// A missing key file when not connected to the server means the cached copy was
 				// never downloaded. This gets a specific offline message instead of the error
 				// report.
-				if (OperationMode != OperationMode.ClientServer && err.InnerException is System.IO.FileNotFoundException)
+				if (OperationMode != OperationMode.Online && err.InnerException is System.IO.FileNotFoundException)
 				{
 					UIMessageBox.Show(Text.MsgCantWorkOffline, Text.CantWorkOffline, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					Application.Exit();
@@ -283,10 +283,10 @@ namespace Fenrerix
 			{
 				if (ConnectWithSettings())
 				{
-					OperationMode = OperationMode.ClientServer;
-					// A LocalReadOnly connection reads the database folder directly, so no cache
+					OperationMode = OperationMode.Online;
+					// A FileServer connection reads the database folder directly, so no cache
 					// refresh timer is started.
-					if (ConnectionMode != ConnectionMode.LocalReadOnly)
+					if (ConnectionMode != ConnectionMode.FileServer)
 						CacheManager.StartTimer();
 					return;
 				}
@@ -315,14 +315,14 @@ namespace Fenrerix
 					OperationMode = OperationMode.Exit;
 					break;
 				case DialogResult.OK:
-					OperationMode = OperationMode.ClientServer;
-					if (ConnectionMode != ConnectionMode.LocalReadOnly)
+					OperationMode = OperationMode.Online;
+					if (ConnectionMode != ConnectionMode.FileServer)
 						CacheManager.StartTimer();
 					break;
 				// No means work offline. The cache folder is then used as the database folder, and
 				// no server timer is started.
 				case DialogResult.No:
-					OperationMode = OperationMode.Local;
+					OperationMode = OperationMode.Offline;
 					DatabaseFolder = CacheManager.CacheFolder;
 					break;
 			}
@@ -334,12 +334,12 @@ namespace Fenrerix
 			{
 				switch (Settings.ConnectionMode)
 				{
-					case ConnectionMode.LocalReadOnly:
+					case ConnectionMode.FileServer:
 						DatabaseFolder = Settings.DatabaseFolder;
 
 						Server = new PrtrackerInterface(Settings.DatabaseFolder);
 						break;
-					case ConnectionMode.RemoteService:
+					case ConnectionMode.ClientServer:
 						// Remote modes read files from the local cache folder.
 						// CacheManager.UpdateDBFile copies server files into it before each use.
 						DatabaseFolder = CacheManager.CacheFolder;
@@ -348,7 +348,7 @@ namespace Fenrerix
 						Settings.ChannelNumber,
 						Settings.ObjectURI);
 						break;
-					case ConnectionMode.RemoteAccess:
+					case ConnectionMode.WebClientServer:
 						DatabaseFolder = CacheManager.CacheFolder;
 						if(Settings.ConnectWithoutLoginName)
 							Server = new WebServiceInterface(Settings.PrtrackerAsmxUrl);
@@ -599,7 +599,7 @@ namespace Fenrerix
 			{
 				// A project folder missing offline usually means it was never cached. Online, the
 				// original exception is rethrown so the caller reports the server path.
-				if (OperationMode != OperationMode.ClientServer)
+				if (OperationMode != OperationMode.Online)
 				{
 					throw new CantOpenProjectOffline();
 				}
@@ -1029,8 +1029,8 @@ namespace Fenrerix
 		#region Nav methods
 		internal static bool IsClient()
 		{
-			return (ConnectionMode == ConnectionMode.RemoteService ||
-				ConnectionMode == ConnectionMode.RemoteAccess);
+			return (ConnectionMode == ConnectionMode.ClientServer ||
+				ConnectionMode == ConnectionMode.WebClientServer);
 		}
 
 		internal static void ConfigureProject(string projectFolder)
@@ -1067,7 +1067,7 @@ namespace Fenrerix
 							Server.UpdateDatabaseDesign(projectFolder);
 						// In remote modes the cached project database is also redesigned, and the
 						// client's field revision is recorded so it is not repeated.
-						if (ConnectionMode != ConnectionMode.LocalReadOnly)
+						if (ConnectionMode != ConnectionMode.FileServer)
 						{
 							string fileName = DatabaseFolder + @"\" + projectFolder + @"\" + projectFolder + ".mdb";
 							ProjectDb projectDb = new ProjectDb(fileName);

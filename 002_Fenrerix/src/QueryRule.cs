@@ -62,9 +62,9 @@ namespace Fenrerix
             {
                 string fieldValue = InterpretFieldValue(projectConfiguration);
                 // The project's field type wins. The standard field table is used only when the
-                // project leaves it Unspecified.
+                // project leaves it None.
                 FieldType ft = projectConfiguration.ProblemReportConfiguration.GetFieldType(FieldName);
-                if (ft == FieldType.Unspecified) ft = StandardFields.GetFieldType(FieldName);
+                if (ft == FieldType.None) ft = StandardFields.GetFieldType(FieldName);
                 string nextDay;
                 // Doubling "]" keeps a field name containing "]" inside its [ ] quoting.
                 string field = (FieldName ?? "").Replace("]", "]]");
@@ -208,18 +208,18 @@ namespace Fenrerix
         private string InterpretFieldValue(ProjectConfiguration projectConfiguration)
         {
             FieldType fieldType = projectConfiguration.ProblemReportConfiguration.GetFieldType(FieldName);
-            if (fieldType == FieldType.Unspecified) fieldType = StandardFields.GetFieldType(FieldName);
+            if (fieldType == FieldType.None) fieldType = StandardFields.GetFieldType(FieldName);
             ExManager.AddEventTag("InterpreteFieldValue: Field name={0}, Field type={1}", FieldName, fieldType);
             switch (fieldType)
             {
-                case FieldType.String:
+                case FieldType.userList:
                     // The "[$CurrentUser]" token is replaced with the signed-in user's name, or an
                     // empty string when there is none.
                     if (FieldValue == "[$CurrentUser]")
                         return string.Format("'{0}'", (Program.User.Username ?? "").Replace("'", "''"));
                     else
                         return "'" + FieldValue.Replace("'", "''") + "'";
-                case FieldType.Checkbox:
+                case FieldType.CheckBox:
                     if (FieldValue == "Checked")
                         return "True";
                     else
@@ -235,8 +235,10 @@ namespace Fenrerix
                         dt = DateTime.Parse(FieldValue);
                     // Dates are emitted as #yyyy-MM-dd# with the time dropped.
                     return string.Format("#{0}-{1:00}-{2:00}#", dt.Year, dt.Month, dt.Day);
-                case FieldType.Integer:
-                case FieldType.Float:
+                case FieldType.NumberedChoice:
+                case FieldType.Number:
+                case FieldType.ReportNumber:
+                case FieldType.Hours:
                     // A decimal comma becomes a dot. A value that still isn't a number is quoted
                     // as text.
                     string number = FieldValue.Replace(",", ".");
@@ -244,10 +246,10 @@ namespace Fenrerix
                     if (double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedNumber))
                         return number;
                     return "'" + number.Replace("'", "''") + "'";
-                case FieldType.Combo:
-                case FieldType.ComboEditable:
-                case FieldType.Radio:
-                case FieldType.LongString:
+                case FieldType.TextChoice:
+                case FieldType.Subchoice:
+                case FieldType.Text:
+                case FieldType.Memo:
                     return "'" + FieldValue.Replace("'", "''") + "'";
                 case FieldType.SectionedNumber:
                     SectionedNumber sectionedNumber = new SectionedNumber(FieldValue);

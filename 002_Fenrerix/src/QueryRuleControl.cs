@@ -236,19 +236,19 @@ namespace Fenrerix
 			{
 				case FieldType.Text:
 				case FieldType.TextChoice:
-				case FieldType.SubchoiceChoice:
+				case FieldType.Subchoice:
 				case FieldType.ReportNumber:
-				case FieldType.User:
+				case FieldType.userList:
 					cmbFieldRelation.Items.Add(Program.Text.Equal);
 					cmbFieldRelation.Items.Add(Program.Text.NotEqual);
 					cmbFieldRelation.Items.Add(Program.Text.Contains);
 					cmbFieldRelation.Items.Add(Program.Text.DoesntContain);
 					break;
-				case FieldType.Checkbox:
+				case FieldType.CheckBox:
 					cmbFieldRelation.Items.Add(Program.Text.Equal);
 					break;
 				case FieldType.Hours:
-				case FieldType.Priority:
+				case FieldType.NumberedChoice:
 				case FieldType.Date:
 					cmbFieldRelation.Items.Add(Program.Text.Equal);
 					cmbFieldRelation.Items.Add(Program.Text.NotEqual);
@@ -308,7 +308,7 @@ namespace Fenrerix
 					}
 					cmbFieldValue.Sorted = true;
 					break;
-				case FieldType.SubchoiceChoice:
+				case FieldType.Subchoice:
 					foreach (SubchoiceGroup subchoiceGroup in field.SubchoiceItems.SubchoiceGroups)
 					{
 						foreach (string choice in subchoiceGroup.Subchoices)
@@ -322,14 +322,14 @@ namespace Fenrerix
 					}
 					cmbFieldValue.Sorted = true;
 					break;
-				case FieldType.User:
+				case FieldType.userList:
 					cmbFieldValue.Items.Add(Program.Text.CurrentUserWBrackets);
 					foreach (User user in Program.Key.UserList)
 						if (user.IsActive)
 							cmbFieldValue.Items.Add(user.Username);
 					cmbFieldValue.Sorted = true;
 					break;
-				case FieldType.Checkbox:
+				case FieldType.CheckBox:
 					cmbFieldValue.Items.Add(Program.Text.Checked);
 					cmbFieldValue.Items.Add(Program.Text.NotChecked);
 					cmbFieldValue.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -344,7 +344,7 @@ namespace Fenrerix
 					cmbFieldValue.Items.Add("+1");
 					cmbFieldValue.Items.Add("etc");
 					break;
-				case FieldType.Priority:
+				case FieldType.NumberedChoice:
 
 					// The standard Priority field takes its choices from the configuration, which
 					// has to be set beforehand. Values are 1-based positions in that list, so 3
@@ -431,10 +431,10 @@ namespace Fenrerix
 					{
 						case FieldType.Text:
 						case FieldType.TextChoice:
-						case FieldType.SubchoiceChoice:
+						case FieldType.Subchoice:
 						case FieldType.ReportNumber:
-						case FieldType.Checkbox:
-						case FieldType.User:
+						case FieldType.CheckBox:
+						case FieldType.userList:
 							break;
 						case FieldType.Date:
 							if (cmbFieldValue.Text == "")
@@ -465,7 +465,7 @@ namespace Fenrerix
 								return false;
 							}
 							break;
-						case FieldType.Priority:
+						case FieldType.NumberedChoice:
 							if (cmbFieldValue.Text == "")
 							{
 								ShowInvalidQueryMessage(Program.Text.MsgQueryRuleIncomplete);

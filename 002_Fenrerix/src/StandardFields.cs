@@ -14,26 +14,26 @@ namespace Fenrerix
 
 			// Names here are fixed identifiers, while labels come from Program.Text and can differ
 			// by language.
-			StandardFields.FieldList.Add(new StandardField("Title", Program.Text.Title, FieldType.text));
-			StandardFields.FieldList.Add(new StandardField("Priority", Program.Text.Priority, FieldType.choice));
+			StandardFields.FieldList.Add(new StandardField("Title", Program.Text.Title, FieldType.Text));
+			StandardFields.FieldList.Add(new StandardField("Priority", Program.Text.Priority, FieldType.NumberedChoice));
 			StandardFields.FieldList.Add(new StandardField("Assigned To", Program.Text.AssignedTo, FieldType.userList));
-			StandardFields.FieldList.Add(new StandardField("Number", Program.Text.Number, FieldType.integer));
-			StandardFields.FieldList.Add(new StandardField("Status", Program.Text.Status, FieldType.text));
-			StandardFields.FieldList.Add(new StandardField("Details", Program.Text.DescFLabel, FieldType.textArea));
-			StandardFields.FieldList.Add(new StandardField("ModDate", Program.Text.ModDateFLabel, FieldType.date));
-			StandardFields.FieldList.Add(new StandardField("OrigDate", Program.Text.OrigDateFLabel, FieldType.date));
+			StandardFields.FieldList.Add(new StandardField("Number", Program.Text.Number, FieldType.ReportNumber));
+			StandardFields.FieldList.Add(new StandardField("Status", Program.Text.Status, FieldType.Text));
+			StandardFields.FieldList.Add(new StandardField("Details", Program.Text.DescFLabel, FieldType.Memo));
+			StandardFields.FieldList.Add(new StandardField("ModDate", Program.Text.ModDateFLabel, FieldType.Date));
+			StandardFields.FieldList.Add(new StandardField("OrigDate", Program.Text.OrigDateFLabel, FieldType.Date));
 			StandardFields.FieldList.Add(new StandardField("Investigator", Program.Text.Investigator, FieldType.userList));
 			StandardFields.FieldList.Add(new StandardField("Originator", Program.Text.Originator, FieldType.userList));
 			StandardFields.FieldList.Add(new StandardField("Resolver", Program.Text.Resolver, FieldType.userList));
 			StandardFields.FieldList.Add(new StandardField("Verifier", Program.Text.Verifier, FieldType.userList));
 
-			StandardFields.FieldList.Add(new StandardField("ActInvHours", Program.Text.ActualInvestigationHours, FieldType.integer));
-			StandardFields.FieldList.Add(new StandardField("ActResHours", Program.Text.ActualResolutionHours, FieldType.integer));
-			StandardFields.FieldList.Add(new StandardField("ActVerHours", Program.Text.ActualVerificationHours, FieldType.integer));
+			StandardFields.FieldList.Add(new StandardField("ActInvHours", Program.Text.ActualInvestigationHours, FieldType.Hours));
+			StandardFields.FieldList.Add(new StandardField("ActResHours", Program.Text.ActualResolutionHours, FieldType.Hours));
+			StandardFields.FieldList.Add(new StandardField("ActVerHours", Program.Text.ActualVerificationHours, FieldType.Hours));
 
-			StandardFields.FieldList.Add(new StandardField("EstInvHours", Program.Text.EstimatedInvestigationHours, FieldType.integer));
-			StandardFields.FieldList.Add(new StandardField("EstResHours", Program.Text.EstimatedResolutionHours, FieldType.integer));
-			StandardFields.FieldList.Add(new StandardField("EstVerHours", Program.Text.EstimatedVerificationHours, FieldType.integer));
+			StandardFields.FieldList.Add(new StandardField("EstInvHours", Program.Text.EstimatedInvestigationHours, FieldType.Hours));
+			StandardFields.FieldList.Add(new StandardField("EstResHours", Program.Text.EstimatedResolutionHours, FieldType.Hours));
+			StandardFields.FieldList.Add(new StandardField("EstVerHours", Program.Text.EstimatedVerificationHours, FieldType.Hours));
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// Names not in the list return FieldType.none, so callers can tell built-in fields from
+		/// Names not in the list return FieldType.None, so callers can tell built-in fields from
 		/// user-defined ones.
 		/// </summary>
 		public static FieldType GetFieldType(string fieldName)
@@ -75,7 +75,7 @@ namespace Fenrerix
 				if (fieldName.ToLower() == field.Name.ToLower()) return field.Type;
 			}
 
-			return FieldType.none;
+			return FieldType.None;
 		}
 
 		public static List<StandardField> FieldList;

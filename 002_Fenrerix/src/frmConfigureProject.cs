@@ -1115,7 +1115,7 @@ namespace Fenrerix
 			ugridUserList.DisplayLayout.Bands[0].Columns["Privileges"].Header.Caption=Program.Text.Privileges;
 			// In standalone mode and in other connection modes, the database tab shows different
 			// explanatory text.
-			if (Program.ConnectionMode==ConnectionMode.Standalone)
+			if (Program.ConnectionMode==ConnectionMode.FileServer)
 				labelDatabase.Text=Program.Text.DatabaseNote;
 			else
 				labelDatabase.Text=Program.Text.DatabaseNoteSQL;
@@ -1882,14 +1882,14 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// Reports whether a Choice field names this field as its parent. Such a field must stay
+		/// Reports whether a Subchoice field names this field as its parent. Such a field must stay
 		/// active and must not be deleted.
 		/// </summary>
 		bool TextChoiceControlIsReferenced(string fieldName)
 		{
 			foreach (Field ifield in this.ProjectConfiguration.ProblemReportConfiguration.Fields)
 			{
-				if(ifield.Type==FieldType.Choice)
+				if(ifield.Type==FieldType.Subchoice)
 				{
 					if(ifield.SubchoiceItems.ParentFieldName==fieldName) 
 					{

@@ -561,7 +561,7 @@ namespace Fenrerix {
                         Program.Settings.EncryptedPassword = null;
                 }
                 Program.Settings.ConnectWithoutLoginName = chkConnectWOlogin.Checked;
-                Program.Settings.ConnectionMode = ConnectionMode.Client;
+                Program.Settings.ConnectionMode = ConnectionMode.WebClientServer;
             }
 
             // The finally restores the cursor and clears the status text whether the connect
@@ -637,7 +637,7 @@ namespace Fenrerix {
                     txtDatabaseFolder.Enabled = false;
                     buttonAdvanced.Visible = true;
                     break;
-                case ConnectionMode.Client:
+                case ConnectionMode.WebClientServer:
                     // The web tab is selected, activated and moved after the first tab, matching
                     // what ultraTabControl1_ActiveTabChanged does when the user picks it.
                     ultraTabControl1.Tabs[1].Selected = true;

@@ -85,7 +85,7 @@ namespace Fenrerix {
                 string projectConfiguration = projectDir + @"\ProjectConfiguration.xml";
                 CacheManager.ReplaceDBFile(projectConfiguration);
 
-                if (Program.ConnectionMode == ConnectionMode.AccessDB || Program.ConnectionMode == ConnectionMode.OfflineDB) {
+                if (Program.ConnectionMode == ConnectionMode.FileServer) {
                     // The local database file sits in a folder named after the project folder and
                     // takes the same name, e.g. folder "Web" gives DatabaseFolder\Web\Web.mdb.
                     // ProjectFilesExistsOnServer checks for files with this same naming.

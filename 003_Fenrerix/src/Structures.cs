@@ -5,44 +5,47 @@ namespace Fenrerix
     /// <summary>
     /// Mode in which PR-Tracker is operating
     /// </summary>
-    public enum OperationMode { Offline, Connected, Disconnected, Exit };
+    public enum OperationMode { Offline, Online, Disconnected, Exit };
 
 	/// <summary>
 	/// Field type
 	/// </summary>
 	public enum FieldType 
     { 
-            Unknown, 
+            None, 
             Text, 
             TextChoice,
             Subchoice,
             Memo, 
             SectionedNumber, 
-            Checkbox, 
+            CheckBox, 
             Number, 
             NumberedChoice, 
             Date, 
-            Assignment
+            userList,
+            Label,
+            ReportNumber,
+            Hours
     }
 
     /// <summary>
     /// PR Action
     /// </summary>
-    public enum Action { ORIGINATE = 1, ASSIGN = 2, INVESTIGATE = 3, RESOLVE = 4, FAIL = 5, VERIFY = 6, POSTPONE = 7, CLOSE = 8, MODIFY = 9, APPEND = 10 };
+    public enum Action { Originate = 1, Assign = 2, Investigate = 3, Resolve = 4, Fail = 5, Verify = 6, Postpone = 7, Close = 8, Modify = 9, Append = 10 };
 
     /// <summary>
     /// PR status (after an action is done)
     /// </summary>
-    public enum Status { NEWPR = 1, ASSIGNED = 2, INVESTIGATED = 3, RESOLVED = 4, FAILED = 5, VERIFIED = 6, POSTPONED = 7, CLOSED = 8, MODIFIED = 9, APPENDED = 10 };
+    public enum Status { New = 1, Assigned = 2, Investigating = 3, Resolved = 4, Failed = 5, Verified = 6, Postponed = 7, Closed = 8, Modified = 9, Appended = 10 };
 
     /// <summary>
     /// Option for who and when to do the Assign action
     /// </summary>
     public enum AssignmentOption 
     { 
-        AssignInSeparateStep,	// originator can just originate the PR, then a separate action will be taken for assigning it to someone else
-        RequireOriginateAssign, 	// originator has to originate and assign a PR in the same step
-        AllowOriginateAssign	// originator can assign the PR to somebody else at the time of origination, or can choose to assign it to himself now and reassign it later
+        Mandatory,	// originator can just originate the PR, then a separate action will be taken for assigning it to someone else
+        Overt, 	// originator has to originate and assign a PR in the same step
+        Transient	// originator can assign the PR to somebody else at the time of origination, or can choose to assign it to himself now and reassign it later
     };
 
     /// <summary>

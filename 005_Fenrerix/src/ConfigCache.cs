@@ -133,20 +133,18 @@ namespace Fenrerix
         {
             switch (fieldType)
             {
-                case FieldType.FIELD_TEXT:
-                case FieldType.FIELD_NUM_DEC:
-                case FieldType.FIELD_NUM_INT:
-                // Non-nullable numbers are kept as "text", so DbValue returns them as strings, not
-                // as numbers.
-                case FieldType.FIELD_NUM_STR: return "text";
+                case FieldType.Text:
+                case FieldType.TextChoice:
+                case FieldType.Subchoice:
+                case FieldType.Memo: return "text";
                 
-                case FieldType.FIELD_BOOLEAN: return "bool";        
+                case FieldType.CheckBox: return "bool";        
         
-                case FieldType.FIELD_NUM_INT_NULL: return "int";
-                case FieldType.FIELD_NUM_DEC_NULL: return "single";
-                case FieldType.FIELD_KEY: return "sectioned number";
+                case FieldType.NumberedChoice: return "int";
+                case FieldType.Number: return "single";
+                case FieldType.SectionedNumber: return "sectioned number";
 
-                case FieldType.FIELD_DATETIME: return "date";
+                case FieldType.Date: return "date";
             }
             // Unmapped field types give "", which reaches the assert in DbValue once Value is read
             // back.
@@ -299,17 +297,16 @@ namespace Fenrerix
         {
             switch (action)
             {
-                case Action.ACTION_ORIGINATE: return OriginatePrivilege;
-                case Action.ACTION_ASSIGN: return AssignPrivilege;
-                case Action.ACTION_INVESTIGATE: return InvestigatePrivilege;
-                case Action.ACTION_RESOLVE: return ResolvePrivilege;
-                case Action.ACTION_VERIFY: return VerifyPrivilege;
-                case Action.ACTION_CLOSE: return ClosePrivilege;
-                // ACTION_NOTE is governed by the Postpone flag.
-                case Action.ACTION_NOTE: return PostponePrivilege;
-                case Action.ACTION_FAIL: return FailPrivilege;
-                case Action.ACTION_APPEND: return AppendPrivilege;
-                case Action.ACTION_MODIFY: return ModifyPrivilege;
+                case Action.Originate: return OriginatePrivilege;
+                case Action.Assign: return AssignPrivilege;
+                case Action.Investigate: return InvestigatePrivilege;
+                case Action.Resolve: return ResolvePrivilege;
+                case Action.Verify: return VerifyPrivilege;
+                case Action.Close: return ClosePrivilege;
+                case Action.Postpone: return PostponePrivilege;
+                case Action.Fail: return FailPrivilege;
+                case Action.Append: return AppendPrivilege;
+                case Action.Modify: return ModifyPrivilege;
                 // Setup and Delete have no action here. Any unlisted action asserts in debug
                 // builds and is denied in release builds.
                 default:

@@ -1094,11 +1094,13 @@ namespace Fenrerix
         {
             switch (m_Type)
             {
-                case FieldType.Choice:
+                case FieldType.TextChoice:
                 case FieldType.Memo:
-                case FieldType.PrNumber:
+                case FieldType.ReportNumber:
                 case FieldType.Subchoice:
-                case FieldType.Tree:
+                case FieldType.NumberedChoice:
+                case FieldType.SectionedNumber:
+                case FieldType.Date:
                     return type == m_Type;
                 case FieldType.Hours:
                     if (type == FieldType.Subchoice)
@@ -1106,11 +1108,11 @@ namespace Fenrerix
                     else
                         return type == FieldType.Hours;
                 case FieldType.Text:
-                case FieldType.Boolean:
+                case FieldType.CheckBox:
                 case FieldType.Number:
                     if (type == FieldType.Text)
                         return true;
-                    else if (type == FieldType.Boolean)
+                    else if (type == FieldType.CheckBox)
                         return true;
                     else if (type == FieldType.Number)
                         return true;

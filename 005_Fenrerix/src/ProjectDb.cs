@@ -474,18 +474,18 @@ namespace Fenrerix
 				default :
 					Debug.Assert(false);
 					break;
-				case FieldType.Boolean :
+				case FieldType.CheckBox :
 					AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adBoolean, 0);
 					break;
-				case FieldType.FiveLevelChoice :
+				case FieldType.NumberedChoice :
 					AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adInteger, 0);
 					break;
 				case FieldType.SectionedNumber :
 					AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adVarWChar, SectionedNumberLength);
 					break;
-				case FieldType.TextString :
-				case FieldType.FixedTextList :
-				case FieldType.FlexibleTextList :
+				case FieldType.Text :
+				case FieldType.TextChoice :
+				case FieldType.Subchoice :
 					AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adVarWChar, field.Length);
 					break;
 				case FieldType.Number :
@@ -501,7 +501,7 @@ namespace Fenrerix
 						AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adDBTimeStamp, 0);
 					}
 					break;
-				case FieldType.MultiLineText :
+				case FieldType.Memo :
 					AddColumnToProblemReportsTable(field.Name, DataTypeEnum.adLongVarWChar, 0);
 					break;
 			}
@@ -724,12 +724,12 @@ namespace Fenrerix
 		{
 			switch (type)
 			{
-				case (FieldType.FiveLevelChoice):
+				case (FieldType.NumberedChoice):
 					if (column.Type == DataTypeEnum.adInteger) return (true); break;
 
-				case (FieldType.TextString):
-				case (FieldType.FixedTextList):
-				case (FieldType.FlexibleTextList):
+				case (FieldType.Text):
+				case (FieldType.TextChoice):
+				case (FieldType.Subchoice):
 					if (column.Type == DataTypeEnum.adVarWChar) return (true); break;
 
 				case (FieldType.Date):
@@ -744,10 +744,10 @@ namespace Fenrerix
 					if ((column.Type == DataTypeEnum.adVarWChar) && (column.DefinedSize == SectionedNumberLength))
 						return (true); break;
 
-				case (FieldType.Boolean):
+				case (FieldType.CheckBox):
 					if (column.Type == DataTypeEnum.adBoolean) return (true); break;
 
-				case (FieldType.MultiLineText):
+				case (FieldType.Memo):
 					if (column.Type == DataTypeEnum.adLongVarWChar) return (true); break;
 			}
 

@@ -539,8 +539,8 @@ namespace Fenrerix
                 case 100:  // edit
                     switch ((Status)problemReport.StatusID)
                     {
-                        case Status.Logged:
-                        case Status.Investigating:
+                        case Status.New:
+                        case Status.Assigned:
                             if (problemReport.Investigator.Trim() != "")
                             {
                                 if (InvestigatorOrStatusChanged(problemReport, uneditedProblemReport))
@@ -554,8 +554,8 @@ namespace Fenrerix
                             else
                                 address = projectConfiguration.Assigner;
                             break;
-                        case Status.Working:
-                        case Status.NotReproducible:
+                        case Status.Investigating:
+                        case Status.Failed:
                             if (ResolverOrStatusChanged(problemReport, uneditedProblemReport))
                             {
                                 if (problemReport.Resolver.Trim() != "")
@@ -564,7 +564,7 @@ namespace Fenrerix
                                     address = projectConfiguration.Assigner;
                             }
                             break;
-                        case Status.Revise:
+                        case Status.Resolved:
                             if (VerifierOrStatusChanged(problemReport, uneditedProblemReport))
                             {
                                 if (problemReport.Verifier.Trim() != "")

@@ -42,7 +42,7 @@ namespace Fenrerix
             set { m_PrtrackerVersion = value; }
         }
 
-        private ConnectionMode m_ConnectionMode = ConnectionMode.Local;
+        private ConnectionMode m_ConnectionMode = ConnectionMode.FileServer;
         public ConnectionMode ConnectionMode 
         { 
             get {return m_ConnectionMode; }
