@@ -234,10 +234,12 @@ namespace System.Data.OleDb
 	}
 
 	// Builds the adapter's missing INSERT, UPDATE and DELETE commands from its SELECT, with "?" parameters.
+	// A row is found by its key alone: a REAL column holds a double where Jet's SINGLE holds a float, so
+	// comparing every original value could miss the row.
 	public sealed class OleDbCommandBuilder : DbCommandBuilder
 	{
-		public OleDbCommandBuilder() { }
-		public OleDbCommandBuilder(OleDbDataAdapter adapter) { DataAdapter = adapter; }
+		public OleDbCommandBuilder() { ConflictOption = ConflictOption.OverwriteChanges; }
+		public OleDbCommandBuilder(OleDbDataAdapter adapter) : this() { DataAdapter = adapter; }
 
 		protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
 		protected override string GetParameterName(int parameterOrdinal) => "p" + parameterOrdinal;
