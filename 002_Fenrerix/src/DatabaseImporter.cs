@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Infragistics.Win.UltraWinGrid;
-using Prtracker.Common;
 
 namespace Fenrerix
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using Fenrerix.Classes;
 
 namespace Fenrerix
 {
@@ -366,11 +365,11 @@ namespace Fenrerix
                 }
 
                 /// <summary>
-                /// Assumes the active form is a ProblemReportForm.
+                /// Acts through the problem report form that holds this control.
                 /// </summary>
                 private void SaveAttachmentAs_Click()
                 {
-                    ((ProblemReportForm)Program.ActiveForm).HandleSaveAttachmentAs(this.CurrentAttachment());
+                    Program.GetProblemReportForm(this).HandleSaveAttachmentAs(this.CurrentAttachment());
                 }
 
                 /// <summary>
@@ -1183,7 +1182,7 @@ namespace Fenrerix
                         }
                         else if (this.CursorIsOnAttachment())
                         {
-                                ((ProblemReportForm)Program.ActiveForm).HandleDisplayAttachment(this.CurrentAttachment());
+                                Program.GetProblemReportForm(this).HandleDisplayAttachment(this.CurrentAttachment());
                         }
                 }
 
@@ -1196,8 +1195,8 @@ namespace Fenrerix
                         base.OnEnter(e);
                         this.m_JustGotFocus = true;
                         Debug.Print("Memo Control Enter");
-                        // The cast throws if the active form is not a ProblemReportForm.
-                        ProblemReportForm prForm = (ProblemReportForm)Program.ActiveForm;
+                        // The delegates go to the problem report form that holds this control.
+                        ProblemReportForm prForm = Program.GetProblemReportForm(this);
                         prForm.AttachDocument_Click = new AttachDocumentDelegate(this.AttachDocument_Click);
                         prForm.InsertHyperlink_Click = new InsertHyperlinkDelegate(this.InsertHyperlink_Click);
                         prForm.EditHyperlink_Click = new EditHyperlinkDelegate(this.EditHyperlink_Click);
@@ -1396,17 +1395,17 @@ namespace Fenrerix
 
                 private void StatusBarMessage(string message)
                 {
-                        ((ProblemReportForm)Program.ActiveForm).StatusBarMessage(message);
+                        Program.GetProblemReportForm(this).StatusBarMessage(message);
                 }
 
                 private void ShowProtectedStatusPanel(bool visible)
                 {
-                        ((ProblemReportForm)Program.ActiveForm).ShowProtectedStatusPanel(visible);
+                        Program.GetProblemReportForm(this).ShowProtectedStatusPanel(visible);
                 }
 
                 private void SetMenuEnabledProperty(string key, bool enabled)
                 {
-                        ((ProblemReportForm)Program.ActiveForm).SetMenuEnabledProperty(key, enabled);
+                        Program.GetProblemReportForm(this).SetMenuEnabledProperty(key, enabled);
                 }
 
                 /// <summary>

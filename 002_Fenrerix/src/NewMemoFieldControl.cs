@@ -1,6 +1,5 @@
 using System.ComponentModel;
 
-using Fenrerix.Elements;
 
 namespace Fenrerix
 {

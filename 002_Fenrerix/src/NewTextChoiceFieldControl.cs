@@ -1,4 +1,3 @@
-using Fenrerix.Elements;
 
 namespace Fenrerix
 {

@@ -30,7 +30,7 @@ namespace Fenrerix
             return WebUtility.HtmlEncode(Convert.ToString(value));
         }
 
-        private static string GetStatusString(int statusID)
+        internal static string GetStatusString(int statusID)
         {
             switch (statusID)
             {

@@ -1447,7 +1447,7 @@ namespace Fenrerix
 			{
 				if (form is ProblemReportForm)
 				{
-					((ProblemReportForm)(form)).SwitchOperationdMode();
+					((ProblemReportForm)(form)).SwitchOperationMode();
 				}
 				if (form is ProblemListForm)
 				{

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Fenrerix.Elements;
 
 namespace Fenrerix
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Prtracker.Data;
 
 
 namespace Fenrerix
@@ -149,7 +148,7 @@ namespace Fenrerix
 
 		private void frmAddUsersToProject_Load(object sender, System.EventArgs e)
 		{
-			App.Fonts.SetFonts(this);
+			Fonts.SetFonts(this);
 			this.Text      =Program.Text.AddUsersToProject;
 			this.lblUsersNotInProject.Text=Program.Text.UsersNotInProject;
 			this.buttonAdd.Text  =Program.Text.AddUserWAmp;

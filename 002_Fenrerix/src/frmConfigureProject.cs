@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
-using Prtracker.Common;
-using Prtracker.ExceptionManager;
 
 namespace Fenrerix
 {

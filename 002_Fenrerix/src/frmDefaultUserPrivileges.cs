@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Prtracker3;
 using Fenrerix;
 
 namespace Fenrerix

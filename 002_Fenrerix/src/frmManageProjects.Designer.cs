@@ -9,7 +9,6 @@ using Infragistics.Win.UltraWinDataSource;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using Prtracker.Data;
 
 namespace Fenrerix {
     partial class frmManageProjects {

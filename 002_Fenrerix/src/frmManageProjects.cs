@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using Prtracker.Data;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinDataSource;
-using Prtracker.Common;
 
 namespace Fenrerix {
     internal partial class frmManageProjects : Form {

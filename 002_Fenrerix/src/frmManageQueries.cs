@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Prtracker.Communications;
-using Prtracker.ExceptionManager;
 namespace Fenrerix
 {
     /// <summary>

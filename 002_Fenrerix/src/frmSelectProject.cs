@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using Prtracker.Data;
 using Infragistics.Win.UltraWinToolbars;
 
 namespace Fenrerix
@@ -306,7 +305,7 @@ namespace Fenrerix
 		private void frmSelectProject_Load(object sender, System.EventArgs e)
 		{
 			ExManager.AddEvent("frmSelectProject_Load");
-			App.Fonts.SetFonts(this);
+			Fonts.SetFonts(this);
 			if(Program.ActiveProblemListForm!=null)
 				this.CenterToParent();
 			else

@@ -705,5 +705,61 @@ namespace Fenrerix
 		public String DatabaseRepairComplete { get { return m_DatabaseRepairComplete; } }
 		public String DatabaseRepairCompletedWithErrors { get { return m_DatabaseRepairCompletedWithErrors; } }
 		public String MsgMustRunDbRepairWithSetupPrivilege { get { return m_MsgMustRunDbRepairWithSetupPrivilege; } }
+		public String APrtrackerClient { get { return m_APrtrackerClient; } }
+		public String AddReport { get { return m_AddReport; } }
+		public String AdvancedConnectionOptions { get { return m_AdvancedConnectionOptions; } }
+		public String AttachmentNotFound { get { return m_AttachmentNotFound; } }
+		public String BackWAmp { get { return m_BackWAmp; } }
+		public String CantRestoreProject { get { return m_CantRestoreProject; } }
+		public String ChannelNumberWAmp { get { return m_ChannelNumberWAmp; } }
+		public String Choices { get { return m_Choices; } }
+		public String ClientServerInfo { get { return m_ClientServerInfo; } }
+		public String ConnectWAmp { get { return m_ConnectWAmp; } }
+		public String CopyWAmp { get { return m_CopyWAmp; } }
+		public String CutWAmp { get { return m_CutWAmp; } }
+		public String DatabaseFolderIsBlank { get { return m_DatabaseFolderIsBlank; } }
+		public String DatabaseLocation { get { return m_DatabaseLocation; } }
+		public String DatabaseLocationInfo { get { return m_DatabaseLocationInfo; } }
+		public String Email { get { return m_Email; } }
+		public String EmailAddressList { get { return m_EmailAddressList; } }
+		public String EmailHost { get { return m_EmailHost; } }
+		public String Import { get { return m_Import; } }
+		public String ImportComplete { get { return m_ImportComplete; } }
+		public String ImportFailed { get { return m_ImportFailed; } }
+		public String IncommingPort { get { return m_IncommingPort; } }
+		public String IncompleteInput { get { return m_IncompleteInput; } }
+		public String MsgAttachmentNotFound { get { return m_MsgAttachmentNotFound; } }
+		public String MsgCantRestoreProject { get { return m_MsgCantRestoreProject; } }
+		public String MsgCheckNumberValue { get { return m_MsgCheckNumberValue; } }
+		public String MsgCheckRestrictedChoiceValue { get { return m_MsgCheckRestrictedChoiceValue; } }
+		public String MsgCheckSectionedNumberValue { get { return m_MsgCheckSectionedNumberValue; } }
+		public String MsgCheckUnrestrictedChoiceValue { get { return m_MsgCheckUnrestrictedChoiceValue; } }
+		public String MsgCustomFieldValueRequired { get { return m_MsgCustomFieldValueRequired; } }
+		public String MsgInvalidChannelNumber { get { return m_MsgInvalidChannelNumber; } }
+		public String MsgInvalidHours { get { return m_MsgInvalidHours; } }
+		public String MsgInvalidPRNumber { get { return m_MsgInvalidPRNumber; } }
+		public String MsgPartialAssign { get { return m_MsgPartialAssign; } }
+		public String MsgUnableToSave { get { return m_MsgUnableToSave; } }
+		public String ObjectURIWAmp { get { return m_ObjectURIWAmp; } }
+		public String PasteWAmp { get { return m_PasteWAmp; } }
+		public String PortNumber { get { return m_PortNumber; } }
+		public String Previous { get { return m_Previous; } }
+		public String Print { get { return m_Print; } }
+		public String ProblemReport { get { return m_ProblemReport; } }
+		public String ProtectedArea { get { return m_ProtectedArea; } }
+		public String PrtrackerDatabaseFolder { get { return m_PrtrackerDatabaseFolder; } }
+		public String PrtrackerUsername { get { return m_PrtrackerUsername; } }
+		public String RemotingProtocolWAmp { get { return m_RemotingProtocolWAmp; } }
+		public String RequiredSSLEnabled { get { return m_RequiredSSLEnabled; } }
+		public String RestoreProject { get { return m_RestoreProject; } }
+		public String SaveAttachmentAsWDot { get { return m_SaveAttachmentAsWDot; } }
+		public String SaveProblemReport { get { return m_SaveProblemReport; } }
+		public String SelectAll { get { return m_SelectAll; } }
+		public String SelectAllProjects { get { return m_SelectAllProjects; } }
+		public String SelectProjectsToImport { get { return m_SelectProjectsToImport; } }
+		public String SetupAdminContactInfo { get { return m_SetupAdminContactInfo; } }
+		public String SetupAdminNotes { get { return m_SetupAdminNotes; } }
+		public String ThePrtrackerServer { get { return m_ThePrtrackerServer; } }
+		public String UsernameInfo { get { return m_UsernameInfo; } }
 	}
 }
