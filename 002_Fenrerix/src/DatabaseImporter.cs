@@ -151,11 +151,11 @@ namespace Fenrerix
 							break;
 
 						case "check_login":
-							// Any value other than "yes" gives Medium.
+							// Any value other than "yes" gives Unrestricted.
 							if(settingValue=="yes")
-								m_ImportedKeyData.UserSecurityMode = UserSecurityMode.High;
+								m_ImportedKeyData.UserSecurityMode = UserSecurityMode.Restricted;
 							else
-								m_ImportedKeyData.UserSecurityMode = UserSecurityMode.Medium;
+								m_ImportedKeyData.UserSecurityMode = UserSecurityMode.Unrestricted;
 							break;
 
 						case "company":
@@ -220,8 +220,8 @@ namespace Fenrerix
 			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailAccount, Program.Key.EmailNofificationSettings.EmailAccount);
 			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailPassword, Program.Key.EmailNofificationSettings.EmailPassword);
 
-			// Security is only ever raised from Medium, never lowered.
-			if(Program.Key.UserSecurityMode == UserSecurityMode.Medium)
+			// Security is only ever raised from Unrestricted, never lowered.
+			if(Program.Key.UserSecurityMode == UserSecurityMode.Unrestricted)
 				Program.Key.UserSecurityMode = m_ImportedKeyData.UserSecurityMode;
 		}
 

@@ -108,7 +108,7 @@ namespace Fenrerix
 
                 #region Guide Server Configuration
 				//Finish the Guided Server Configuration
-				if (Settings.ServerConfigurationState == ServerConfiguration.Incomplete ||
+				if (Settings.ServerConfigurationState == ServerConfiguration.ServerHaventBeenConfigured ||
 					CommandLineSettings.ConfigureServer == true)
 				{
 					SetupHelper.GuideServerConfiguration(true);
@@ -470,7 +470,9 @@ namespace Fenrerix
 		{
 			get
 			{
-				return System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+				string name = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+				// Mono gives a local account's bare name; Windows names it MACHINE\name.
+				return name.Contains("\\") ? name : Environment.MachineName + "\\" + name;
 			}
 		}
 
@@ -1382,9 +1384,9 @@ namespace Fenrerix
 					CacheManager.ReplaceDBFile("prtracker.key");
 					return true;
 				}
-				// In Flexible security mode, a login name that does not match is tolerated.
+				// In Unrestricted security mode, a login name that does not match is tolerated.
 				// Otherwise startup is refused.
-				if (Key.UserSecurityMode == UserSecurityMode.Flexible)
+				if (Key.UserSecurityMode == UserSecurityMode.Unrestricted)
 					return true;
 				else
 				{

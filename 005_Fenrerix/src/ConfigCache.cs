@@ -1,11 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using System.Diagnostics;
-using PrCommon;
 
 using ADODB;
 using System.Security.Principal;
-using PrExceptionManager;
 
 
 namespace Fenrerix

@@ -979,7 +979,7 @@ namespace Fenrerix
 				// does not contain all the pr data from the source database.
 				dataRow = dataTable.NewRow();
 				dataRow["DateTime"] = transaction.DateTime;
-				dataRow["PrNumber"] = transaction.PrNumber;
+				dataRow["PrNumber"] = problemReport.Number;
 				dataRow["Transaction"] = transaction.Action;
 				dataRow["StatusId"] = transaction.EndingStatus;
 				dataRow["Modifier"] = transaction.Modifier;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using prtracker.common;
 using System.IO;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -858,7 +857,7 @@ namespace Fenrerix
                     problemReport.Fields.RemoveAt(i);
                     continue;
                 }
-                if (fieldSetting.Value.Length > destField.Length)
+                if (destField.Length > 0 && fieldSetting.Value.Length > destField.Length)
                 {
                     fieldSetting.DbValue = fieldSetting.Value.Substring(0, destField.Length);
                 }

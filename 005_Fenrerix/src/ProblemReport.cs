@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Fenrerix
+{
+    /// <summary>
+    /// One problem report: the standard fields, the project's own fields, and its history,
+    /// attachments and hyperlinks. It travels between client and server as XML.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("ProblemReport")]
+    public class ProblemReport
+    {
+        public int Number;
+        public int StatusID;
+        public int Priority;
+        public string Title = "";
+        public string Details = "";
+        public string Originator = "";
+        public string Investigator = "";
+        public string Resolver = "";
+        public string Verifier = "";
+        public string AssignedTo = "";
+        public DateTime OrigDate;
+        public DateTime ModDate;
+        public float EstInvHours;
+        public float EstResHours;
+        public float EstVerHours;
+        public float ActInvHours;
+        public float ActResHours;
+        public float ActVerHours;
+        public List<FieldSetting> Fields;
+        public List<Transaction> Transactions;
+        public List<Attachment> Attachments;
+        public List<Hyperlink> Hyperlinks;
+
+        public ProblemReport()
+        {
+            Fields = new List<FieldSetting>();
+            Transactions = new List<Transaction>();
+            Attachments = new List<Attachment>();
+            Hyperlinks = new List<Hyperlink>();
+        }
+
+        public FieldSetting GetFieldSetting(string fieldName)
+        {
+            foreach (FieldSetting fieldSetting in Fields)
+            {
+                if (fieldSetting.Name == fieldName)
+                    return fieldSetting;
+            }
+            return null;
+        }
+
+        // The value as text, "" for a field the report doesn't hold.
+        public string GetFieldValue(string fieldName)
+        {
+            FieldSetting fieldSetting = GetFieldSetting(fieldName);
+            if (fieldSetting == null)
+                return "";
+            return fieldSetting.Value;
+        }
+    }
+
+    /// <summary>
+    /// A link placed in a memo field, kept like an Attachment: its text starts at Start.
+    /// </summary>
+    [Serializable]
+    public class Hyperlink
+    {
+        [XmlIgnore]
+        public bool JustPasted = false;
+
+        public int Start;
+        public string LinkText = "";
+        public string Url = "";
+        public string FieldName;
+
+        public int Length
+        {
+            get { return LinkText.Length; }
+        }
+
+        public int End
+        {
+            get { return Start + LinkText.Length; }
+        }
+
+        public Hyperlink() { }
+    }
+}
