@@ -21,7 +21,7 @@ namespace Fenrerix
 				{
 					case "TextBox":
 						if(Program.Settings.AppFont != null)
-							c.Font = new Font(Program.Settings.AppFont.Name, Program.Settings.AppFont.Size);
+							c.Font = new Font(Program.Settings.AppFont.Name, (float)Program.Settings.AppFont.Size);
 						else
 							c.Font = new Font("MS Sans Serif", 8);
 						break;
@@ -34,7 +34,7 @@ namespace Fenrerix
 
 					case "Fenrerix.MemoControl":
 						if(Program.Settings.ProblemDescriptionFont != null)
-							c.Font = new Font(Program.Settings.ProblemDescriptionFont.Name, Program.Settings.ProblemDescriptionFont.Size);
+							c.Font = new Font(Program.Settings.ProblemDescriptionFont.Name, (float)Program.Settings.ProblemDescriptionFont.Size);
 						else
 							c.Font = new Font("MS Sans Serif", 8);
 						break;
@@ -42,7 +42,7 @@ namespace Fenrerix
 					case "Infragistics.Win.UltraWinGrid.UltraGrid":
 						// Set the font of the problem list grid...
 						if(Program.Settings.ProblemListFont != null)
-							c.Font = new Font(Program.Settings.ProblemListFont.Name, Program.Settings.ProblemListFont.Size);
+							c.Font = new Font(Program.Settings.ProblemListFont.Name, (float)Program.Settings.ProblemListFont.Size);
 						else
 							c.Font = new Font("MS Sans Serif", 8);
 						break;

@@ -98,8 +98,8 @@ namespace Fenrerix
 		private void LayoutFields()
 		{
 			AddField(m_Title, "Title", Program.Text.TitleWAmp, m_Configuration.TitleSettings);
-			AddField(m_Originator, "Originator", Program.Text.Originator, m_Configuration.OriginatorSettings);
-			m_Originator.Visible = m_Configuration.OriginatorSettings.Visible;
+			if (m_Configuration.OriginatorSettings.Visible)
+				AddField(m_Originator, "Originator", Program.Text.Originator, m_Configuration.OriginatorSettings);
 			m_Priority.Choices = m_Configuration.PrioritySettings.Choices;
 			AddField(m_Priority, "Priority", Program.Text.PriorityWAmp, m_Configuration.PrioritySettings);
 			AddField(m_Status, "Status", Program.Text.Status, m_Configuration.StatusSettings);

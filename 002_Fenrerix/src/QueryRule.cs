@@ -127,7 +127,7 @@ namespace Fenrerix
                         return string.Format("([{0}] is null)", field);
                     case "contains":
                         // The user's wildcard syntax is mapped to LIKE: "*" becomes "%", "?"
-                        // becomes a space and "[!" becomes "[^". Quotes are removed rather than
+                        // becomes "_" and "[!" becomes "[^". Quotes are removed rather than
                         // doubled.
                         fieldValue = TranslateWildCardCharacters(fieldValue);
                         fieldValue = fieldValue.Replace("'", "");
@@ -273,7 +273,7 @@ namespace Fenrerix
         private string TranslateWildCardCharacters(string text)
         {
             string translatedText = text.Replace("[!", "[^");
-            translatedText = translatedText.Replace("?", " ");
+            translatedText = translatedText.Replace("?", "_");
             return translatedText.Replace("*", "%");
         }
     }

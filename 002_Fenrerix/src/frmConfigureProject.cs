@@ -1843,7 +1843,7 @@ namespace Fenrerix
 				frmDesigner=new ProblemReportFormDesigner();
 				// The designer edits a clone. The project's field configuration is replaced only
 				// when the designer returns OK, so Cancel discards its changes.
-				frmDesigner.ProblemReportConfiguration=Prtracker.Common.Helper<ProblemReportConfiguration>.Clone(this.ProjectConfiguration.ProblemReportConfiguration);
+				frmDesigner.ProblemReportConfiguration=Helper<ProblemReportConfiguration>.Clone(this.ProjectConfiguration.ProblemReportConfiguration);
 				DialogResult result=frmDesigner.ShowDialog(this);
 				if(result==DialogResult.OK)
 				{

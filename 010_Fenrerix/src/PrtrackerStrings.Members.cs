@@ -589,6 +589,7 @@ namespace Fenrerix
 		public String SelectProjectToOpen { get { return m_SelectProjectToOpen; } }
 		public String SelectToCopy { get { return m_SelectToCopy; } }
 		public String SendZenbetoErrorInformation { get { return m_SendPrtrackerErrorInformation; } }
+		public String SendPrtrackerErrorInformation { get { return m_SendPrtrackerErrorInformation; } }
 		public String SendUserReminderList { get { return m_SendUserReminderList; } }
 		public String SendWAmp { get { return m_SendWAmp; } }
 		public String Server { get { return m_Server; } }
