@@ -17,7 +17,7 @@ using Fenrerix;
 /// This service is not called any differently from any other web service. Just
 /// call LogException to add a new exception and it does the rest.
 /// </summary>
-[WebService(Namespace = "http://issuetracker.example/")]
+[WebService(Namespace = "http://errorreports.example/")]
 [WebServiceBindingAttribute(ConformsTo = WsiProfiles.BasicProfile1_1)]
 public class ExceptionManagementService : System.Web.Services.WebService 
 {    
@@ -142,8 +142,10 @@ public class ExceptionManagementService : System.Web.Services.WebService
             m_PrtrackerInterface =
                 (PrtrackerInterface)Activator.GetObject(typeof(PrtrackerInterface), url);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            ExManager.LogException(ex);
+            throw new WebServiceException("Can't connect to PrtrackerServer", ex);
         }
 
         ExManager.LogMessage("Connected to PrtrackerServer");
