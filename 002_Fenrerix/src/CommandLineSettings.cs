@@ -47,8 +47,9 @@ namespace Fenrerix
                             case "/c":
                                 string folder = cmdString[++i].Replace("\"", "").Trim();
                                 // The cache folder goes straight to CacheManager, which can throw
-                                // InvalidCacheFolder.
+                                // InvalidCacheFolder; Program reads CacheFolder to know one was given.
                                 CacheManager.CacheFolder = folder;
+                                CacheFolder = folder;
                                 break;
 							case "/isclient":
 								IsClient = true;

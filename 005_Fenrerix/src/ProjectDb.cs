@@ -133,7 +133,7 @@ namespace Fenrerix
 			// Store the backup file with a new bakcup file number.
 			// Backup files are numbered from 1-998. If all 998 currently exist, no backup copy will be made.
 
-			string filename = this.m_DbPathname.ToLower().Replace(Folder.ToLower() + ".mdb", "");
+			string filename = this.m_DbPathname.Substring(0, this.m_DbPathname.ToLower().LastIndexOf(Folder.ToLower() + ".mdb"));
 
 			for (int i=1; i<999; i++)
 			{
