@@ -240,7 +240,11 @@ namespace Infragistics.Win.UltraWinGrid
 			CellFormatting += OnCellFormatting;
 			CellValueChanged += OnCellValueChanged;
 			ColumnDisplayIndexChanged += delegate(object sender, DataGridViewColumnEventArgs e) { OnColumnChanged(e.Column, PosChanged.Moved); };
-			ColumnWidthChanged += delegate(object sender, DataGridViewColumnEventArgs e) { OnColumnChanged(e.Column, PosChanged.Sized); };
+			// Only widths the user drags count, not those that fitting the columns changes.
+			ColumnWidthChanged += delegate(object sender, DataGridViewColumnEventArgs e)
+			{
+				if (Control.MouseButtons == MouseButtons.Left) OnColumnChanged(e.Column, PosChanged.Sized);
+			};
 			SelectionChanged += delegate { if (!m_Loading && AfterSelectChange != null) AfterSelectChange(this, EventArgs.Empty); };
 		}
 
@@ -564,17 +568,7 @@ namespace Infragistics.Win.UltraWinGrid
 			AfterColPosChanged(this, new AfterColPosChangedEventArgs(change, column));
 		}
 
-		/// <summary>Enter raises KeyDown on the current row instead of moving to the next row.</summary>
-		protected override bool ProcessDialogKey(Keys keyData)
-		{
-			if (keyData == Keys.Enter)
-			{
-				OnKeyDown(new KeyEventArgs(keyData));
-				return true;
-			}
-			return base.ProcessDialogKey(keyData);
-		}
-
+		/// <summary>Enter reaches KeyDown and stays on the current row instead of moving to the next.</summary>
 		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Enter) return true;

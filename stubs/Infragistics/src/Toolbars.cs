@@ -47,7 +47,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool Enabled { get { return m_Enabled; } set { m_Enabled = value; m_Tool.Changed(); } }
 		public bool Visible { get { return m_Visible; } set { m_Visible = value; m_Tool.Changed(); } }
 		public Shortcut Shortcut { get { return m_Shortcut; } set { m_Shortcut = value; m_Tool.Changed(); } }
-		public string ToolTipText { get; set; }
+		private string m_ToolTipText;
+		public string ToolTipText { get { return m_ToolTipText; } set { m_ToolTipText = value; m_Tool.Changed(); } }
 		public string CustomizerCaption { get; set; }
 		public ToolDisplayStyle DisplayStyle { get; set; }
 		public int MergeOrder { get; set; }
@@ -481,6 +482,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				if (tool == null) continue;
 				SharedProps props = tool.SharedProps;
 				if (!(item is ToolStripControlHost)) item.Text = props.Caption;
+				if (!(item is ToolStripMenuItem)) item.ToolTipText = props.ToolTipText ?? props.Caption.Replace("&", "");
 				item.Enabled = props.Enabled;
 				item.Available = props.Visible;
 				if (item is ToolStripMenuItem)
@@ -549,7 +551,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				}
 				SetImage(item, tool);
 				if (item.Image != null && !(tool is PopupMenuTool)) item.DisplayStyle = ToolStripItemDisplayStyle.Image;
-				item.ToolTipText = tool.SharedProps.ToolTipText ?? tool.SharedProps.Caption.Replace("&", "");
 				item.Tag = instance;
 				items.Add(item);
 			}
@@ -575,6 +576,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (tool is ControlContainerTool || tool is ComboBoxTool) return;
 			ToolStripMenuItem item = new ToolStripMenuItem(tool.SharedProps.Caption);
 			item.Tag = instance;
+			// A shortcut counts only when the item has it as it is added to its menu.
+			if (tool.SharedProps.Shortcut != Shortcut.None) item.ShortcutKeys = (Keys)tool.SharedProps.Shortcut;
 			if (tool is PopupMenuTool)
 			{
 				FillDropDown(item, (PopupMenuTool)tool);
@@ -596,7 +599,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			AddMenuItems(item.DropDownItems, popup.Tools);
 			item.DropDownOpening += delegate
 			{
+				// Disposing the old items also drops their shortcuts.
+				List<ToolStripItem> old = new List<ToolStripItem>();
+				foreach (ToolStripItem oldItem in item.DropDownItems) old.Add(oldItem);
 				item.DropDownItems.Clear();
+				foreach (ToolStripItem oldItem in old) oldItem.Dispose();
 				AddMenuItems(item.DropDownItems, popup.Tools);
 				RefreshItems(item.DropDownItems);
 			};
