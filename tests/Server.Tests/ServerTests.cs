@@ -17,6 +17,7 @@ public class ServerHosts : IDisposable
 {
 	public readonly string DatabaseFolder = Path.Combine(Path.GetTempPath(), "fenrerix-server-db");
 	public readonly string WebServiceUrl = "http://127.0.0.1:8769/prtracker.asmx";
+	public readonly string ExceptionLoggerUrl = "http://127.0.0.1:8769/ExceptionManagementService/ExceptionLogger.asmx";
 	public int Port;
 	readonly string m_Root, m_WebRun = Path.Combine(Path.GetTempPath(), "fenrerix-server-web");
 	readonly string m_SettingsFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/PR-Tracker/Settings.xml";
@@ -61,10 +62,9 @@ public class ServerHosts : IDisposable
 		WebService("stop");
 		m_Server.Kill();
 		m_Server.WaitForExit();
+		File.Delete(m_SettingsFile);
 		if (File.Exists(m_SettingsFile + ".saved"))
 			File.Move(m_SettingsFile + ".saved", m_SettingsFile);
-		else
-			File.Delete(m_SettingsFile);
 		Directory.Delete(DatabaseFolder, true);
 	}
 
@@ -104,9 +104,10 @@ public class ServerTests : IClassFixture<ServerHosts>
 	}
 
 	/// <summary>Creates a project as the client does: uploads its configuration, then has the server create the database.</summary>
-	static void CreateProject(IPrtrackerServer server, string folder)
+	static void CreateProject(IPrtrackerServer server, string folder, params Field[] fields)
 	{
 		ProjectConfiguration configuration = new ProjectConfiguration();
+		configuration.ProblemReportConfiguration.Fields.AddRange(fields);
 		configuration.Name = folder;
 		configuration.Folder = folder;
 		configuration.DatabaseProvider = "Microsoft.Jet.OLEDB.4.0";
@@ -181,5 +182,35 @@ public class ServerTests : IClassFixture<ServerHosts>
 
 		SoapException ex = Assert.Throws<SoapException>(() => server.GetProblemReportXml(7, "WebErrors"));
 		Assert.Contains("ProblemReportDoesntExist", ex.Message);
+	}
+
+	[Fact]
+	public void AnErrorReportPostedToTheExceptionServiceIsFiledOnceAndTheResponseComesBack()
+	{
+		IPrtrackerServer server = m_Hosts.Connect("Network");
+		CreateProject(server, "Exceptions",
+			new Field("Occurance Count", "Occurance Count", FieldType.Number), new Field("Signature Code", "Signature Code", FieldType.Number),
+			new Field("First Version Reported", "First Version Reported", FieldType.SectionedNumber), new Field("Last Version Reported", "Last Version Reported", FieldType.SectionedNumber),
+			new Field("Product", "Product", FieldType.Text), new Field("Stack Trace", "Stack Trace", FieldType.Memo), new Field("Error Data", "Error Data", FieldType.Memo),
+			new Field("Response", "Response", FieldType.Memo), new Field("Collect More Data", "Collect More Data", FieldType.CheckBox), new Field("Publish Response", "Publish Response", FieldType.CheckBox));
+		ExManager.ExceptionLoggerAsmx = m_Hosts.ExceptionLoggerUrl;
+		ExManager.PrtrackerProjectFolder = "Exceptions";
+		ExceptionInfo exInfo = new ExceptionInfo();
+		exInfo.Message = "Object reference not set to an instance of an object.";
+		exInfo.Product = "Fenrerix";
+		exInfo.Version = "6.0.0.0";
+		exInfo.Trace = "at Fenrerix.ProblemListForm.Open()";
+
+		Assert.Equal("", ExManager.PostException(exInfo));
+		ProblemReport report = Helper<ProblemReport>.DeserializeXmlString(server.GetProblemReportXml(1, "Exceptions"));
+		Assert.Equal(exInfo.Message, report.Title);
+		report.GetFieldSetting("Response").DbValue = "Fixed in 6.0.1";
+		report.GetFieldSetting("Publish Response").DbValue = true;
+		server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(report), "Exceptions", "bob", (int)Fenrerix.Action.Modify);
+
+		Assert.Equal("Fixed in 6.0.1", ExManager.PostException(exInfo));
+		Assert.Equal(1, server.GetLastPrNumber("Exceptions"));
+		report = Helper<ProblemReport>.DeserializeXmlString(server.GetProblemReportXml(1, "Exceptions"));
+		Assert.Equal(2.0f, report.GetFieldSetting("Occurance Count").DbValue);
 	}
 }
