@@ -144,6 +144,25 @@ public class DataTests : IDisposable
     }
 
     [Fact]
+    public void NotificationQueueNamesWhoActsNext()
+    {
+        ProjectConfiguration configuration = Helper<ProjectConfiguration>.LoadFromXmlFile(m_DatabaseFolder + "/Demo/ProjectConfiguration.xml");
+        configuration.NotificationEnabled = true;
+        configuration.Assigner = "boss";
+        SaveConfiguration(configuration);
+        Save(NewReport("first"), "Demo", Fenrerix.Action.Originate);
+        ProblemReport report = Read(1, "Demo");
+        report.StatusID = (int)Status.Resolved;
+        report.Verifier = "vera";
+        Save(report, "Demo", Fenrerix.Action.Modify);
+
+        string[] queue = File.ReadAllLines(m_DatabaseFolder + "/Demo/notify.txt");
+        Assert.Equal(2, queue.Length);
+        Assert.EndsWith("#;1;boss;", queue[0]);
+        Assert.EndsWith("#;1;vera;", queue[1]);
+    }
+
+    [Fact]
     public void LockNamesItsOwnerToOthersUntilTheOwnerUnlocks()
     {
         Save(NewReport("first"), "Demo", Fenrerix.Action.Originate);
