@@ -193,7 +193,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public GroupSettings GroupSettings { get { return m_GroupSettings; } }
 		public ItemSettings ItemSettings { get { return m_ItemSettings; } }
 		public AppearancesCollection Appearances { get { return m_Appearances; } }
-		public new Appearance Appearance { get; set; }
+		public Appearance Appearance { get; set; }
 		public ImageList ImageListSmall { get { return SmallImageList; } set { SmallImageList = value; } }
 		/// <summary>All groups' items show at once, so the selected group only names the one whose checked item counts.</summary>
 		public UltraExplorerBarGroup SelectedGroup

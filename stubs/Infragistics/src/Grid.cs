@@ -364,8 +364,11 @@ namespace Infragistics.Win.UltraWinGrid
 				columns.Sort((a, b) => a.Header.StoredPosition.CompareTo(b.Header.StoredPosition));
 				foreach (UltraGridColumn column in columns)
 					if (column.Header.StoredPosition >= 0) column.Header.VisiblePosition = column.Header.StoredPosition;
+				// The rows go in at once: one by one is slow with thousands of rows.
+				List<DataGridViewRow> gridRows = new List<DataGridViewRow>();
 				foreach (DataRow dataRow in table.Rows)
-					if (dataRow.RowState != DataRowState.Deleted) AddRow(dataRow, BaseRows.Count);
+					if (dataRow.RowState != DataRowState.Deleted) gridRows.Add(NewRow(dataRow));
+				BaseRows.AddRange(gridRows.ToArray());
 				ColumnHeadersVisible = band.ColHeadersVisible;
 				ApplyOverride();
 				FitColumns();
@@ -381,13 +384,19 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		private void AddRow(DataRow dataRow, int index)
+		/// <summary>A DataGridView row holding the table row's values (the grid's columns are the table's, in order).</summary>
+		private DataGridViewRow NewRow(DataRow dataRow)
 		{
 			DataGridViewRow gridRow = new DataGridViewRow();
 			gridRow.CreateCells(this);
 			gridRow.Tag = dataRow;
-			BaseRows.Insert(Math.Min(index, BaseRows.Count), gridRow);
-			LoadValues(BaseRows[Math.Min(index, BaseRows.Count - 1)]);
+			for (int i = 0; i < Columns.Count; i++) gridRow.Cells[i].Value = dataRow[i];
+			return gridRow;
+		}
+
+		private void AddRow(DataRow dataRow, int index)
+		{
+			BaseRows.Insert(Math.Min(index, BaseRows.Count), NewRow(dataRow));
 		}
 
 		internal void LoadValues(DataGridViewRow gridRow)

@@ -155,7 +155,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			m_Strip.TabStop = false;
 			m_Strip.SelectedIndexChanged += delegate
 			{
-				if (!m_Laying && m_Strip.SelectedIndex >= 0) Activate(Visible()[m_Strip.SelectedIndex]);
+				if (!m_Laying && m_Strip.SelectedIndex >= 0) Activate(ShownTabs()[m_Strip.SelectedIndex]);
 			};
 			Controls.Add(m_Strip);
 		}
@@ -192,7 +192,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 		}
 
-		private List<UltraTab> Visible()
+		private List<UltraTab> ShownTabs()
 		{
 			List<UltraTab> tabs = new List<UltraTab>();
 			foreach (UltraTab tab in Order) if (tab.Visible) tabs.Add(tab);
@@ -218,7 +218,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			if (m_ActiveTab == tab)
 			{
 				m_ActiveTab = null;
-				List<UltraTab> tabs = Visible();
+				List<UltraTab> tabs = ShownTabs();
 				if (tabs.Count > 0) Activate(tabs[0]);
 			}
 			LayTabs();
@@ -260,7 +260,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			m_Laying = true;
 			try
 			{
-				List<UltraTab> tabs = Visible();
+				List<UltraTab> tabs = ShownTabs();
 				while (m_Strip.TabPages.Count > tabs.Count) m_Strip.TabPages.RemoveAt(m_Strip.TabPages.Count - 1);
 				while (m_Strip.TabPages.Count < tabs.Count) m_Strip.TabPages.Add(new TabPage());
 				for (int i = 0; i < tabs.Count; i++) m_Strip.TabPages[i].Text = tabs[i].Text;
