@@ -1,5 +1,11 @@
+extern alias jet;
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using OleDbConnection = jet::System.Data.OleDb.OleDbConnection;
+using OleDbDataAdapter = jet::System.Data.OleDb.OleDbDataAdapter;
 using System.Linq;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Export.Html;
@@ -10,7 +16,8 @@ using DataDynamics.ActiveReports.Export.Xls;
 
 namespace Fenrerix
 {
-    public class ReportDatabase
+    // The report's named item "database": the report engine reads the report's rows from it.
+    public class ReportDatabase : IListSource
     {
         string m_ConnectionString;
         string m_SQLString;
@@ -29,6 +36,19 @@ namespace Fenrerix
         public string SQLString()
         {
             return m_SQLString;
+        }
+
+        public bool ContainsListCollection
+        {
+            get { return false; }
+        }
+
+        public IList GetList()
+        {
+            DataTable rows = new DataTable();
+            using (OleDbConnection connection = new OleDbConnection(m_ConnectionString))
+                new OleDbDataAdapter(m_SQLString, connection).Fill(rows);
+            return ((IListSource)rows).GetList();
         }
     }
 
@@ -130,7 +150,7 @@ namespace Fenrerix
         private string m_HTMLReportName;
         private string m_ProjectName;
         private string m_QueryName;
-        private string m_ModifierName;
+        private string m_ModifierName = "";
         private int m_PRNumber;
         private string m_StartDate;
         private string m_EndDate;

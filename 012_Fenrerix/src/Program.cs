@@ -5,14 +5,13 @@ using System.IO;
 using System.Xml.Serialization;
 using DataDynamics.ActiveReports;
 using System.Security.Principal;
-using Fenrerix.Reporting;
 
 namespace Fenrerix
 {
     static class Program
     {
         public static Key Key;
-        public static ZenbetoStrings Text;
+        public static PrtrackerStrings Text;
         public static QuerySettings QuerySettings;
         public static ViewSettings ViewSettings;
 
@@ -22,26 +21,26 @@ namespace Fenrerix
         private static string DatabaseFolder;
 
         /// <summary>
-        /// Gets the common applications folder that is assigned to ZenbeTo
+        /// Gets the common applications folder that is assigned to PR-Tracker
         /// </summary>
         /// <value>The common applications folder.</value>
         public static string CommonAppDataFolder
         {
             get
             {
-                return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\ZenbeTo";
+                return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker";
             }
         }
 
         /// <summary>
-        /// Gets the user application data folder that is assigned to ZenbeTo
+        /// Gets the user application data folder that is assigned to PR-Tracker
         /// </summary>
         /// <value>The user application folder.</value>
         public static string UserAppDataFolder
         {
             get
             {
-                return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ZenbeTo";
+                return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\PR-Tracker";
             }
         }
 
@@ -52,7 +51,7 @@ namespace Fenrerix
         static void Main()
         {
             // Init resource strings.
-            Text = new ZenbetoStrings();
+            Text = new PrtrackerStrings();
 
             // Set ExManager properties.
             ExManager.ErrorDialogMessage = Text.MsgUnexpectedError;
@@ -64,9 +63,9 @@ namespace Fenrerix
             // export reach the logging service and the log file.
             ExManager.AddConfigurationValue("WindowsVersion", ExManager.GetWindowsVersion());
             ExManager.ExceptionLoggerAsmx = "http://www.errorreports.example/ExceptionManagementService/ExceptionLogger.asmx";
-            ExManager.ZenbetoProjectFolder = "ZenbeTo Exceptions";
+            ExManager.PrtrackerProjectFolder = "PR-Tracker Exceptions";
             ExManager.AddConfigurationValue("Component", "Zenbeto.HtmlGenerator.exe");
-            ExManager.LogFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\ZenbeTo\HtmlGenerator.log";
+            ExManager.LogFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PR-Tracker\HtmlGenerator.log";
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -146,7 +145,7 @@ namespace Fenrerix
 
             // The key must be loaded before the three Get calls, because they find the project
             // folder through Key.ProjectList.
-            Program.Key = Key.Load(Program.DatabaseFolder + @"\zenbeto.key");
+            Program.Key = Key.Load(Program.DatabaseFolder + @"\prtracker.key");
             Program.CurrentReportSettings.WhereClause = Program.GetWhereClause();
             Program.CurrentReportSettings.SelectFields = Program.GetSelectString();
             Program.CurrentReportSettings.OrderBy = Program.GetOrderByString();
@@ -257,13 +256,13 @@ namespace Fenrerix
         {
             string orderByClause = string.Empty;
             Query query = Program.QuerySettings.GetQuery(Program.CurrentReportSettings.QueryName);
-            // Only the view's sort field is used. The result is empty when the query has no view
-            // or the view no longer exists.
+            // The view's sort field and direction are used. The result is empty when the query
+            // has no view or the view no longer exists.
             if (query.View != null)
             {
                 View view = Program.ViewSettings.GetView(query.View);
                 if (view != null)
-                    return "[Problem Reports].[" + view.SortField + "]";
+                    return "[Problem Reports].[" + view.SortField + "]" + (view.SortDirection == SortDirection.Descending ? " DESC" : "");
                 else
                     return "";
 
@@ -286,6 +285,7 @@ namespace Fenrerix
 
             // The license is applied after the report is loaded, just before export.
             report.SetLicense(reports.ReportLicense);
+            report.Run();
 
             reports.ExportReport(report, GetExportType(Program.CurrentReportSettings.HTMLReportName), Program.CurrentReportSettings.HTMLReportName);
         }
@@ -298,7 +298,7 @@ namespace Fenrerix
             switch (extension)
             {
                 case "xls":
-                    return ExportType.Excel;
+                    return ExportType.Xls;
                 case "txt":
                     return ExportType.Text;
                 case "rtf":
