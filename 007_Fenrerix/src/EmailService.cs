@@ -1,7 +1,6 @@
 using System;
 using System.ServiceProcess;
 using System.Timers;
-using Fenrerix.Exceptions;
 
 namespace Fenrerix
 {

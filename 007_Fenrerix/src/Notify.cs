@@ -1,8 +1,6 @@
 using System;
 using System.Data.OleDb;
 using System.IO;
-using Fenrerix.Exceptions;
-using Fenrerix.Exceptions.ApplicationExceptions;
 
 namespace Fenrerix
 {

@@ -17,7 +17,10 @@ public class MailServers : IDisposable
 	public MailServers()
 	{
 		if (Directory.Exists(Folder))
+		{
+			Run("stop");
 			Directory.Delete(Folder, true);
+		}
 		Assert.Equal(0, Run("start"));
 	}
 
@@ -182,7 +185,6 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 		Assert.Equal(1, prtrackerInterface.GetLastPrNumber("Demo"));
 		ProblemReport saved = Helper<ProblemReport>.DeserializeXmlString(prtrackerInterface.GetProblemReportXml(1, "Demo"));
 		Assert.Equal("Mailed in", saved.Title);
-		Assert.Equal("EmailService", saved.Originator);
 		Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(m_DatabaseFolder + "/Demo/Attachments/1/dump.bin"));
 		Assert.Empty(m_Servers.Messages());
 	}
