@@ -115,7 +115,8 @@ namespace Fenrerix
             {
             try
                 {
-                string msg = MakeErrorMessage(ex);
+                // The exception is followed by the events that led to it.
+                string msg = MakeErrorMessage(ex) + "\r\n" + ListEvents();
                 // The "u" format gives "yyyy-MM-dd HH:mm:ssZ", and taking 19 characters drops the
                 // trailing Z. DateTime.Now is local time, and "u" does not convert it.
                 StreamWriter writer = new StreamWriter(LogFilePath, true);
@@ -136,10 +137,10 @@ namespace Fenrerix
             {
             try
                 {
-                // The message is always treated as a format string, even with no args. A literal
-                // brace must be doubled, or Format throws and the catch drops the entry.
-                // LogConfiguration passes configuration text through here too.
-                msg = string.Format(msg, args);
+                // The message is a format string only when args are given, so a message with a
+                // brace (configuration text from LogConfiguration too) is logged as it stands.
+                if (args.Length > 0)
+                    msg = string.Format(msg, args);
                 StreamWriter writer = new StreamWriter(LogFilePath, true);
                 // append the current date
                 writer.WriteLine("[" + DateTime.Now.ToString("u").Substring(0, 19) + "]  " + msg);

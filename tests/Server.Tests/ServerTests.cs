@@ -17,7 +17,6 @@ public class ServerHosts : IDisposable
 {
 	public readonly string DatabaseFolder = Path.Combine(Path.GetTempPath(), "fenrerix-server-db");
 	public readonly string WebServiceUrl = "http://127.0.0.1:8769/prtracker.asmx";
-	public readonly string ExceptionLoggerUrl = "http://127.0.0.1:8769/ExceptionManagementService/ExceptionLogger.asmx";
 	public int Port;
 	readonly string m_Root, m_WebRun = Path.Combine(Path.GetTempPath(), "fenrerix-server-web");
 	readonly string m_SettingsFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/PR-Tracker/Settings.xml";
@@ -31,6 +30,11 @@ public class ServerHosts : IDisposable
 		if (Directory.Exists(DatabaseFolder))
 			Directory.Delete(DatabaseFolder, true);
 		Directory.CreateDirectory(DatabaseFolder);
+		// The programs' fixed error-report URLs name these hosts: they point at this machine, where
+		// nginx listens on port 80 too.
+		const string hosts = "127.0.0.1 www.bugdesk.example exceptions.example www.errorlog.example www.errorreports.example";
+		if (!File.ReadAllText("/etc/hosts").Contains(hosts))
+			File.AppendAllText("/etc/hosts", hosts + "\n");
 
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
@@ -188,12 +192,11 @@ public class ServerTests : IClassFixture<ServerHosts>
 	public void AnErrorReportPostedToTheExceptionServiceIsFiledOnceAndTheResponseComesBack()
 	{
 		IPrtrackerServer server = m_Hosts.Connect("Network");
-		CreateProject(server, "Exceptions",
-			new Field("Occurance Count", "Occurance Count", FieldType.Number), new Field("Signature Code", "Signature Code", FieldType.Number),
-			new Field("First Version Reported", "First Version Reported", FieldType.SectionedNumber), new Field("Last Version Reported", "Last Version Reported", FieldType.SectionedNumber),
-			new Field("Product", "Product", FieldType.Text), new Field("Stack Trace", "Stack Trace", FieldType.Memo), new Field("Error Data", "Error Data", FieldType.Memo),
-			new Field("Response", "Response", FieldType.Memo), new Field("Collect More Data", "Collect More Data", FieldType.CheckBox), new Field("Publish Response", "Publish Response", FieldType.CheckBox));
-		ExManager.ExceptionLoggerAsmx = m_Hosts.ExceptionLoggerUrl;
+		// The exceptions project as the client creates it, from the configuration that its setup installs.
+		ProjectConfiguration exceptions = Helper<ProjectConfiguration>.LoadFromXmlFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TEMP", "ExceptionCollectorConfiguration.xml"));
+		CreateProject(server, "Exceptions", exceptions.ProblemReportConfiguration.Fields.ToArray());
+		// The client's own URL, which this machine points at the local web service.
+		ExManager.ExceptionLoggerAsmx = "http://www.bugdesk.example/ExceptionManagementService/ExceptionLogger.asmx";
 		ExManager.PrtrackerProjectFolder = "Exceptions";
 		ExceptionInfo exInfo = new ExceptionInfo();
 		exInfo.Message = "Object reference not set to an instance of an object.";
@@ -212,5 +215,26 @@ public class ServerTests : IClassFixture<ServerHosts>
 		Assert.Equal(1, server.GetLastPrNumber("Exceptions"));
 		report = Helper<ProblemReport>.DeserializeXmlString(server.GetProblemReportXml(1, "Exceptions"));
 		Assert.Equal(2.0f, report.GetFieldSetting("Occurance Count").DbValue);
+	}
+}
+
+public class ExManagerTests
+{
+	[Fact]
+	public void TheLogFileGetsTheExceptionWithItsEventsAndAMessageWithBraces()
+	{
+		string log = Path.Combine(Path.GetTempPath(), "fenrerix-exmanager.log");
+		File.Delete(log);
+		ExManager.LogFilePath = log;
+		ExManager.AddEvent("Open project {0}", "Demo");
+		ExManager.LogMessage("Configuration {RemotingProtocol=TCP}");
+		try { throw new InvalidOperationException("Query failed"); }
+		catch (Exception ex) { ExManager.LogException(ex); }
+
+		string text = File.ReadAllText(log);
+		Assert.Contains("Configuration {RemotingProtocol=TCP}", text);
+		Assert.Contains("Query failed", text);
+		Assert.Contains("Open project Demo", text);
+		File.Delete(log);
 	}
 }
