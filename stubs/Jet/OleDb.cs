@@ -18,7 +18,6 @@ namespace System.Data.OleDb
 	{
 		internal SqliteConnection Inner;
 
-		public OleDbConnection() { }
 		public OleDbConnection(string connectionString) { ConnectionString = connectionString; }
 
 		public override string ConnectionString { get; set; }
@@ -226,7 +225,6 @@ namespace System.Data.OleDb
 
 	public sealed class OleDbDataAdapter : DbDataAdapter
 	{
-		public OleDbDataAdapter() { }
 		public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection) { SelectCommand = new OleDbCommand(selectCommandText, selectConnection); }
 
 		public event EventHandler<RowUpdatingEventArgs> RowUpdating;
@@ -238,8 +236,11 @@ namespace System.Data.OleDb
 	// comparing every original value could miss the row.
 	public sealed class OleDbCommandBuilder : DbCommandBuilder
 	{
-		public OleDbCommandBuilder() { ConflictOption = ConflictOption.OverwriteChanges; }
-		public OleDbCommandBuilder(OleDbDataAdapter adapter) : this() { DataAdapter = adapter; }
+		public OleDbCommandBuilder(OleDbDataAdapter adapter)
+		{
+			ConflictOption = ConflictOption.OverwriteChanges;
+			DataAdapter = adapter;
+		}
 
 		protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
 		protected override string GetParameterName(int parameterOrdinal) => "p" + parameterOrdinal;
