@@ -39,17 +39,20 @@ public class MailServers : IDisposable
 		return process.ExitCode;
 	}
 
-	/// <summary>The messages in the mailbox, read or not.</summary>
-	public string[] Messages()
+	/// <summary>The messages in a user's mailbox, read or not.</summary>
+	public string[] Messages(string user)
 	{
-		return Directory.GetFiles(Folder + "/Maildir/new").Concat(Directory.GetFiles(Folder + "/Maildir/cur"))
+		string maildir = Folder + "/mail/" + user;
+		if (!Directory.Exists(maildir + "/new"))
+			return new string[0];
+		return Directory.GetFiles(maildir + "/new").Concat(Directory.GetFiles(maildir + "/cur"))
 			.Select(File.ReadAllText).ToArray();
 	}
 
 	public void Clear()
 	{
-		foreach (string file in Directory.GetFiles(Folder + "/Maildir/new").Concat(Directory.GetFiles(Folder + "/Maildir/cur")))
-			File.Delete(file);
+		foreach (string maildir in Directory.GetDirectories(Folder + "/mail"))
+			Directory.Delete(maildir, true);
 	}
 }
 
@@ -143,7 +146,7 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 
 		Assert.True(Program.NotifyUsersOfNewAssignments());
 
-		string mail = Assert.Single(m_Servers.Messages());
+		string mail = Assert.Single(m_Servers.Messages("alice"));
 		Assert.Contains("To: alice@example.org", mail);
 		Assert.Contains("Subject: Demo #1: Crash on save", mail);
 		Assert.Contains("Report 1 was assigned to you.", mail);
@@ -161,7 +164,7 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 
 		Program.NotifyUsersOfDailyReminder();
 
-		string mail = Assert.Single(m_Servers.Messages(), m => m.Contains("To: alice@example.org"));
+		string mail = Assert.Single(m_Servers.Messages("alice"));
 		Assert.Contains("There are 2 problem reports waiting for your attention.", mail);
 		Assert.Contains("PROJECT: Demo (2)", mail);
 		Assert.Contains("#1 First", mail);
@@ -186,7 +189,7 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 		ProblemReport saved = Helper<ProblemReport>.DeserializeXmlString(prtrackerInterface.GetProblemReportXml(1, "Demo"));
 		Assert.Equal("Mailed in", saved.Title);
 		Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(m_DatabaseFolder + "/Demo/Attachments/1/dump.bin"));
-		Assert.Empty(m_Servers.Messages());
+		Assert.Empty(m_Servers.Messages("prtracker"));
 	}
 
 	[Fact]
@@ -199,6 +202,6 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 		Assert.Equal(0, new PrtrackerInterface(m_DatabaseFolder).GetLastPrNumber("Demo"));
 		Assert.Contains("There is an error in XML document", File.ReadAllText(m_LogFile));
 		// it stays in the mailbox, not lost
-		Assert.Single(m_Servers.Messages());
+		Assert.Single(m_Servers.Messages("prtracker"));
 	}
 }
