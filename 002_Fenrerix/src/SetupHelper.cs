@@ -188,24 +188,7 @@ namespace Fenrerix
             DialogResult result = frmAnswerQuestion.ShowDialog();
             if (result == DialogResult.Cancel) return;
 
-            // Users reaching the database through a share need both the share and write access to
-            // its folder.
-            if (frmAnswerQuestion.ConnectThroughSharedFolder)
-            {
-               SharePrtrackerDatabaseFolder(Program.Settings.DatabaseFolder);
-               SetFolderPermissions(Program.Settings.DatabaseFolder);
-            }
-
-            // Both the network channel and the web service go through the server service on TCP
-            // port 7699.
-            if (frmAnswerQuestion.ConnectThroughNetworkChannel || frmAnswerQuestion.ConnectThroughWebServce)
-            {
-               ActivatePrtrackerServerService();
-               OpenWindowsFirewallPort(7699);
-            }
-
-            Program.Settings.ServerConfigurationState = ServerConfiguration.ServerIsConfigured;
-            Program.SaveSettings();
+            ConfigureServer(frmAnswerQuestion);
          }
          catch(Exception ex)
          {
@@ -216,6 +199,32 @@ namespace Fenrerix
          {
             if (frmAnswerQuestion != null) frmAnswerQuestion.Dispose();
          }
+      }
+
+      /// <summary>
+      /// Sets up the ways of connecting that were chosen in frmHowToConnect, then saves the server
+      /// as configured.
+      /// </summary>
+      internal static void ConfigureServer(frmHowToConnect frmAnswerQuestion)
+      {
+         // Users reaching the database through a share need both the share and write access to
+         // its folder.
+         if (frmAnswerQuestion.ConnectThroughSharedFolder)
+         {
+            SharePrtrackerDatabaseFolder(Program.Settings.DatabaseFolder);
+            SetFolderPermissions(Program.Settings.DatabaseFolder);
+         }
+
+         // Both the network channel and the web service go through the server service on TCP
+         // port 7699.
+         if (frmAnswerQuestion.ConnectThroughNetworkChannel || frmAnswerQuestion.ConnectThroughWebServce)
+         {
+            ActivatePrtrackerServerService();
+            OpenWindowsFirewallPort(7699);
+         }
+
+         Program.Settings.ServerConfigurationState = ServerConfiguration.ServerIsConfigured;
+         Program.SaveSettings();
       }
       #endregion
 
@@ -453,7 +462,7 @@ namespace Fenrerix
                ExManager.AddEventTag("Exception creating access rule for Built-in Users");
             }
             // Any failure here is reported with a message. It is never rethrown.
-            Directory.SetAccessControl(databaseFolder, dSecurity);
+            WindowsAdministration.FolderRights.SetAccessControl(databaseFolder, dSecurity);
          }
          catch (Exception ex)
          {
@@ -510,7 +519,7 @@ namespace Fenrerix
       #endregion
 
       #region ActivateEmailService
-      private static void ActivateEmailService()
+      internal static void ActivateEmailService()
       {
          ExManager.LogMessage("ActivateEmailService");
          ExManager.AddEventTag("ActivateEmailService");

@@ -8,7 +8,7 @@ namespace Fenrerix {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label lblChooseConnectionOptions;
         private System.Windows.Forms.CheckBox chkSharedFolder;
-        private System.Windows.Forms.CheckBox chkNetworkClient;
+        internal System.Windows.Forms.CheckBox chkNetworkClient;
         private System.Windows.Forms.CheckBox chkWebClient;
         private System.Windows.Forms.Button buttonNext;
         private System.Windows.Forms.Button buttonExit;
