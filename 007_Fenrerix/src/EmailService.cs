@@ -100,6 +100,8 @@ namespace Fenrerix
         private void InitializeComponent()
         {
             this.ServiceName = "PR-Tracker Email Service";
+            // OnPause and OnContinue are only called for a service that says it can pause.
+            this.CanPauseAndContinue = true;
         }
 
 	   
