@@ -364,10 +364,10 @@ namespace Fenrerix
             Infragistics.Win.UltraWinGrid.UltraGridCell c = (Infragistics.Win.UltraWinGrid.UltraGridCell)x;
             Infragistics.Win.UltraWinGrid.UltraGridCell z = (Infragistics.Win.UltraWinGrid.UltraGridCell)y;
             
-            // Null values sort before any status value.
-            if (c.Value == null && z.Value == null) return 0;
-            if (c.Value == null) return -1;
-            if (z.Value == null) return 1;
+            // Empty (DBNull) values sort before any status value.
+            if (c.Value == System.DBNull.Value && z.Value == System.DBNull.Value) return 0;
+            if (c.Value == System.DBNull.Value) return -1;
+            if (z.Value == System.DBNull.Value) return 1;
 
             // The cell values are cast to int, so both must hold boxed ints; the difference gives
             // the sign of the order.

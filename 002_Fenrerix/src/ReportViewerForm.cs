@@ -643,8 +643,9 @@ namespace Fenrerix{
 				m_CurrentReportSettings.ModifierName = this.cbUsers.Text;
             
 			// TransactionID is the combo position, so it depends on the order LoadTransactions
-			// adds items; index 0 is the "all transactions" entry.
-			m_CurrentReportSettings.TransactionID = this.cbTransaction.SelectedIndex;
+			// adds items; index 0 is the "all transactions" entry, also taken when the list was
+			// never loaded.
+			m_CurrentReportSettings.TransactionID = Math.Max(0, this.cbTransaction.SelectedIndex);
 			m_CurrentReportSettings.WhereClause = GetWhereClause();
 			m_CurrentReportSettings.SelectFields = GetSelectString();
 			m_CurrentReportSettings.OrderBy = GetOrderByString();
@@ -726,10 +727,8 @@ namespace Fenrerix{
 				View view = Program.ViewSettings.GetView(query.View);
 				if (view != null)
 				{
-					string sortDirection = view.SortDirection.ToString();
-					// Only the sort field is used; sortDirection is computed but not added to the
-					// result.
-					return "[Problem Reports].[" + view.SortField + "]";
+					string sortDirection = view.SortDirection == SortDirection.Descending ? " DESC" : "";
+					return "[Problem Reports].[" + view.SortField + "]" + sortDirection;
 				}
 				else
 				{
@@ -899,6 +898,9 @@ namespace Fenrerix{
 			LoadQueries();
 			switch (m_CurrentReportSettings.ReportType)
 			{
+				case ReportType.Normal:
+				case ReportType.Work:
+				case ReportType.Custom:
 				case ReportType.ChangeLog:
 				case ReportType.MSWord:
 				case ReportType.SingleProblemReport:
@@ -1103,11 +1105,10 @@ namespace Fenrerix{
 				}
 			}
 			// Items[0] is always the "list all" entry added above, so the saved query is only
-			// applied when it names a specific query; SelectedText replaces the edit text rather
-			// than picking an item by index.
+			// applied when it names a specific query.
 			if (m_CurrentReportSettings.QueryName != this.cbQuery.Items[0].ToString())
 			{
-				this.cbQuery.SelectedText = m_CurrentReportSettings.QueryName;
+				this.cbQuery.SelectedIndex = GetItemIndex(cbQuery, m_CurrentReportSettings.QueryName);
 			}
 		}
 
@@ -1125,8 +1126,8 @@ namespace Fenrerix{
 
 		private void LoadTransactions()
 		{
-			// The order here must match the TransactionID values read in LoadReport; Append is
-			// added before Modify.
+			// The order here must match the TransactionID values read in LoadReport (Action's
+			// numbers: Modify 9, Append 10).
 			cbTransaction.Items.Clear();
 			cbTransaction.Items.Add(Program.Text.ListAllTransactions);
 			cbTransaction.Items.Add(Program.Text.New);
@@ -1137,8 +1138,8 @@ namespace Fenrerix{
 			cbTransaction.Items.Add(Program.Text.Verify);
 			cbTransaction.Items.Add(Program.Text.Postpone);
 			cbTransaction.Items.Add(Program.Text.Close);
-			cbTransaction.Items.Add(Program.Text.Append);			
 			cbTransaction.Items.Add(Program.Text.Modify);
+			cbTransaction.Items.Add(Program.Text.Append);
 			// Pick the first - all transactions.
 			cbTransaction.SelectedIndex = 0;
 		}
@@ -1158,11 +1159,11 @@ namespace Fenrerix{
 			this.buttonRefresh.Text = Program.Text.RefreshReport;
 			
 			// toolbar
-			uMenus.Tools["Export to HTML"].SharedProps.ToolTipText = Program.Text.ExportToHTML;
-			uMenus.Tools["Export to PDF"].SharedProps.ToolTipText = Program.Text.ExportToPDF;
-			uMenus.Tools["Export to RTF"].SharedProps.ToolTipText = Program.Text.ExportToRTF;
-			uMenus.Tools["Export to Text"].SharedProps.ToolTipText = Program.Text.ExportToTXT;
-			uMenus.Tools["Export to Excel"].SharedProps.ToolTipText = Program.Text.ExportToXLS;
+			uMenus.Tools["Export To HTML"].SharedProps.ToolTipText = Program.Text.ExportToHTML;
+			uMenus.Tools["Export To PDF"].SharedProps.ToolTipText = Program.Text.ExportToPDF;
+			uMenus.Tools["Export To RTF"].SharedProps.ToolTipText = Program.Text.ExportToRTF;
+			uMenus.Tools["Export To Text"].SharedProps.ToolTipText = Program.Text.ExportToTXT;
+			uMenus.Tools["Export To Excel"].SharedProps.ToolTipText = Program.Text.ExportToXLS;
 			uMenus.Tools["Refresh Report"].SharedProps.ToolTipText = Program.Text.RefreshReport;
 			saveFileDialog1.Title = Program.Text.Save;
 		}

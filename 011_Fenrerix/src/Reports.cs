@@ -95,6 +95,7 @@ namespace Fenrerix
             {
                 case ReportType.Normal:
                 case ReportType.Work:
+                case ReportType.Custom:
 
                     sql = CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " ";
                     
@@ -154,11 +155,6 @@ namespace Fenrerix
                    
 
                     return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + JetDate(reportSettings.EndDate) + " 23:59:59#").Replace("#StartDate#", "#" + JetDate(reportSettings.StartDate) + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
-                case ReportType.Custom:
-                
-                    
-                    break;
-                
                 case ReportType.TransactionLog:
                 case ReportType.SummaryReport:
 
