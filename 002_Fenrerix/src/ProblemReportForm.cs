@@ -359,8 +359,10 @@ namespace Fenrerix
 
 		public void SetMenuEnabledProperty(string key, bool enabled)
 		{
-			foreach (ToolStripItem item in menuMain.Items.Find(key, true))
-				item.Enabled = enabled;
+			// Each menu is searched itself: Mono's Find does not look into drop-down items.
+			foreach (ToolStripMenuItem menu in menuMain.Items)
+				foreach (ToolStripItem item in menu.DropDownItems.Find(key, false))
+					item.Enabled = enabled;
 		}
 
 		/// <summary>
@@ -503,6 +505,8 @@ namespace Fenrerix
 				SetReadOnly(pair.Key, !edit || !pair.Value.IsEnabled(m_Action));
 			foreach (MemoControl memo in Memos())
 				memo.MarkLinks();
+			// The read-only overlays show the fields below them as they are now.
+			panelFields.Invalidate(true);
 
 			bool inList = !edit && m_ParentProblemListForm != null;
 			menuPrevious.Enabled = inList;

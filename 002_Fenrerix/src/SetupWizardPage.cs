@@ -18,7 +18,7 @@ namespace Fenrerix
 		{
 			lblInfo = AddLabel("", 20, 20);
 			lblInfo.AutoSize = false;
-			lblInfo.Size = new Size(460, 110);
+			lblInfo.Size = new Size(460, 150);
 			AddButton(Program.Text.Next, 310, 280, DialogResult.None, new EventHandler(buttonNext_Click));
 			buttonBack = AddButton(Program.Text.BackWAmp, 225, 280, DialogResult.Retry, null);
 			AddButton(Program.Text.Cancel, 405, 280, DialogResult.Cancel, null);

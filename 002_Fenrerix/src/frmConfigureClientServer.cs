@@ -16,8 +16,8 @@ namespace Fenrerix
 			lblInfo.Text = Program.Text.ClientServerInfo;
 			optServer.Text = Program.Text.ThePrtrackerServer;
 			optClient.Text = Program.Text.APrtrackerClient;
-			optServer.Location = new Point(30, 150);
-			optClient.Location = new Point(30, 180);
+			optServer.Location = new Point(30, 185);
+			optClient.Location = new Point(30, 215);
 			optServer.AutoSize = optClient.AutoSize = true;
 			optServer.Checked = true;
 			Controls.Add(optServer);

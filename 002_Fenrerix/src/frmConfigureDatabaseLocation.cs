@@ -14,9 +14,9 @@ namespace Fenrerix
 		{
 			Text = Program.Text.DatabaseLocation;
 			lblInfo.Text = Program.Text.DatabaseLocationInfo;
-			AddEntry(Program.Text.PrtrackerDatabaseFolder, txtDatabaseFolder, 20, 150, 20, 360);
+			AddEntry(Program.Text.PrtrackerDatabaseFolder, txtDatabaseFolder, 20, 185, 20, 360);
 			txtDatabaseFolder.Text = Program.CommonAppDataFolder + @"\Database";
-			AddButton(Program.Text.BrowseWDot, 390, 167, DialogResult.None, new EventHandler(buttonBrowse_Click));
+			AddButton(Program.Text.BrowseWDot, 390, 202, DialogResult.None, new EventHandler(buttonBrowse_Click));
 		}
 
 		public string DatabaseFolder

@@ -14,7 +14,7 @@ namespace Fenrerix
 		{
 			Text = Program.Text.PrtrackerUsername;
 			lblInfo.Text = Program.Text.UsernameInfo;
-			AddEntry(Program.Text.Username, txtUsername, 20, 150, 20, 360);
+			AddEntry(Program.Text.Username, txtUsername, 20, 185, 20, 360);
 			txtUsername.Text = Environment.UserName;
 		}
 
