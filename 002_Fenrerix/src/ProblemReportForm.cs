@@ -65,7 +65,11 @@ namespace Fenrerix
 		public ProblemListForm ParentProblemListForm
 		{
 			get { return m_ParentProblemListForm; }
-			set { m_ParentProblemListForm = value; }
+			set
+			{
+				m_ParentProblemListForm = value;
+				EnableNavigation();
+			}
 		}
 
 		#region Layout
@@ -508,13 +512,22 @@ namespace Fenrerix
 			// The read-only overlays show the fields below them as they are now.
 			panelFields.Invalidate(true);
 
-			bool inList = !edit && m_ParentProblemListForm != null;
-			menuPrevious.Enabled = inList;
-			menuNext.Enabled = inList;
-			menuGotoProblem.Enabled = inList;
+			EnableNavigation();
 			foreach (string key in new string[] { "Cut", "Copy", "Paste", "Select All", "Insert Hyperlink", "Edit Hyperlink", "Attach Document", "Save Attachment As" })
 				SetMenuEnabledProperty(key, false);
 			SwitchOperationMode();
+		}
+
+		/// <summary>
+		/// Next, Previous and Go To walk the list the report was opened from, and only while
+		/// viewing.
+		/// </summary>
+		private void EnableNavigation()
+		{
+			bool inList = m_Action == 0 && m_ParentProblemListForm != null;
+			menuPrevious.Enabled = inList;
+			menuNext.Enabled = inList;
+			menuGotoProblem.Enabled = inList;
 		}
 
 		private static void SetReadOnly(Control control, bool readOnly)
