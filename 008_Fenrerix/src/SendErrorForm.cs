@@ -217,15 +217,17 @@ namespace Fenrerix
 			// are shown.
 			buttonShowErrorInformation.Enabled = false;
 			this.Height = 430;
-			this.Width = 502;
+			// Widened from the width it has: a fixed width would undo the form's automatic scaling to
+			// a wider font (Mono's) and slide the right-anchored button over Don't Send.
+			this.Width += 40;
 		}
 
 		// hides error information at bottom of the form
 		private void HideErrorInformation()
 		{
-			textErrorInformation.Visible = false;
+			// Shrunk while it is visible: Mono leaves a hidden control out of the anchor layout.
 			this.Height = 150;
-			this.Width = 462;
+			textErrorInformation.Visible = false;
 		}
 
 		private void buttonSend_Click(object sender, EventArgs e)
