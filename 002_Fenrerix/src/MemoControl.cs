@@ -90,10 +90,9 @@ namespace Fenrerix
                                 this.SelectionColor = Program.ReadOnlyForeColor;
                         else
                                 this.SelectionColor = SystemColors.WindowText;
-                        // A whole-text selection that mixes fonts can make SelectionFont null, and
-                        // new Font would then throw; this line relies on the text using one font
-                        // face.
-                        this.SelectionFont = new Font(this.SelectionFont, FontStyle.Regular);
+                        // A whole-text selection that mixes fonts can make SelectionFont null (under
+                        // Mono, mixed styles do too): the control's font stands in then.
+                        this.SelectionFont = new Font(this.SelectionFont ?? this.Font, FontStyle.Regular);
 
                         foreach (Attachment attachment in this.Attachments)
                                 this.MarkAttachment(attachment);
@@ -684,11 +683,11 @@ namespace Fenrerix
                         this.SelectedText = pasteText;  // Select the text to be replaced, then paste
 
                         Debug.Print("HandlePaste: m_SelectionStart={0} SelectionStart={1}", m_SelectionStart, SelectionStart);
-                        foreach (Attachment attachment in m_AttachmentsClipboard)
+                        foreach (Attachment copied in m_AttachmentsClipboard)
                         {
-                                // The objects from the private clipboard are added themselves, not
-                                // cloned. So a second paste adds the same objects again, with
-                                // Start moved once more.
+                                // Each paste adds its own clones, so a second paste leaves the
+                                // first one's links in place.
+                                Attachment attachment = Helper<Attachment>.Clone(copied);
                                 attachment.Start += pasteLocation;
                                 // The KeyUp pass that follows would otherwise shift these links
                                 // again by the pasted length.
@@ -696,8 +695,9 @@ namespace Fenrerix
                                 this.Attachments.Add(attachment);
                                 Debug.Print("HandlePaste: Filename={0}  Start={1}", attachment.FieldName, attachment.Start);
                         }
-                        foreach (Hyperlink hyperlink in m_HyperlinksClipboard)
+                        foreach (Hyperlink copied in m_HyperlinksClipboard)
                         {
+                                Hyperlink hyperlink = Helper<Hyperlink>.Clone(copied);
                                 hyperlink.Start += pasteLocation;
                                 hyperlink.JustPasted = true;  // prevent from UpdateLinkPositions
                                 this.Hyperlinks.Add(hyperlink);

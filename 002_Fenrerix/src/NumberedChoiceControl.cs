@@ -15,6 +15,7 @@ namespace Fenrerix
 
         public NumberedChoiceControl()
         {
+            InitializeComponent();
             DropDownStyle = ComboBoxStyle.DropDownList;
             RestrictedChoice = true;
         }

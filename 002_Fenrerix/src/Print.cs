@@ -176,20 +176,17 @@ namespace Fenrerix
             tw.WriteLine("<td align=\"left\" width=\"273\">");
             tw.WriteLine(HtmlEncode(pr.Originator));
             tw.WriteLine("</td></tr></table></td><td width=\"162\"><b>Priority:</b>");
-            // Priority is 1-based, so priority 3 takes Choices[2]. A priority of zero or above the
-            // choice count throws here.
-            tw.WriteLine(HtmlEncode(pr.Priority + " " + prc.PrioritySettings.Choices[pr.Priority - 1]));
+            // Priority is 1-based, so priority 3 takes Choices[2]; 0 (none chosen) prints nothing.
+            if (pr.Priority > 0)
+                tw.WriteLine(HtmlEncode(pr.Priority + " " + prc.PrioritySettings.Choices[pr.Priority - 1]));
             tw.WriteLine("</td> <td width=\"220\"><b>Status:</b>");
             // Status 1 to 8 map to localized names. Any other ID prints an empty cell.
             tw.WriteLine(GetStatusString(pr.StatusID));
             tw.WriteLine("</td></tr>");
             tw.WriteLine("<tr>  <td width=\"755\" align=\"left\" valign=\"top\" height=\"1\" colspan=\"3\"><table border=\"0\" width=\"600\"> <tr> <td align=\"right\" width=\"100\"></td><td align=\"center\" width=\"368\">");
-            // With hours hidden, the header cells stay empty and the hour cells below are left
-            // out.
-            if (prc.HoursSettings.Visible == true)
-            {
-                tw.WriteLine("<b>Assigned To</b>");
-            }
+            // With hours hidden, the hours header cells stay empty and the hour cells below are
+            // left out.
+            tw.WriteLine("<b>Assigned To</b>");
             tw.WriteLine("</td><td align=\"center\" width=\"162\">");
             if (prc.HoursSettings.Visible == true)
             {

@@ -107,10 +107,13 @@ namespace Fenrerix
 			this.menuEdit.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuCut, this.menuCopy, this.menuPaste, this.menuSelectAll, this.menuInsertHyperlink, this.menuEditHyperlink });
 			this.menuEdit.Name = "Edit";
 			this.menuCut.Name = "Cut";
+			this.menuCut.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X;
 			this.menuCut.Click += new System.EventHandler(this.menuCut_Click);
 			this.menuCopy.Name = "Copy";
+			this.menuCopy.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C;
 			this.menuCopy.Click += new System.EventHandler(this.menuCopy_Click);
 			this.menuPaste.Name = "Paste";
+			this.menuPaste.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V;
 			this.menuPaste.Click += new System.EventHandler(this.menuPaste_Click);
 			this.menuSelectAll.Name = "Select All";
 			this.menuSelectAll.Click += new System.EventHandler(this.menuSelectAll_Click);

@@ -35,11 +35,11 @@ namespace Fenrerix
 
         public bool IsValidSubchoice()
         {
-            // A parent choice with no matching group accepts any text; only the first group whose
-            // parent choice matches is checked.
+            // A parent choice with no matching group, or with no subchoices, accepts any text; only
+            // the first group whose parent choice matches is checked.
             foreach (SubchoiceGroup sg in m_SubchoiceItems.SubchoiceGroups)
             {
-                if (sg.ParentChoice == m_ParentChoiceControl.Text)
+                if (sg.ParentChoice == m_ParentChoiceControl.Text && sg.Subchoices != null)
                 {
                     foreach (string s in sg.Subchoices)
                         if (Text == s)
@@ -72,7 +72,7 @@ namespace Fenrerix
             Items.Clear();
             foreach (SubchoiceGroup sg in m_SubchoiceItems.SubchoiceGroups)
             {
-                if (sg.ParentChoice == m_ParentChoiceControl.Text)
+                if (sg.ParentChoice == m_ParentChoiceControl.Text && sg.Subchoices != null)
                 {
                     foreach (string s in sg.Subchoices)
                         Items.Add(s);

@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Fenrerix
+{
+	/// <summary>
+	/// The problem report form through the client's own code, as a file-server client: the server
+	/// object runs in-process on a database folder holding the project "Demo". No dialogs.
+	/// </summary>
+	public class ProblemReportTests : IDisposable
+	{
+		readonly string m_DatabaseFolder = Path.Combine(Path.GetTempPath(), "prform-" + Guid.NewGuid().ToString("N"));
+		readonly ProjectConfiguration m_Configuration = new ProjectConfiguration();
+
+		public ProblemReportTests()
+		{
+			Program.Text = new PrtrackerStrings();
+			Program.DatabaseFolder = m_DatabaseFolder;
+			Program.Server = new PrtrackerInterface(m_DatabaseFolder);
+			Program.OperationMode = OperationMode.Online;
+			User user = new User();
+			user.Username = Program.Settings.User = "alice";
+			user.IsActive = true;
+			user.Privileges = new UserPrivileges();
+			user.Privileges.OriginatePrivilege = user.Privileges.AssignPrivilege = true;
+			Program.User = user;
+			Program.Key = new Key();
+			Program.Key.UserList.Add(user);
+
+			m_Configuration.Name = m_Configuration.Folder = "Demo";
+			m_Configuration.TemplateNew = "Found by $U:";
+			m_Configuration.ProblemReportConfiguration.PrioritySettings.Choices.AddRange(new string[] { "High", "Low" });
+			Field product = new Field("Product", "Product", FieldType.Text);
+			product.Length = 20;
+			product.DefaultValue = "Tracker";
+			m_Configuration.ProblemReportConfiguration.Fields.Add(product);
+			m_Configuration.ProblemReportConfiguration.Fields.Add(new Field("Notes", "Notes", FieldType.Memo));
+			Directory.CreateDirectory(Path.Combine(m_DatabaseFolder, "Demo"));
+			Helper<ProjectConfiguration>.SaveToXmlFile(m_Configuration, Path.Combine(m_DatabaseFolder, "Demo", "ProjectConfiguration.xml"));
+			Program.Server.CreateDB("Demo");
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(m_DatabaseFolder, true);
+		}
+
+		static Control Find(Form form, string name)
+		{
+			return form.Controls.Find(name, true).Single();
+		}
+
+		[Fact]
+		public void AnOriginatedReportIsSavedAsNewWithItsFieldsAndTransaction()
+		{
+			ProblemReportForm form = new ProblemReportForm(m_Configuration);
+			form.OriginateProblemReport();
+			Assert.Equal("Tracker", Find(form, "Product").Text);
+			Assert.StartsWith("Found by alice:", Find(form, "Details").Text);
+			Find(form, "Title").Text = "Disk full";
+			Find(form, "Notes").Text = "seen twice";
+			Assert.True(form.SaveProblemReport());
+			form.Close();
+
+			ProblemReport read = Program.GetProblemReport(1, "Demo");
+			Assert.Equal("Disk full", read.Title);
+			Assert.Equal((int)Status.New, read.StatusID);
+			Assert.Equal("alice", read.Originator);
+			Assert.Equal("Tracker", read.GetFieldValue("Product"));
+			Assert.Equal("seen twice", read.GetFieldValue("Notes"));
+			Assert.StartsWith("Found by alice:", read.Details);
+			Transaction transaction = Assert.Single(read.Transactions);
+			Assert.Equal(1, transaction.PrNumber);
+			Assert.Equal((int)Action.Originate, transaction.Action);
+		}
+
+		/// <summary>
+		/// Hands the control one window message of a key, as the window system would.
+		/// </summary>
+		static void Key(Control control, int message, Keys key)
+		{
+			typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)(int)key, IntPtr.Zero) });
+		}
+
+		static void Menu(Form form, string key)
+		{
+			form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Find(key, false)).Single().PerformClick();
+		}
+
+		/// <summary>
+		/// Each attachment and hyperlink of the memo stands over its own name, at a place of its own.
+		/// </summary>
+		static void AssertLinksInPlace(MemoControl memo, int count)
+		{
+			Assert.Equal(count, memo.Attachments.Select(a => a.Start).Distinct().Count());
+			Assert.Equal(count, memo.Hyperlinks.Select(h => h.Start).Distinct().Count());
+			foreach (Attachment attachment in memo.Attachments)
+				Assert.Equal("log.txt", memo.Text.Substring(attachment.Start, attachment.Length));
+			foreach (Hyperlink hyperlink in memo.Hyperlinks)
+				Assert.Equal("wiki", memo.Text.Substring(hyperlink.Start, hyperlink.Length));
+		}
+
+		/// <summary>
+		/// Types into the control as the window system would: a key down, the character, a key up.
+		/// </summary>
+		static void Type(string text, Control control)
+		{
+			foreach (char c in text)
+			{
+				Key(control, 0x100, (Keys)char.ToUpper(c));
+				Key(control, 0x102, (Keys)c);
+				Key(control, 0x101, (Keys)char.ToUpper(c));
+			}
+		}
+
+		[Fact]
+		public void LinksKeepTheirPlacesWhenTextIsTypedOrPastedBeforeThem()
+		{
+			ProblemReport report = new ProblemReport();
+			report.Title = "Disk full";
+			report.Originator = "alice";
+			report.StatusID = (int)Status.New;
+			report.Details = "Log: log.txt see wiki ";
+			Attachment attachment = new Attachment();
+			attachment.Filename = "log.txt";
+			attachment.FieldName = "Details";
+			attachment.Start = 5;
+			report.Attachments.Add(attachment);
+			Hyperlink hyperlink = new Hyperlink();
+			hyperlink.LinkText = "wiki";
+			hyperlink.Url = "http://127.0.0.1/wiki";
+			hyperlink.FieldName = "Details";
+			hyperlink.Start = 17;
+			report.Hyperlinks.Add(hyperlink);
+
+			ProblemReportForm form = new ProblemReportForm(m_Configuration);
+			form.Show();
+			form.EditProblemReport(report, Action.Modify);
+			MemoControl memo = (MemoControl)Find(form, "Details");
+			memo.Focus();
+			memo.SelectionStart = 0;
+			Type("abc ", memo);
+			AssertLinksInPlace(memo, 1);
+			Assert.Equal(9, memo.Attachments[0].Start);
+			Assert.Equal(21, memo.Hyperlinks[0].Start);
+
+			// Copy "log.txt see wiki", then paste it twice before the links, as Ctrl+V does: the menu's
+			// shortcut between the key down of Ctrl and the key up of V.
+			memo.Select(9, 16);
+			Menu(form, "Copy");
+			// The caret is moved by a key (its key up enables Paste, now that the clipboard has text).
+			memo.Select(5, 0);
+			Key(memo, 0x100, Keys.Left);
+			Key(memo, 0x101, Keys.Left);
+			for (int i = 0; i < 2; i++)
+			{
+				Key(memo, 0x100, Keys.ControlKey);
+				Menu(form, "Paste");
+				Key(memo, 0x101, Keys.V);
+			}
+			AssertLinksInPlace(memo, 3);
+			form.Close();
+		}
+	}
+}
