@@ -18,6 +18,7 @@ public class HtmlGeneratorTests : IDisposable
     public HtmlGeneratorTests()
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_Folder + "/user");
+        Directory.CreateDirectory(m_Folder + "/user/PR-Tracker");
         string databaseFolder = m_Folder + "/db";
         Directory.CreateDirectory(databaseFolder + "/Example");
         ProjectConfiguration configuration = new ProjectConfiguration();
@@ -33,6 +34,7 @@ public class HtmlGeneratorTests : IDisposable
             problemReport.Number = number;
             problemReport.Title = "Report " + number + (number == 2 ? " <b>" : "");
             problemReport.Originator = "tester";
+            problemReport.StatusID = (int)Status.New;
             server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(problemReport), "Example", "tester", (int)Fenrerix.Action.Originate);
         }
         Key key = new Key();
@@ -136,6 +138,7 @@ public class HtmlGeneratorTests : IDisposable
     public void SilentModeGeneratesFromAPrhWithoutAWindow()
     {
         string prhPathname = m_Folder + "/silent.prh";
+        m_Prh.ViewName = Program.Text.DefaultViewInHtml;
         Helper<PrhSettings>.SaveToXmlFile(m_Prh, prhPathname);
         // The program reads its settings from CommonApplicationData (/usr/share under Mono).
         string settingsFileName = "/usr/share/PR-Tracker/Settings.xml";
@@ -146,7 +149,7 @@ public class HtmlGeneratorTests : IDisposable
         Helper<Settings>.SaveToXmlFile(settings, settingsFileName);
         try
         {
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + typeof(HTMLGeneratorForm).Assembly.Location + "\" \"" + prhPathname + "\" /s");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Prtracker.HtmlGenerator.exe") + "\" \"" + prhPathname + "\" /s");
             start.UseShellExecute = false;
             Process process = Process.Start(start);
             bool exited = process.WaitForExit(120000);

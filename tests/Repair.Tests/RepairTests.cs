@@ -29,6 +29,7 @@ public class RepairTests : IDisposable
             problemReport.Number = number;
             problemReport.Title = "Report " + number;
             problemReport.Originator = "tester";
+            problemReport.StatusID = (int)Status.New;
             server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(problemReport), "Example", "tester", (int)Fenrerix.Action.Originate);
         }
         Program.Text = new PrtrackerStrings();
