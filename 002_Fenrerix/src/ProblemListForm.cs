@@ -1620,7 +1620,7 @@ namespace Fenrerix
       System.Diagnostics.Process process = new System.Diagnostics.Process();
       // The helper executables are expected next to this program's executable. Start throws if the
       // file is missing, and the ToolClick catch then displays the error.
-      process.StartInfo.FileName = Application.StartupPath + "\\Prtracker.HtmlGenerator.exe";
+      process.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "Prtracker.HtmlGenerator.exe");
       process.StartInfo.Arguments = "";
       process.Start();
     }
@@ -1630,7 +1630,7 @@ namespace Fenrerix
     private void LanchDatabaseRepairUtility()
     {
       System.Diagnostics.Process process = new System.Diagnostics.Process();
-      process.StartInfo.FileName = Application.StartupPath + "\\Prtracker.DbRepairUtility.exe";
+      process.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "Prtracker.DbRepairUtility.exe");
       process.StartInfo.Arguments = "";
       process.Start();
     }
