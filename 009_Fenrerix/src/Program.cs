@@ -42,7 +42,7 @@ namespace Fenrerix
                 ExManager.SendButtonText = Text.SendWAmp;
                 ExManager.DontSendButtonText = Text.DontSendWAmd;
                 ExManager.ShowErrorInformationButtonText = Text.ShowErrorInformationWAmp;
-                ExManager.ErrorDialogCaption = Text.SendZenbetoErrorInformation;
+                ExManager.ErrorDialogCaption = Text.SendPrtrackerErrorInformation;
                 ExManager.AddConfigurationValue("WindowsVersion", ExManager.GetWindowsVersion());
                 
                 ExManager.ExceptionLoggerAsmx = "http://www.errorlog.example/ExceptionManagementService/ExceptionLogger.asmx";

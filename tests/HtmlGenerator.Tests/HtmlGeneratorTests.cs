@@ -20,23 +20,7 @@ public class HtmlGeneratorTests : IDisposable
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_Folder + "/user");
         Directory.CreateDirectory(m_Folder + "/user/PR-Tracker");
         string databaseFolder = m_Folder + "/db";
-        Directory.CreateDirectory(databaseFolder + "/Example");
-        ProjectConfiguration configuration = new ProjectConfiguration();
-        configuration.Name = "Example";
-        configuration.Folder = "Example";
-        configuration.DatabaseProvider = "Microsoft.Jet.OLEDB.4.0";
-        Helper<ProjectConfiguration>.SaveToXmlFile(configuration, databaseFolder + "/Example/ProjectConfiguration.xml");
-        PrtrackerInterface server = new PrtrackerInterface(databaseFolder);
-        server.CreateDB("Example");
-        for (int number = 1; number <= 3; number++)
-        {
-            ProblemReport problemReport = new ProblemReport();
-            problemReport.Number = number;
-            problemReport.Title = "Report " + number + (number == 2 ? " <b>" : "");
-            problemReport.Originator = "tester";
-            problemReport.StatusID = (int)Status.New;
-            server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(problemReport), "Example", "tester", (int)Fenrerix.Action.Originate);
-        }
+        ExampleProject.Create(databaseFolder, "Report 1", "Report 2 <b>", "Report 3");
         Key key = new Key();
         ProjectItem project = new ProjectItem();
         project.Name = "Example";

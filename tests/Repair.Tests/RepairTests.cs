@@ -4,34 +4,18 @@ using Fenrerix;
 using Xunit;
 
 /// <summary>
-/// Each test gets a database folder with the project "Example" and three problem reports saved
-/// through PrtrackerInterface, as the server saves them (database row and .xml copy).
+/// Each test gets a database folder with the project "Example" and three problem reports.
 /// </summary>
 public class RepairTests : IDisposable
 {
     public readonly string DatabaseFolder = Path.Combine(Path.GetTempPath(), "repair-" + Guid.NewGuid().ToString("N"));
     public string ProjectDir { get { return DatabaseFolder + "/Example"; } }
     public string DbPathname { get { return ProjectDir + "/Example.mdb"; } }
-    public ProjectConfiguration Configuration = new ProjectConfiguration();
+    public ProjectConfiguration Configuration;
 
     public RepairTests()
     {
-        Directory.CreateDirectory(ProjectDir);
-        Configuration.Name = "Example";
-        Configuration.Folder = "Example";
-        Configuration.DatabaseProvider = "Microsoft.Jet.OLEDB.4.0";
-        Helper<ProjectConfiguration>.SaveToXmlFile(Configuration, ProjectDir + "/ProjectConfiguration.xml");
-        PrtrackerInterface server = new PrtrackerInterface(DatabaseFolder);
-        server.CreateDB("Example");
-        for (int number = 1; number <= 3; number++)
-        {
-            ProblemReport problemReport = new ProblemReport();
-            problemReport.Number = number;
-            problemReport.Title = "Report " + number;
-            problemReport.Originator = "tester";
-            problemReport.StatusID = (int)Status.New;
-            server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(problemReport), "Example", "tester", (int)Fenrerix.Action.Originate);
-        }
+        Configuration = ExampleProject.Create(DatabaseFolder, "Report 1", "Report 2", "Report 3");
         Program.Text = new PrtrackerStrings();
         Program.Settings = new Settings();
         Program.Settings.DatabaseFolder = DatabaseFolder;
