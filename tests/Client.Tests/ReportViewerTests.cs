@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DataDynamics.ActiveReports.Document;
 using Xunit;
 
 // The client's tests share Program's static settings: they run one at a time.
@@ -42,7 +41,9 @@ namespace Fenrerix
 			{
 				User user = new User();
 				user.Username = name;
+				user.Privileges = new UserPrivileges();
 				Program.Key.UserList.Add(user);
+				Program.User = user;
 			}
 			m_Configuration.Name = m_Configuration.Folder = "Example";
 			Helper<ProjectConfiguration>.SaveToXmlFile(m_Configuration, Path.Combine(m_DatabaseFolder, "Example", "ProjectConfiguration.xml"));
@@ -101,29 +102,29 @@ namespace Fenrerix
 			return viewer.arvMain.Document.Pages.SelectMany(page => page.Items).Select(item => item.Text).ToList();
 		}
 
-		// The viewer as the Reports menu opens it: settings of the listed report, all problems, users
-		// and transactions, the last week.
-		ReportViewerForm OpenViewer(string reportName)
+		// The Reports menu's entries, as the menu shows them when it opens.
+		static List<ToolStripMenuItem> ReportsMenu(ProblemListForm list)
 		{
-			ReportSettings settings = Helper<ReportConfiguration>.LoadFromXmlFile(Path.Combine(m_DatabaseFolder, "reports.cfg")).GetReportSettingsFromName(reportName);
-			settings.ReportFilename = m_DatabaseFolder + "\\" + settings.ReportFilename;
-			settings.ProjectName = "Example";
-			settings.QueryName = Program.Text.ListAllProblems;
-			settings.ModifierName = Program.Text.ListAllUsers;
-			settings.StartDate = DateTime.Now.AddDays(-7).ToShortDateString();
-			settings.EndDate = DateTime.Now.ToShortDateString();
-			ReportViewerForm viewer = new ReportViewerForm();
-			viewer.CurrentReportSettings = settings;
-			viewer.DatabaseFolder = m_DatabaseFolder;
-			viewer.FirstShow = true;
-			viewer.Show();
-			return viewer;
+			ToolStripMenuItem reports = list.Controls.OfType<ToolStrip>().SelectMany(strip => strip.Items.OfType<ToolStripMenuItem>())
+				.Single(item => item.Text == Program.Text.Reports);
+			reports.ShowDropDown();
+			reports.HideDropDown();
+			return reports.DropDownItems.OfType<ToolStripMenuItem>().ToList();
+		}
+
+		// Opens the report from the Reports menu of the project's problem list.
+		static ReportViewerForm OpenFromMenu(ProblemListForm list, string reportName)
+		{
+			ReportsMenu(list).Single(item => item.Text == reportName).PerformClick();
+			return Application.OpenForms.OfType<ReportViewerForm>().Single();
 		}
 
 		[Fact]
 		public void TheViewerBuildsTheTransactionLogForTheChosenQueryUserTransactionAndDates()
 		{
-			ReportViewerForm viewer = OpenViewer("Transaction Log");
+			ProblemListForm list = new ProblemListForm(Project.GetProjectConfiguration("Example"));
+			list.Show();
+			ReportViewerForm viewer = OpenFromMenu(list, "Transaction Log");
 			Assert.DoesNotContain("Alpha crash", Texts(viewer));
 
 			viewer.cbQuery.SelectedItem = "Priority one";
@@ -148,6 +149,55 @@ namespace Fenrerix
 			Assert.DoesNotContain("Beta typo", texts);
 			Assert.DoesNotContain("Gamma slow", texts);
 			Assert.DoesNotContain("Delta hang", texts);
+		}
+
+		[Fact]
+		public void AnAddedReportIsSavedListedAndRunsForTheQueryAndARemovedOneLeavesTheMenu()
+		{
+			string layout = Path.Combine(m_DatabaseFolder, "titles.xml");
+			File.WriteAllText(layout, "<Report><Section Name=\"Detail\"><TextBox Name=\"Title\" DataField=\"Title\" /></Section><Section Name=\"PageFooter\">"
+				+ "<TextBox Visible=\"False\" Name=\"SelectString\" Text=\"SELECT [Problem Reports].Number, [Problem Reports].Title\" /><TextBox Visible=\"False\" Name=\"FromTablesString\" Text=\"FROM [Problem Reports]\" />"
+				+ "<TextBox Visible=\"False\" Name=\"WhereClause\" /><TextBox Visible=\"False\" Name=\"OrderByString\" /></Section></Report>");
+			ProblemListForm list = new ProblemListForm(Project.GetProjectConfiguration("Example"));
+			list.Show();
+			Assert.Contains("Status Summary", ReportsMenu(list).Select(item => item.Text));
+
+			// Manage Reports: add "Titles" (moved up one), remove "Status Summary", close.
+			frmManageReports manageReports = new frmManageReports();
+			manageReports.ReportConfiguration = Helper<ReportConfiguration>.Clone(Program.ReportConfiguationList);
+			frmAddReport addReport = new frmAddReport();
+			addReport.ReportConfiguration = manageReports.ReportConfiguration;
+			addReport.Show();
+			TextBox[] entries = addReport.Controls.OfType<TextBox>().ToArray();
+			entries[0].Text = "Titles";
+			entries[1].Text = layout;
+			addReport.Controls.OfType<Button>().Single(button => button.Text == Program.Text.OK).PerformClick();
+			Assert.Equal(DialogResult.OK, addReport.DialogResult);
+			manageReports.ReportConfiguration = addReport.ReportConfiguration;
+			manageReports.Show();
+			ListBox reports = (ListBox)manageReports.Controls.Find("lstReports", true)[0];
+			reports.SelectedItem = "Titles";
+			((Button)manageReports.Controls.Find("buttonMoveReportUp", true)[0]).PerformClick();
+			reports.SelectedItem = "Status Summary";
+			((Button)manageReports.Controls.Find("buttonDeleteReport", true)[0]).PerformClick();
+			((Button)manageReports.Controls.Find("buttonClose", true)[0]).PerformClick();
+			Assert.Equal(DialogResult.OK, manageReports.DialogResult);
+			// What the Manage Reports command does on OK.
+			Program.ReportConfiguationList = manageReports.ReportConfiguration;
+			Helper<ReportConfiguration>.SaveToXmlFile(Program.ReportConfiguationList, Program.DatabaseFolder + "\\reports.cfg");
+			list.InitializeReportsMenu();
+
+			List<string> saved = Helper<ReportConfiguration>.LoadFromXmlFile(Path.Combine(m_DatabaseFolder, "reports.cfg")).ReportList.Select(report => report.ReportName).ToList();
+			Assert.Equal(new[] { "Titles", "Work Remaining by User and Priority And Task" }, saved.Skip(saved.Count - 2));
+			Assert.DoesNotContain("Status Summary", saved);
+			Assert.DoesNotContain("Status Summary", ReportsMenu(list).Select(item => item.Text));
+
+			// The new report from the menu, then for the query "Priority one": its reports, newest first.
+			ReportViewerForm viewer = OpenFromMenu(list, "Titles");
+			Assert.Equal(new[] { "Alpha crash", "Beta typo", "Gamma slow", "Delta hang" }, Texts(viewer));
+			viewer.cbQuery.SelectedItem = "Priority one";
+			viewer.LoadReport();
+			Assert.Equal(new[] { "Delta hang", "Gamma slow", "Alpha crash" }, Texts(viewer));
 		}
 	}
 }
