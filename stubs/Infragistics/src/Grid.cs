@@ -332,6 +332,7 @@ namespace Infragistics.Win.UltraWinGrid
 				m_Table.RowChanged -= OnTableRowChanged;
 				m_Table.RowDeleted -= OnTableRowDeleted;
 				m_Table.TableCleared -= OnTableCleared;
+				m_Table.Columns.CollectionChanged -= OnTableColumnsChanged;
 			}
 			m_Table = table;
 			m_Loading = true;
@@ -375,6 +376,8 @@ namespace Infragistics.Win.UltraWinGrid
 				table.RowChanged += OnTableRowChanged;
 				table.RowDeleted += OnTableRowDeleted;
 				table.TableCleared += OnTableCleared;
+				// A designer sets the data source before it adds the data source's columns.
+				table.Columns.CollectionChanged += OnTableColumnsChanged;
 				foreach (UltraGridColumn column in columns)
 					if (column.SortIndicator == SortIndicator.Ascending || column.SortIndicator == SortIndicator.Descending) { SortBy(column); break; }
 			}
@@ -433,6 +436,11 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			DataGridViewRow gridRow = FindGridRow(e.Row);
 			if (gridRow != null) RemoveRow(gridRow);
+		}
+
+		private void OnTableColumnsChanged(object sender, CollectionChangeEventArgs e)
+		{
+			Bind(m_Table);
 		}
 
 		private void OnTableCleared(object sender, DataTableClearEventArgs e)
