@@ -159,8 +159,7 @@ namespace Fenrerix
 					return;
 				}
 				RenameFieldLabel(value);
-				base.m_FieldLabel = value;
-				checkBox.Text = value;
+				checkBox.Text = base.m_FieldLabel;
 				// Width follows the checkbox's auto-sized width after the text changes.
 				Width = checkBox.Width;
 			}

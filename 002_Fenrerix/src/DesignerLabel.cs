@@ -96,16 +96,20 @@ namespace Fenrerix
         }
 
 		/// <summary>
-		/// Unmatched values, including "Left", "Right" and null, fall through to TopRight.
+		/// "Left", "Right" and "Center" are the middle alignments; unmatched values, including
+		/// null, fall through to TopRight.
 		/// </summary>
 		public static ContentAlignment SetTextAlignment(string textAlignment)
 		{
 			switch (textAlignment)
 			{
+				case "Left":
 				case "MiddleLeft":
 					return ContentAlignment.MiddleLeft;
+				case "Right":
 				case "MiddleRight":
 					return ContentAlignment.MiddleRight;
+				case "Center":
 				case "MiddleCenter":
 					return ContentAlignment.MiddleCenter;
 				case "TopLeft":

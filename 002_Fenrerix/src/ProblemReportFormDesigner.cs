@@ -1662,20 +1662,19 @@ namespace Fenrerix
 		
 		
 		/// <summary>
-		/// If the suggested label is free, it is returned as is. Otherwise the letters A through Y
-		/// (25 letters) are appended in turn. For example, "Text1" becomes "Text1A", then "Text1B".
-		/// If all 25 are taken, the duplicate label is returned unchanged.
+		/// If the suggested label is free, it is returned as is. Otherwise the letters A through Z
+		/// (26 letters) are appended in turn. For example, "Text1" becomes "Text1A", then "Text1B".
+		/// If all 26 are taken, the duplicate label is returned unchanged.
 		/// </summary>
 		static public string MakeFieldLabel(string suggestedLabel){
-			// check if suggestedLabel is ok. If not try "label<A,B,...Y>"
+			// check if suggestedLabel is ok. If not try "label<A,B,...Z>"
 			string lowerLabel = suggestedLabel==null ? null : suggestedLabel.ToLower();
 			if(ListOfUsedFieldLabels.Contains(lowerLabel)!=true){
 				return suggestedLabel;
 			}else{
-				const int NUM_LABEL=25;
+				const int NUM_LABEL=26;
 				for(int i=0;i<NUM_LABEL;i++){
-					// i runs from 0 to 24, so charValue runs from 65 ('A') to 89 ('Y'). 'Z' is
-					// never tried.
+					// i runs from 0 to 25, so charValue runs from 65 ('A') to 90 ('Z').
 					int charValue =i+Convert.ToInt32('A');
 					string c =Char.ConvertFromUtf32(charValue).ToString();
 					if(ListOfUsedFieldLabels.Contains((suggestedLabel+c).ToLower())!=true){

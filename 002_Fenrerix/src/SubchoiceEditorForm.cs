@@ -321,9 +321,8 @@ namespace Fenrerix
             if (subchoiceFieldControl != null)
             {
                 this.Sorted = subchoiceFieldControl.Sorted;
-                // Takes the control's own SubchoiceItems instance, so edits here change that
-                // object directly even if the dialog is then cancelled.
-                m_SubchoiceItems = subchoiceFieldControl.SubchoiceItems;
+                // Edits a copy of the control's SubchoiceItems; GetFinalChoices hands it back on OK.
+                m_SubchoiceItems = Helper<SubchoiceItems>.Clone(subchoiceFieldControl.SubchoiceItems);
                 if (m_SubchoiceItems.ParentFieldName != null)
                 {
                     AdjustSubchoiceGroupsToMatchParentField();
@@ -636,8 +635,6 @@ namespace Fenrerix
             // previous items and parent name are kept while the choice combo is left empty.
             if(choices != null)
             {
-                // Groups are created here without a Subchoices list. Add and LoadChoicesToForm
-                // must cope with a null list, and Add creates one on demand.
                 m_SubchoiceItems = new SubchoiceItems();
                 m_SubchoiceItems.ParentFieldName = comboBoxParentField.Text;
                 m_SubchoiceItems.SubchoiceGroups = new List<SubchoiceGroup>();
@@ -647,6 +644,7 @@ namespace Fenrerix
                     comboBoxParentFieldChoice.Items.Add(choice);
                     SubchoiceGroup subchoiceGroup = new SubchoiceGroup();
                     subchoiceGroup.ParentChoice = choice;
+                    subchoiceGroup.Subchoices = new List<string>();
                     m_SubchoiceItems.SubchoiceGroups.Add(subchoiceGroup);
                 }
                 // Selecting index 0 raises comboBoxParentFieldChoice_SelectedIndexChanged, which

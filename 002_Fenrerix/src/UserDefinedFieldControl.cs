@@ -77,9 +77,8 @@ namespace Fenrerix
         {
             m_FieldName = field.Name;
             m_FieldType = field.Type;
-            // Setting the label through the property registers it in the shared list of used
-            // labels. Because m_FieldLabel is still null here, the duplicate check is skipped for
-            // the first label.
+            // The designer has already listed the label as used. Because m_FieldLabel is still
+            // null here, the duplicate check is skipped for the first label.
             this.FieldLabel = field.Label;
             m_EntryRequired = field.EntryRequired;
             this.BaseTabIndex = field.TabIndex;
@@ -377,12 +376,11 @@ namespace Fenrerix
             if (newLabel != null)
                 newLabel = newLabel.Trim();
 
-            // The first call, made from the constructor, only registers the label and does not
-            // check for duplicates.
+            // The first call, made from the constructor, takes the label that the designer has
+            // already listed, and does not check for duplicates.
             if (m_FieldLabel == null)
             {
                 m_FieldLabel = newLabel;
-                ProblemReportFormDesigner.ListOfUsedFieldLabels.Add(newLabel.ToLower());
                 return;
             }
 

@@ -29,7 +29,9 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
 	public class AppearancesSmall
 	{
-		public Appearance Appearance { get; set; }
+		private Appearance m_Appearance;
+		/// <summary>Made on first use, as the library does.</summary>
+		public Appearance Appearance { get { return m_Appearance ?? (m_Appearance = new Appearance()); } set { m_Appearance = value; } }
 		public Appearance HotTrackAppearance { get; set; }
 	}
 
@@ -92,7 +94,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		{
 			get
 			{
-				foreach (UltraExplorerBarItem item in List) if (item.Key == key) return item;
+				foreach (UltraExplorerBarItem item in List) if (string.Equals(item.Key, key, StringComparison.OrdinalIgnoreCase)) return item;
 				throw new ArgumentException("No item with the key " + key);
 			}
 		}
