@@ -60,7 +60,6 @@ namespace Fenrerix
             }
             else
             {
-                string fieldValue = InterpretFieldValue(projectConfiguration);
                 // The project's field type wins. The standard field table is used only when the
                 // project leaves it None.
                 FieldType ft = projectConfiguration.ProblemReportConfiguration.GetFieldType(FieldName);
@@ -68,6 +67,11 @@ namespace Fenrerix
                 string nextDay;
                 // Doubling "]" keeps a field name containing "]" inside its [ ] quoting.
                 string field = (FieldName ?? "").Replace("]", "]]");
+                // "is null" needs no value, and an empty date or number is no value at all.
+                bool noValue = FieldValue == "" && (ft == FieldType.Date || ft == FieldType.Hours || ft == FieldType.Number || ft == FieldType.NumberedChoice || ft == FieldType.SectionedNumber);
+                if (Relation == "is null" || (noValue && Relation == "equals")) return string.Format("([{0}] is null)", field);
+                if (noValue && Relation == "not equal") return string.Format("([{0}] is not null)", field);
+                string fieldValue = InterpretFieldValue(projectConfiguration);
                 switch (Relation)
                 {
                     case "equals":
@@ -123,8 +127,6 @@ namespace Fenrerix
                         }
                         else
                         return string.Format("([{0}]<={1})", field, fieldValue);
-                    case "is null":
-                        return string.Format("([{0}] is null)", field);
                     case "contains":
                         // The user's wildcard syntax is mapped to LIKE: "*" becomes "%", "?"
                         // becomes "_" and "[!" becomes "[^". Quotes are removed rather than
@@ -220,7 +222,7 @@ namespace Fenrerix
                     else
                         return "'" + FieldValue.Replace("'", "''") + "'";
                 case FieldType.CheckBox:
-                    if (FieldValue == "Checked")
+                    if (FieldValue == Program.Text.Checked)
                         return "True";
                     else
                         return "False";
@@ -250,6 +252,7 @@ namespace Fenrerix
                 case FieldType.Subchoice:
                 case FieldType.Text:
                 case FieldType.Memo:
+                case FieldType.Label:
                     return "'" + FieldValue.Replace("'", "''") + "'";
                 case FieldType.SectionedNumber:
                     SectionedNumber sectionedNumber = new SectionedNumber(FieldValue);

@@ -435,6 +435,8 @@ namespace Fenrerix
 						case FieldType.ReportNumber:
 						case FieldType.CheckBox:
 						case FieldType.userList:
+						case FieldType.Memo:
+						case FieldType.Label:
 							break;
 						case FieldType.Date:
 							if (cmbFieldValue.Text == "")
@@ -452,6 +454,7 @@ namespace Fenrerix
 							}
 							break;
 						case FieldType.Hours:
+						case FieldType.Number:
 							if (cmbFieldValue.Text == "")
 							{
 								ShowInvalidQueryMessage(Program.Text.MsgQueryRuleIncomplete);

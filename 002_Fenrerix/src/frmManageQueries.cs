@@ -227,7 +227,7 @@ namespace Fenrerix
         {
             if (lstQueries.SelectedIndex < 0) return;
             frmMakeQuery makeQuery = null;
-            // The old name is kept so a renamed startup query keeps its startup mark.
+            // The old name is kept so the edited startup query, renamed or not, keeps its startup mark.
             string name = m_QuerySettings.QueryList[lstQueries.SelectedIndex].Name;
             try
             {
@@ -239,7 +239,7 @@ namespace Fenrerix
                     // The edited query replaces the old one at the same slot, keeping the order.
                     m_QuerySettings.QueryList.RemoveAt(lstQueries.SelectedIndex);
                     m_QuerySettings.QueryList.Insert(lstQueries.SelectedIndex, makeQuery.Query);
-                    if (name == m_QuerySettings.StartupQueryName && name != makeQuery.Query.Name)
+                    if (name == m_QuerySettings.StartupQueryName)
                     {
                         m_QuerySettings.StartupQueryName = makeQuery.Query.Name;
                     }

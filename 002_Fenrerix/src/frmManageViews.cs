@@ -164,7 +164,7 @@ namespace Fenrerix
 		private void buttonClose_Click(object sender, System.EventArgs e)
 		{
 			ExManager.AddEvent ("buttonClose_Click");
-			Program.ViewSettings.StartupViewName = txtStartupView.Text.Trim();
+			Program.ViewSettings.StartupViewName = txtStartupView.Text.Trim() == Program.Text.None ? "" : txtStartupView.Text.Trim();
 			Program.SaveViewSettings ();
 			Program.UpdateViewMenusOnEachProblemList();
 			Close();
