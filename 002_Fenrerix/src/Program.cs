@@ -152,6 +152,9 @@ namespace Fenrerix
 					// VerifyStartupProject may prompt for a project. VerifyProjectAccess then
 					// loops until the user picks a project they can open or cancels.
 					VerifyStartupProject();
+					// Cancelling the project picker (no project chosen) ends the program.
+					if (Settings.StartupProjectFolderName == "")
+						return;
 					//The following validation steps assume that there are no duplicates in the user list
 					if (VerifyLoginName() == false)
 						return;
@@ -319,14 +322,20 @@ namespace Fenrerix
 					if (ConnectionMode != ConnectionMode.FileServer)
 						CacheManager.StartTimer();
 					break;
-				// No means work offline. The cache folder is then used as the database folder, and
-				// no server timer is started.
 				case DialogResult.No:
-					OperationMode = OperationMode.Offline;
-					DatabaseFolder = CacheManager.CacheFolder;
+					WorkOffline();
 					break;
 			}
 		} //ConnectWithDialog
+
+		// Working offline: the cache folder is used as the database folder, read through the
+		// in-process server interface, and no server timer is started.
+		static internal void WorkOffline()
+		{
+			OperationMode = OperationMode.Offline;
+			DatabaseFolder = CacheManager.CacheFolder;
+			Server = new PrtrackerInterface(DatabaseFolder);
+		}
 
 		static internal bool ConnectWithSettings()
 		{
@@ -355,7 +364,7 @@ namespace Fenrerix
 						else
 							Server = new WebServiceInterface(Settings.PrtrackerAsmxUrl,
 						Settings.LoginName,
-						Settings.Password);
+						Settings.Password != "" ? Settings.Password : Key.Wpcwd(Settings.EncryptedPassword));
 						break;
 					default:
 						// An unknown mode leaves Server unset, so VerifyConnection throws and this
@@ -864,6 +873,7 @@ namespace Fenrerix
 					if (CommandLineSettings.CacheFolder != null)
 						path = CommandLineSettings.CacheFolder + @"\CacheSettings.xml";
 					CacheSettings = Helper<CacheSettings>.LoadFromXmlFile(path);
+					CacheManager.CachedAttachments = CacheSettings.CachedAttachments;
 				}
 			}
 			catch (FileNotFoundException) { }
