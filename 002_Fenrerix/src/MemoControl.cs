@@ -163,7 +163,7 @@ namespace Fenrerix
                                 if (lines[i].StartsWith("!"))
                                 {
                                         lines[i] = lines[i].Substring(1);
-                                        this.Text = this.Text + lines[i] + "\r\n"; // no idea why, but this insists on \r\n and will not accept "\n"
+                                        this.Text = this.Text + lines[i] + Environment.NewLine; // no idea why, but this insists on \r\n and will not accept "\n"
                                         // The protected length moves to the end of the last "!"
                                         // line, so any unmarked lines written before it become
                                         // protected as well.
@@ -171,7 +171,7 @@ namespace Fenrerix
                                 }
                                 else
                                 {
-                                        this.Text = this.Text + lines[i] + "\r\n";
+                                        this.Text = this.Text + lines[i] + Environment.NewLine;
                                 }
                         }
                 }
@@ -184,19 +184,21 @@ namespace Fenrerix
                 {
                         // Note: do NOT change "\r\n" to "\n", because then this.Text.Length determines the
                         // number of \n chars which will be interpreted as one \r\n.
+                        // (Environment.NewLine: Mono's text box keeps \r\n as two characters, and the
+                        // report's XML brings them back as one, which would shift the links.)
 
                         if (this.Text.Trim() == "") // if it's just CRLFs, don't adjust at all
                                 return;
 
                         // remove any trailing CRLFs in the window
-                        while (this.Text.EndsWith("\r\n\r\n"))
+                        while (this.Text.EndsWith(Environment.NewLine + Environment.NewLine))
                         {
                                 // Drops one CRLF per pass until a single trailing CRLF is left.
-                                this.Text = this.Text.Remove(this.Text.Length - 2);
+                                this.Text = this.Text.Remove(this.Text.Length - Environment.NewLine.Length);
                         }
                         // add one trailing CRLF to separate the protected text from the rest
-                        if (!this.Text.EndsWith("\r\n"))
-                                this.Text = this.Text + "\r\n";
+                        if (!this.Text.EndsWith(Environment.NewLine))
+                                this.Text = this.Text + Environment.NewLine;
                 }
 
                 /// <summary>

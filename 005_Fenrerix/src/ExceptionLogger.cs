@@ -36,7 +36,7 @@ namespace Fenrerix
             m_Server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(exceptionReport), projectFolder, exInfo.Product, (int)action);
 
             if ((bool)exceptionReport.GetFieldSetting("Publish Response").DbValue)
-                return exceptionReport.GetFieldValue("Response");
+                return exceptionReport.GetFieldValue("Response").ToString();
             return "";
         }
 

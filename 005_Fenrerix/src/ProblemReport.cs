@@ -53,13 +53,36 @@ namespace Fenrerix
             return null;
         }
 
-        // The value as text, "" for a field the report doesn't hold.
-        public string GetFieldValue(string fieldName)
+        // The value under its column name in [Problem Reports] (the problem list's rows take it):
+        // a standard field's own value, a project field's database value, "" for a field the
+        // report doesn't hold.
+        public object GetFieldValue(string fieldName)
         {
+            switch (fieldName)
+            {
+                case "Number": return Number;
+                case "Status": return StatusID;
+                case "Priority": return Priority;
+                case "Title": return Title;
+                case "Details": return Details;
+                case "Originator": return Originator;
+                case "Investigator": return Investigator;
+                case "Resolver": return Resolver;
+                case "Verifier": return Verifier;
+                case "Assigned To": return AssignedTo;
+                case "OrigDate": return OrigDate;
+                case "ModDate": return ModDate;
+                case "EstInvHours": return EstInvHours;
+                case "EstResHours": return EstResHours;
+                case "EstVerHours": return EstVerHours;
+                case "ActInvHours": return ActInvHours;
+                case "ActResHours": return ActResHours;
+                case "ActVerHours": return ActVerHours;
+            }
             FieldSetting fieldSetting = GetFieldSetting(fieldName);
             if (fieldSetting == null)
                 return "";
-            return fieldSetting.Value;
+            return fieldSetting.DbValue;
         }
     }
 

@@ -211,7 +211,7 @@ public class DataTests : IDisposable
         Assert.Equal("Tracker", report.GetFieldValue("Product"));
         report.GetFieldSetting("Product").Value = new string('x', 50);
         Save(report, "Demo", Fenrerix.Action.Modify);
-        Assert.Equal(50, Read(1, "Demo").GetFieldValue("Product").Length);
+        Assert.Equal(50, ((string)Read(1, "Demo").GetFieldValue("Product")).Length);
     }
 
     [Fact]
