@@ -221,7 +221,7 @@ namespace Fenrerix
 					UpdateMdbFileWithCacheHelper( projectConfiguration.Folder );
 					FieldsRevisionManager.SetClientRevision
 						( projectFolder, projectConfiguration.ProblemReportConfiguration.FieldsRevision );
-					Program.SaveCacheSettings();
+					Program.SaveSettings();
 				}
 
 				//proceed to update problems

@@ -98,7 +98,8 @@ public class ServerHosts : IDisposable
 	}
 }
 
-public class ServerTests : IClassFixture<ServerHosts>
+[Collection("Server hosts")]
+public class ServerTests
 {
 	readonly ServerHosts m_Hosts;
 
@@ -108,7 +109,7 @@ public class ServerTests : IClassFixture<ServerHosts>
 	}
 
 	/// <summary>Creates a project as the client does: uploads its configuration, then has the server create the database.</summary>
-	static void CreateProject(IPrtrackerServer server, string folder, params Field[] fields)
+	internal static void CreateProject(IPrtrackerServer server, string folder, params Field[] fields)
 	{
 		ProjectConfiguration configuration = new ProjectConfiguration();
 		configuration.ProblemReportConfiguration.Fields.AddRange(fields);
