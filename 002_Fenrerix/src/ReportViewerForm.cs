@@ -223,7 +223,7 @@ namespace Fenrerix{
 			this.labelNumberOfWeeks.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.labelNumberOfWeeks.Location = new System.Drawing.Point(392, 11);
 			this.labelNumberOfWeeks.Name = "labelNumberOfWeeks";
-			this.labelNumberOfWeeks.Size = new System.Drawing.Size(120, 13);
+			this.labelNumberOfWeeks.Size = new System.Drawing.Size(120, 16);
 			this.labelNumberOfWeeks.TabIndex = 18;
 			this.labelNumberOfWeeks.Text = "#Number of Weeks:";
 			this.labelNumberOfWeeks.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -243,7 +243,7 @@ namespace Fenrerix{
 			this.lblNumber.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblNumber.Location = new System.Drawing.Point(598, 9);
 			this.lblNumber.Name = "lblNumber";
-			this.lblNumber.Size = new System.Drawing.Size(76, 13);
+			this.lblNumber.Size = new System.Drawing.Size(76, 16);
 			this.lblNumber.TabIndex = 15;
 			this.lblNumber.Text = "#&Number:";
 			this.lblNumber.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -253,7 +253,7 @@ namespace Fenrerix{
 			this.lblEndDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblEndDate.Location = new System.Drawing.Point(392, 46);
 			this.lblEndDate.Name = "lblEndDate";
-			this.lblEndDate.Size = new System.Drawing.Size(100, 13);
+			this.lblEndDate.Size = new System.Drawing.Size(100, 16);
 			this.lblEndDate.TabIndex = 13;
 			this.lblEndDate.Text = "#&End Date:";
 			this.lblEndDate.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -263,7 +263,7 @@ namespace Fenrerix{
 			this.lblStartDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblStartDate.Location = new System.Drawing.Point(392, 11);
 			this.lblStartDate.Name = "lblStartDate";
-			this.lblStartDate.Size = new System.Drawing.Size(100, 13);
+			this.lblStartDate.Size = new System.Drawing.Size(100, 16);
 			this.lblStartDate.TabIndex = 11;
 			this.lblStartDate.Text = "#&Start Date:";
 			this.lblStartDate.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -273,7 +273,7 @@ namespace Fenrerix{
 			this.lblUser.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblUser.Location = new System.Drawing.Point(212, 44);
 			this.lblUser.Name = "lblUser";
-			this.lblUser.Size = new System.Drawing.Size(60, 13);
+			this.lblUser.Size = new System.Drawing.Size(60, 16);
 			this.lblUser.TabIndex = 9;
 			this.lblUser.Text = "#&User:";
 			this.lblUser.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -293,7 +293,7 @@ namespace Fenrerix{
 			this.lblQuery.Location = new System.Drawing.Point(209, 10);
 			this.lblQuery.Name = "lblQuery";
 			this.lblQuery.RightToLeft = System.Windows.Forms.RightToLeft.No;
-			this.lblQuery.Size = new System.Drawing.Size(66, 13);
+			this.lblQuery.Size = new System.Drawing.Size(66, 16);
 			this.lblQuery.TabIndex = 7;
 			this.lblQuery.Text = "#&Query:";
 			this.lblQuery.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -316,7 +316,7 @@ namespace Fenrerix{
 			this.lblTransaction.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblTransaction.Location = new System.Drawing.Point(0, 44);
 			this.lblTransaction.Name = "lblTransaction";
-			this.lblTransaction.Size = new System.Drawing.Size(96, 13);
+			this.lblTransaction.Size = new System.Drawing.Size(96, 16);
 			this.lblTransaction.TabIndex = 5;
 			this.lblTransaction.Text = "#&Transaction:";
 			this.lblTransaction.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -1023,7 +1023,9 @@ namespace Fenrerix{
 					break;
 			}
 			buttonRefresh.Top = y;
-			buttonRefresh.Left = x;
+			// The form has scaled its controls' left edges to its font (wider under Mono): the
+			// button's x follows the query box's designed x, 278.
+			buttonRefresh.Left = x * cbQuery.Left / 278;
                 
 			panel1.Size = new Size(panelWidth,panelHeight);
 			
