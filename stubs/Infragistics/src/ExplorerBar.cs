@@ -266,11 +266,18 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			((UltraExplorerBarItem)SelectedItems[0].Tag).Checked = true;
 		}
 
-		protected override void OnMouseClick(MouseEventArgs e)
+		/// <summary>Raised on the press, so that a drag that the handler starts runs while the button is down.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			base.OnMouseClick(e);
+			base.OnMouseDown(e);
 			UltraExplorerBarItem item = ItemFromPoint(e.X, e.Y);
-			if (item != null && ItemClick != null) ItemClick(this, new ItemEventArgs(item));
+			if (e.Button == MouseButtons.Left && e.Clicks == 1 && item != null && ItemClick != null) ItemClick(this, new ItemEventArgs(item));
+		}
+
+		/// <summary>As on Windows, a drag runs only while a mouse button is down (Mono's would wait for the next press).</summary>
+		public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+		{
+			return MouseButtons == MouseButtons.None ? DragDropEffects.None : base.DoDragDrop(data, allowedEffects);
 		}
 
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
