@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 
 namespace Fenrerix
@@ -45,7 +47,34 @@ namespace Fenrerix
 
 		public void Dispose()
 		{
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+				form.Dispose();
+			Program.FormsList.Clear();
 			Directory.Delete(m_DatabaseFolder, true);
+		}
+
+		/// <summary>
+		/// Files reports with these titles and statuses (numbers 1, 2...) and opens the project's
+		/// problem list, sorted by title.
+		/// </summary>
+		ProblemListForm OpenList(params object[] titlesAndStatuses)
+		{
+			for (int i = 0; i < titlesAndStatuses.Length; i += 2)
+			{
+				ProblemReport report = new ProblemReport();
+				report.Title = (string)titlesAndStatuses[i];
+				report.StatusID = (int)titlesAndStatuses[i + 1];
+				report.OrigDate = report.ModDate = DateTime.Now;
+				Program.Server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(report), "Demo", "alice", (int)Action.Originate);
+			}
+			Helper<ReportConfiguration>.SaveToXmlFile(new ReportConfiguration(), Path.Combine(m_DatabaseFolder, "reports.cfg"));
+			Program.QuerySettings = new QuerySettings();
+			Program.ViewSettings = new ViewSettings();
+			Program.ViewSettings.DefaultView.SortField = "Title";
+			ProblemListForm list = new ProblemListForm(m_Configuration);
+			list.Show();
+			list.DoViewQuery();
+			return list;
 		}
 
 		static Control Find(Form form, string name)
@@ -165,5 +194,50 @@ namespace Fenrerix
 			AssertLinksInPlace(memo, 3);
 			form.Close();
 		}
-	}
+	
+		[Fact]
+		public void NextAndPreviousWalkTheListsOrder()
+		{
+			ProblemListForm list = OpenList("delta", Status.New, "alpha", Status.New, "charlie", Status.New, "bravo", Status.New);
+			list.GotoProblemInList(2);
+			ProblemReportForm form = new ProblemReportForm(m_Configuration);
+			form.ViewProblemReport(2);
+			form.ParentProblemListForm = list;
+			List<string> titles = new List<string>();
+			foreach (string key in new string[] { "Next", "Next", "Next", "Next", "Previous" })
+			{
+				Menu(form, key);
+				titles.Add(Find(form, "Title").Text);
+			}
+			// At the end of the list Next stays on the last report.
+			Assert.Equal(new string[] { "bravo", "charlie", "delta", "delta", "charlie" }, titles);
+		}
+
+		[Fact]
+		public void TheListRefusesAnActionThatTheReportsStatusDoesntAllow()
+		{
+			ProblemListForm list = OpenList("open", Status.Assigned, "done", Status.Closed);
+			IEnumerable<ToolStripItem> resolve = list.Controls.OfType<ToolStrip>().SelectMany(strip => Items(strip.Items))
+				.Where(item => item.Tag is ToolBase && ((ToolBase)item.Tag).Key == "Resolve").ToList();
+			Assert.NotEmpty(resolve);
+			list.GotoProblemInList(1);
+			Assert.All(resolve, item => Assert.True(item.Enabled));
+			list.GotoProblemInList(2);
+			Assert.All(resolve, item => Assert.False(item.Enabled));
+			foreach (ToolStripItem item in resolve)
+				item.PerformClick();
+			Assert.Empty(Application.OpenForms.OfType<ProblemReportForm>());
+		}
+
+		static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+		{
+			foreach (ToolStripItem item in items)
+			{
+				yield return item;
+				if (item is ToolStripDropDownItem)
+					foreach (ToolStripItem subitem in Items(((ToolStripDropDownItem)item).DropDownItems))
+						yield return subitem;
+			}
+		}
+}
 }
