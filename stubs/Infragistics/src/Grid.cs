@@ -211,6 +211,13 @@ namespace Infragistics.Win.UltraWinGrid
 		private DataTable m_Table;
 		private readonly Dictionary<DataGridViewRow, UltraGridRow> m_Wrappers = new Dictionary<DataGridViewRow, UltraGridRow>();
 		private bool m_Loading;
+		private bool m_LeftButtonUp;
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			m_LeftButtonUp = e.Button == MouseButtons.Left;
+			try { base.OnMouseUp(e); }
+			finally { m_LeftButtonUp = false; }
+		}
 		private int m_ActiveIndex = -1;
 
 		public event DoubleClickRowEventHandler DoubleClickRow;
@@ -240,10 +247,11 @@ namespace Infragistics.Win.UltraWinGrid
 			CellFormatting += OnCellFormatting;
 			CellValueChanged += OnCellValueChanged;
 			ColumnDisplayIndexChanged += delegate(object sender, DataGridViewColumnEventArgs e) { OnColumnChanged(e.Column, PosChanged.Moved); };
-			// Only widths the user drags count, not those that fitting the columns changes.
+			// Only widths the user drags count, not those that fitting the columns changes (Mono sets a
+			// dragged width as the button comes up).
 			ColumnWidthChanged += delegate(object sender, DataGridViewColumnEventArgs e)
 			{
-				if (Control.MouseButtons == MouseButtons.Left) OnColumnChanged(e.Column, PosChanged.Sized);
+				if (Control.MouseButtons == MouseButtons.Left || m_LeftButtonUp) OnColumnChanged(e.Column, PosChanged.Sized);
 			};
 			SelectionChanged += delegate { if (!m_Loading && AfterSelectChange != null) AfterSelectChange(this, EventArgs.Empty); };
 		}

@@ -92,7 +92,7 @@ namespace Infragistics.Win.UltraWinGrid
 				float x = bounds.Left;
 				foreach (UltraGridColumn column in columns)
 				{
-					g.DrawString(column.Header.Caption, bold, Brushes.Black, new RectangleF(x, y, column.Width * scale, lineHeight));
+					g.DrawString(Fit(g, column.Header.Caption, bold, column.Width * scale), bold, Brushes.Black, x, y);
 					x += column.Width * scale;
 				}
 				y += lineHeight;
@@ -103,13 +103,20 @@ namespace Infragistics.Win.UltraWinGrid
 					x = bounds.Left;
 					foreach (UltraGridColumn column in columns)
 					{
-						g.DrawString(row.Cells[column].Text, font, Brushes.Black, new RectangleF(x, y, column.Width * scale, lineHeight));
+						g.DrawString(Fit(g, row.Cells[column].Text, font, column.Width * scale), font, Brushes.Black, x, y);
 						x += column.Width * scale;
 					}
 					y += lineHeight;
 				}
 			}
 			e.HasMorePages = m_NextRow < m_Grid.Rows.Count;
+		}
+
+		// The text cut to the column's width: Mono draws nothing on a printer page in a layout rectangle.
+		private static string Fit(Graphics g, string text, Font font, float width)
+		{
+			while (text.Length > 0 && g.MeasureString(text, font).Width > width) text = text.Substring(0, text.Length - 1);
+			return text;
 		}
 	}
 }
