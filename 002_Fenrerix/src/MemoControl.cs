@@ -1169,6 +1169,10 @@ namespace Fenrerix
 
                         this.SelectionStart = m_PreviousStart2;  /* One of the two clicks has moved 1 char past the word, so the */
                         this.SelectionLength = 0;                /* first click's value is in m_PreviousStart2, set in OnMouseUp */
+                        // Mono raises DoubleClick before the second click's mouse up: the first
+                        // click's value is still in m_PreviousStart1 there.
+                        if (Environment.OSVersion.Platform == PlatformID.Unix)
+                                this.SelectionStart = m_PreviousStart1;
                         Debug.Print("OnDoubleClick: SelectionStart={0} SelectionLength={1}", this.SelectionStart, this.SelectionLength);
 
                         if (this.CursorIsOnHyperlink())
@@ -1176,6 +1180,8 @@ namespace Fenrerix
                                 ExManager.AddEvent("DoubleClick Hyperlink");
                                 Process p = new Process();                      // 30mar09 - fenrerix.exe was open + the new ie6 window
                                 p.StartInfo.FileName = "iexplore";      // in release mode, but fixed it by using process instead of Eval()
+                                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                                        p.StartInfo.FileName = "xdg-open";      // the desktop's browser: there is no iexplore
                                 // Embedded quotes are percent-encoded so the URL stays one quoted
                                 // argument to iexplore.
                                 string url = this.CurrentHyperlink().Url ?? "";

@@ -86,6 +86,12 @@ namespace Fenrerix
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = (fileName);
             p.StartInfo.Verb = "Print";
+            // Mono has no shell print verb: there the page goes to the default printer through lp.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                p.StartInfo.FileName = "lp";
+                p.StartInfo.Arguments = "\"" + fileName.Replace('\\', '/') + "\"";
+            }
             p.Start();
         }
 

@@ -335,7 +335,11 @@ namespace Fenrerix
 			if (attachment == null) return;
 			string pathname = GetAttachmentFile(attachment);
 			if (pathname == null) return;
-			Process.Start(pathname);
+			// Mono opens no document by itself: the desktop's opener does.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				Process.Start("xdg-open", "\"" + pathname.Replace('\\', '/') + "\"");
+			else
+				Process.Start(pathname);
 		}
 
 		public void HandleSaveAttachmentAs(Attachment attachment)
@@ -775,6 +779,9 @@ namespace Fenrerix
 		private void ProblemReportForm_Load(object sender, EventArgs e)
 		{
 			Fonts.SetFonts(this);
+			// A new font clears the memos' link colors: a report shown before loading is marked again.
+			foreach (MemoControl memo in Memos())
+				memo.MarkLinks();
 		}
 
 		private void ProblemReportForm_Activated(object sender, EventArgs e)
