@@ -550,7 +550,8 @@ namespace Infragistics.Win.UltraWinToolbars
 					item = button;
 				}
 				SetImage(item, tool);
-				if (item.Image != null && !(tool is PopupMenuTool)) item.DisplayStyle = ToolStripItemDisplayStyle.Image;
+				// The tree's toolbar images are blank placeholders, so a toolbar button shows its caption too.
+				if (item.Image != null && !(tool is PopupMenuTool)) item.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 				item.Tag = instance;
 				items.Add(item);
 			}
