@@ -429,9 +429,10 @@ namespace Fenrerix {
 			//Does nothing if the Icon is None
 			IconStatements(MIcon);
 
-			// Blocks until a button or key handler disposes the form; the choice is then read from
+			// Blocks until a button or key handler closes the form; the choice is then read from
 			// UIReturnButton.
 			newMessageBox.ShowDialog();
+			newMessageBox.Dispose();
 
 			return UIReturnButton;
 		}
@@ -462,38 +463,39 @@ namespace Fenrerix {
 
 		private static void buttonOK_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.OK;
-			// Disposing the modal form ends ShowDialog in Show.
-			newMessageBox.Dispose();
+			// Closing the modal form ends ShowDialog in Show (under Mono, a disposed one would leave
+			// the dialog beneath it disabled).
+			newMessageBox.Close();
 		}
 
 		private static void buttonCancel_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.Cancel;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 
 		private static void buttonYes_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.Yes;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 
 		private static void buttonNo_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.No;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 
 		private static void buttonAbort_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.Abort;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 
 		private static void buttonRetry_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.Retry;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 
 		private static void buttonIgnore_Click(object sender, EventArgs e) {
 			UIReturnButton = DialogResult.Ignore;
-			newMessageBox.Dispose();
+			newMessageBox.Close();
 		}
 		#endregion
 
