@@ -525,6 +525,8 @@ namespace Infragistics.Win.UltraWinToolbars
 					comboTool.Box = box;
 					box.Text = text;
 					box.DropDown += delegate { comboTool.FillBox(); };
+					// Picking an entry of the list clicks the tool.
+					box.ComboBox.SelectionChangeCommitted += delegate { box.Text = Convert.ToString(box.SelectedItem); OnClick(tool, null); };
 					box.ToolTipText = tool.SharedProps.ToolTipText;
 					item = box;
 				}
