@@ -129,7 +129,7 @@ namespace Fenrerix
 							break;
 
 						case "registration":
-							m_ImportedKeyData.LicenseCode = settingValue;
+							m_ImportedKeyData.RegistrationNumber = settingValue;
 							break;
 
 						// Format is "name;folder". A value without ';' throws IndexOutOfRange and
@@ -212,13 +212,13 @@ namespace Fenrerix
 				}
 			}
 
-			IncorporateSetting(m_ImportedKeyData.RegistrationNumber, Program.Key.RegistrationNumber);
-			IncorporateSetting(m_ImportedKeyData.LicenseCode, Program.Key.LicenseCode);
-			IncorporateSetting(m_ImportedKeyData.CompanyName, Program.Key.CompanyName);
-			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailHost, Program.Key.EmailNofificationSettings.EmailHost);
-			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.SenderEmail, Program.Key.EmailNofificationSettings.SenderEmail);
-			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailAccount, Program.Key.EmailNofificationSettings.EmailAccount);
-			IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailPassword, Program.Key.EmailNofificationSettings.EmailPassword);
+			Program.Key.RegistrationNumber = IncorporateSetting(m_ImportedKeyData.RegistrationNumber, Program.Key.RegistrationNumber);
+			Program.Key.LicenseCode = IncorporateSetting(m_ImportedKeyData.LicenseCode, Program.Key.LicenseCode);
+			Program.Key.CompanyName = IncorporateSetting(m_ImportedKeyData.CompanyName, Program.Key.CompanyName);
+			Program.Key.EmailNofificationSettings.EmailHost = IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailHost, Program.Key.EmailNofificationSettings.EmailHost);
+			Program.Key.EmailNofificationSettings.SenderEmail = IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.SenderEmail, Program.Key.EmailNofificationSettings.SenderEmail);
+			Program.Key.EmailNofificationSettings.EmailAccount = IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailAccount, Program.Key.EmailNofificationSettings.EmailAccount);
+			Program.Key.EmailNofificationSettings.EmailPassword = IncorporateSetting(m_ImportedKeyData.EmailNofificationSettings.EmailPassword, Program.Key.EmailNofificationSettings.EmailPassword);
 
 			// Security is only ever raised from Unrestricted, never lowered.
 			if(Program.Key.UserSecurityMode == UserSecurityMode.Unrestricted)
@@ -226,13 +226,13 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// destination is a string passed by value. Assigning to it does not change the caller's
-		/// field.
+		/// Gives the imported value where the current one is empty, else the current one.
 		/// </summary>
-		public static void IncorporateSetting(string source, string destination)
+		public static string IncorporateSetting(string source, string destination)
 		{
 			if ((destination == null) || (destination == ""))
 				destination = source;
+			return destination;
 		}
 
 		/// <summary>
@@ -414,9 +414,8 @@ namespace Fenrerix
 		{
 			Field field = new Field();
 			SubchoiceGroup currentGroup = null;
-			// ReadLine returns null at end of file, so Trim throws NullReferenceException if the
-			// block has no "endfield". The null check in the loop condition can never be reached.
-			string fieldLine = sr.ReadLine().Trim();
+			// ReadLine returns null at end of file, which ends a block that has no "endfield".
+			string fieldLine = sr.ReadLine()?.Trim();
 			Debug.Print(fieldLine);
 
 			while(fieldLine != "endfield" && fieldLine != null)
@@ -554,8 +553,7 @@ namespace Fenrerix
 						}
 						break;
 				}
-				fieldLine = sr.ReadLine().Trim();
-				Debug.Assert(fieldLine != null);
+				fieldLine = sr.ReadLine()?.Trim();
 				Debug.Print(fieldLine);
 			} // while not end of field definitions
 			return field;
@@ -838,8 +836,7 @@ namespace Fenrerix
 
 				case ConnectionMode.ClientServer:
 					lastPrNumber = ((NetworkServiceInterface)Program.Server).GetLastPrNumber(projectFolder);
-					// Network mode passes only the last number, so reportList is never empty here.
-					reportList = lastPrNumber.ToString() + ";";
+					reportList = GenerateProblemReportsList(lastPrNumber);
 					if(reportList != string.Empty)
 						((NetworkServiceInterface)Program.Server).GetProblemReportsXml(reportList, projectFolder);
 					break;

@@ -409,13 +409,13 @@ namespace Fenrerix
         {
             // Find the problem configurations for both projects
             string sourcePath = string.Format("{0}\\ProjectConfiguration.xml", sourceFolder);
-            // Only the source configuration is refreshed through the cache before loading; the
-            // destination file is read as it stands.
+            // Both configurations are refreshed through the cache before loading.
             CacheManager.UpdateDBFile(sourcePath);
             ProjectConfiguration sourceProject = Helper<ProjectConfiguration>.LoadFromXmlFile(Program.DatabaseFolder + "\\" + sourcePath);
             ProblemReportConfiguration sourceCfg = sourceProject.ProblemReportConfiguration;
 
             string destPath = string.Format("{0}\\ProjectConfiguration.xml", destFolder);
+            CacheManager.UpdateDBFile(destPath);
             ProjectConfiguration destProject = Helper<ProjectConfiguration>.LoadFromXmlFile(Program.DatabaseFolder + "\\" + destPath);
             ProblemReportConfiguration destCfg = destProject.ProblemReportConfiguration;
 
