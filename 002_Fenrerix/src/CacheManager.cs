@@ -560,6 +560,11 @@ namespace Fenrerix
 			{
 				throw new LostConnection( sex );
 			}
+			catch( System.Runtime.Remoting.RemotingException rex )
+				// if the server is not accessible over the TCP remoting channel
+			{
+				throw new LostConnection( rex );
+			}
 			catch( System.Exception ex )
 				// other exceptions
 			{

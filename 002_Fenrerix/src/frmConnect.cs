@@ -621,6 +621,7 @@ namespace Fenrerix {
             txtDatabaseFolder.Text = "";
             txtServer.Text = "";
             chkConnectWOlogin.Checked = Program.Settings.ConnectWithoutLoginName;
+            chkAlwaysUseSameSettings.Checked = Program.Settings.AlwaysUseSameConnectionSettings;
             // Each case sets the radio button first, which runs its CheckedChanged handler and
             // refills the folder or server box from the settings before the lines below adjust it.
             switch (Program.Settings.ConnectionMode) {

@@ -125,4 +125,18 @@ public class CacheTests : IDisposable
 		AttachmentDetails cached = Assert.Single(Helper<CacheSettings>.LoadFromXmlFile(m_CacheFolder + @"\CacheSettings.xml").CachedAttachments);
 		Assert.Equal(@"Attached\Attachments\1\new.bin", cached.RelativePathname);
 	}
+
+	// A server that no longer answers (the TCP channel, as network mode runs under Mono) is a lost
+	// connection, which takes the client offline, not a failed download.
+	[Fact]
+	public void AServerThatNoLongerAnswersIsALostConnection()
+	{
+		System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		Program.Server = new NetworkServiceInterface("127.0.0.1", "TCP", port, "PrtrackerServer");
+
+		Assert.Throws<LostConnection>(() => CacheManager.UpdateDBFile("prtracker.key"));
+	}
 }
