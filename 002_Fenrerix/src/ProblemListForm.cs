@@ -1405,7 +1405,8 @@ namespace Fenrerix
             InitializeReportsMenu();
             break;
           case "Contents":
-            Help.ShowHelp(this, "Prtracker.chm");
+            if (System.IO.File.Exists(Application.StartupPath + "\\Prtracker.chm")) Help.ShowHelp(this, "Prtracker.chm");
+            else UIMessageBox.Show(Program.Text.CantFindHelpFile, Program.Text.CantOpenHelp, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             break;
           case "Technical Support" :
             ShowTechnicalSupportDialog();

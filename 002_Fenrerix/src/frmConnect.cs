@@ -434,7 +434,7 @@ namespace Fenrerix {
                 txtLoginName.Enabled = true;
                 txtLoginName.Text = Program.Settings.LoginName;
                 txtPassword.Enabled = true;
-                txtPassword.Text = Key.Wpcwd(Program.Settings.Password);
+                txtPassword.Text = Key.Wpcwd(Program.Settings.EncryptedPassword);
                 chkRememberPassword.Enabled = true;
                 if (txtPassword.Text != "") 
                     chkRememberPassword.Checked = true;
@@ -558,7 +558,7 @@ namespace Fenrerix {
                     if (chkRememberPassword.Checked) 
                         Program.Settings.EncryptedPassword = Key.Ewcp(txtPassword.Text.Trim());
                     else 
-                        Program.Settings.EncryptedPassword = null;
+                        Program.Settings.EncryptedPassword = "";
                 }
                 Program.Settings.ConnectWithoutLoginName = chkConnectWOlogin.Checked;
                 Program.Settings.ConnectionMode = ConnectionMode.WebClientServer;
@@ -654,8 +654,8 @@ namespace Fenrerix {
                         txtLoginName.Text = Program.Settings.LoginName;
                         // A stored password is shown decoded and Remember password is ticked so
                         // that saving again keeps it.
-                        if (Program.Settings.Password != "") {
-                            txtPassword.Text = Key.Wpcwd(Program.Settings.Password);
+                        if (Program.Settings.EncryptedPassword != "") {
+                            txtPassword.Text = Key.Wpcwd(Program.Settings.EncryptedPassword);
                             chkRememberPassword.Checked = true;
                         }
                     }

@@ -9,10 +9,10 @@ namespace Fenrerix
 	/// </summary>
 	internal class frmEmailAddressList : PrtrackerDialog
 	{
-		public frmEmailAddressList()
+		public frmEmailAddressList(Key key)
 		{
 			StringBuilder addresses = new StringBuilder();
-			foreach (User user in Program.Key.UserList)
+			foreach (User user in key.UserList)
 			{
 				if (user.IsActive && !string.IsNullOrEmpty(user.EmailAddress))
 					addresses.AppendFormat("{0} <{1}>; ", user.Username, user.EmailAddress);

@@ -388,18 +388,25 @@ namespace Fenrerix
 					return;
 			}
 
-			int userCount1;
-			DateTime endDate;
+			int userCount1 = 0, userCount6xx = 0, userCount5xx = 0, userCount4xx = 0;
+			DateTime endDate = DateTime.Today;
 			// All four checks run on every OK press; the if-chain below decides which one wins,
-			// with subscription first and then 6xx, 5xx and 4xx.
-			Key.ComputeSubscriptionValues( txtRegistrationNumber.Text, txtLicenseCode.Text,
-										   "LICENSE-SECRET-PLACEHOLDER", out userCount1, out endDate );
-			int userCount6xx = Key.ComputeLicensedUserCount( 6, txtRegistrationNumber.Text,
-													txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
-			int userCount5xx = Key.ComputeLicensedUserCount( 5, txtRegistrationNumber.Text,
-													txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
-			int userCount4xx = Key.ComputeLicensedUserCount( 4, txtRegistrationNumber.Text,
-													txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+			// with subscription first and then 6xx, 5xx and 4xx. A code the key refuses to compute
+			// counts for no users.
+			try
+			{
+				Key.ComputeSubscriptionValues( txtRegistrationNumber.Text, txtLicenseCode.Text,
+											   "LICENSE-SECRET-PLACEHOLDER", out userCount1, out endDate );
+				userCount6xx = Key.ComputeLicensedUserCount( 6, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+				userCount5xx = Key.ComputeLicensedUserCount( 5, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+				userCount4xx = Key.ComputeLicensedUserCount( 4, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+			}
+			catch( PrtrackerException )
+			{
+			}
 
 			// A recorded pirate mark rejects every entry before any computed count is looked at,
 			// even a correct code; it stays until cleared with Ctrl+Alt+F7 on the license code

@@ -91,10 +91,8 @@ namespace Fenrerix {
                     ProjectDb db = new ProjectDb(databaseFile);
                     db.CreateDb(pc);
                 }
-
-                // The server database is created in every connection mode, after the local .mdb
-                // created above for the file-based modes.
-                Program.Server.CreateDB(projectDir);
+                // In the other connection modes the server creates the database in its own folder.
+                else Program.Server.CreateDB(projectDir);
                 AddProjectToList(projectName, projectDir);
                 CacheManager.ReplaceDBFile("prtracker.key");
 
@@ -267,9 +265,8 @@ namespace Fenrerix {
 
             this.ugridProjectList.DisplayLayout.Bands[0].Columns[0].SortIndicator = SortIndicator.Ascending;
             // The first row is made active so that Open, Setup, Rename and Delete act on a project
-            // without the user clicking one. With an empty project list, Rows[0] has no row to
-            // return.
-            this.ugridProjectList.ActiveRow = this.ugridProjectList.Rows[0];
+            // without the user clicking one.
+            if (this.ugridProjectList.Rows.Count > 0) this.ugridProjectList.ActiveRow = this.ugridProjectList.Rows[0];
             this.ugridProjectList.DisplayLayout.AutoFitStyle = AutoFitStyle.ExtendLastColumn;
         }
 

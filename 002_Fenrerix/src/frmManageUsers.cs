@@ -342,7 +342,7 @@ namespace Fenrerix
         private void buttonListEmailAddresses_Click(object sender, System.EventArgs e)
         {
             ExManager.AddEvent("buttonListEmailAddresses_Click");
-            frmEmailAddressList frm = new frmEmailAddressList();
+            frmEmailAddressList frm = new frmEmailAddressList(Key);
             frm.ShowDialog();
         }
 
@@ -410,6 +410,7 @@ namespace Fenrerix
 		{
             ExManager.AddEvent("buttonRemoveUser_Click");
             UltraGridRow aRow = this.ugridUserList.ActiveRow;
+            if (aRow == null) return;
             int rowIndex = this.ugridUserList.ActiveRow.Index;
             
             string username = aRow.Cells["Username"].Text;
@@ -504,6 +505,7 @@ namespace Fenrerix
             {
                 frm = new frmSetupUser();
                 frm.Tag = "Change User";
+                if (ugridUserList.ActiveRow == null) return;
                 string username = (string)ugridUserList.ActiveRow.Cells["Username"].Value;
                 User u = Key.GetUser(username);
                 frm.User = u;

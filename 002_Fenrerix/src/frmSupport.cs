@@ -132,7 +132,7 @@ namespace Fenrerix
 
 			// An empty contact string falls back to the localized "not provided" text set just
 			// above.
-			if (Program.Key.AdministratorContactInformation=="")
+			if (string.IsNullOrEmpty(Program.Key.AdministratorContactInformation))
 			{
 				this.txtAdminInfo.Text = Program.Text.ContactInfoForNotProvided;
 			}

@@ -145,15 +145,10 @@ namespace Fenrerix
 					// pick the unrestricted option or cancel.
 					return ;
 				}
-				Program.Key.UserSecurityMode = UserSecurityMode.Restricted;
-			}
-			else
-			{
-				Program.Key.UserSecurityMode = UserSecurityMode.Unrestricted;
 			}
 
-			// Setting DialogResult closes the modal dialog; the mode has already been saved to
-			// Program.Key at this point.
+			// Setting DialogResult closes the modal dialog; the caller takes UserSecurityMode into
+			// its own copy of the key.
 			DialogResult = DialogResult.OK ;
 		}
 

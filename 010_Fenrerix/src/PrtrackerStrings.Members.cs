@@ -19,6 +19,8 @@ namespace Fenrerix
 		public String MsgCantRemoveWindowsLogin { get { return m_MsgCantRemoveWindowsLogin; } }
 		public String CantChangeSecuritySettings { get { return m_CantChangeSecuritySettings; } }
 		public String MsgCantChangeSecuritySettings { get { return m_MsgCantChangeSecuritySettings; } }
+		public String CantFindHelpFile { get { return m_CantFindHelpFile; } }
+		public String CantOpenHelp { get { return m_CantOpenHelp; } }
 		public String MsgVersionMismatch { get { return m_MsgVersionMismatch; } }
 		public String Unlimited { get { return m_Unlimited; } }
 		public String MsgSubscriptionLicenseRenew { get { return m_MsgSubscriptionLicenseRenew; } }

@@ -40,7 +40,7 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>A text box; each right-hand editor button is a small button that raises EditorButtonClick.</summary>
-	public class UltraTextEditor : UserControl
+	public class UltraTextEditor : UserControl, System.ComponentModel.ISupportInitialize
 	{
 		private readonly TextBox m_TextBox = new TextBox();
 		private readonly EditorButtonsCollection m_ButtonsRight;
@@ -59,6 +59,8 @@ namespace Infragistics.Win.UltraWinEditors
 		public bool ReadOnly { get { return m_TextBox.ReadOnly; } set { m_TextBox.ReadOnly = value; } }
 		public object Value { get { return m_TextBox.Text; } set { m_TextBox.Text = Convert.ToString(value); } }
 		public Appearance Appearance { get; set; }
+		public void BeginInit() { }
+		public void EndInit() { }
 
 		internal void AddButton(EditorButton editorButton)
 		{
