@@ -52,8 +52,8 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// The project database with three reports: "disk" (New, priority 1), "cpu" (Assigned,
-		/// priority 3, due 2026-05-01) and "fan" (Closed, priority 2).
+		/// The project database with three reports: "disk full" (New, priority 1), "cpu fan" (Assigned,
+		/// priority 3, due 2026-05-01) and "fan noise" (Closed, priority 2).
 		/// </summary>
 		ProjectDb MakeProjectDatabase()
 		{
@@ -61,17 +61,17 @@ namespace Fenrerix
 			Helper<ProjectConfiguration>.SaveToXmlFile(m_Project, Path.Combine(m_DatabaseFolder, "Demo", "ProjectConfiguration.xml"));
 			PrtrackerInterface server = new PrtrackerInterface(m_DatabaseFolder);
 			server.CreateDB("Demo");
-			foreach (string title in new[] { "disk", "cpu", "fan" })
+			foreach (string title in new[] { "disk full", "cpu fan", "fan noise" })
 			{
 				ProblemReport report = new ProblemReport();
 				report.Title = title;
 				report.Details = "";
 				report.Originator = report.AssignedTo = "alice";
-				report.StatusID = (int)(title == "disk" ? Status.New : title == "cpu" ? Status.Assigned : Status.Closed);
-				report.Priority = title == "disk" ? 1 : title == "cpu" ? 3 : 2;
+				report.StatusID = (int)(title == "disk full" ? Status.New : title == "cpu fan" ? Status.Assigned : Status.Closed);
+				report.Priority = title == "disk full" ? 1 : title == "cpu fan" ? 3 : 2;
 				report.OrigDate = report.ModDate = new DateTime(2026, 3, 4);
 				report.Fields.Add(new FieldSetting("Product", "Tracker " + title, FieldType.Text));
-				if (title == "cpu") report.Fields.Add(new FieldSetting("Due", new DateTime(2026, 5, 1), FieldType.Date));
+				if (title == "cpu fan") report.Fields.Add(new FieldSetting("Due", new DateTime(2026, 5, 1), FieldType.Date));
 				server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(report), "Demo", "alice", (int)Action.Originate);
 			}
 			return new ProjectDb(Path.Combine(m_DatabaseFolder, "Demo", "Demo.mdb"));
@@ -128,7 +128,7 @@ namespace Fenrerix
 			{
 				control.InitializeFieldChoices(m_Project.ProblemReportConfiguration);
 				ComboBox relations = (ComboBox)control.Controls["cmbFieldRelation"];
-				int count = 0;
+				List<string> rules = new List<string>();
 				foreach (Field field in ((ComboBox)control.Controls["cmbFieldLabel"]).Items)
 				{
 					control.InitializeRelationChoices(field);
@@ -136,12 +136,11 @@ namespace Fenrerix
 					{
 						string value = relation == "is null" ? "" : field.Type == FieldType.Date ? "2026-05-01" : field.Type == FieldType.SectionedNumber ? "1.2"
 							: field.Type == FieldType.CheckBox ? "Checked" : field.Type == FieldType.userList ? "[$CurrentUser]" : "2";
-						string where = Where("B", new QueryRule(field.Name, relation, value, "B"));
-						projectDb.DoQuery("SELECT [Number] FROM [Problem Reports] " + where);
-						count++;
+						rules.Add(Where("B", new QueryRule(field.Name, relation, value, "B")).Substring("WHERE ".Length));
 					}
 				}
-				Assert.True(count > 100, count.ToString());
+				Assert.True(rules.Count > 100, rules.Count.ToString());
+				projectDb.DoQuery("SELECT [Number] FROM [Problem Reports] WHERE " + string.Join(" or ", rules));
 			}
 		}
 
@@ -191,10 +190,11 @@ namespace Fenrerix
 			Assert.Equal(SortDirection.Descending, startupView.SortDirection);
 		}
 
-		// A saved query picked from the Queries menu brings its view: the list shows the view's
-		// columns in its order, and the query's rows in the view's sort order.
-		[Fact]
-		public void ASavedQueryShowsItsViewsColumnsInTheSortOrder()
+		/// <summary>
+		/// The list of the project database with the saved query "Not closed" (its view "By priority":
+		/// Title, Status, Product, sorted by priority, highest first) in the Queries menu.
+		/// </summary>
+		ProblemListForm MakeProblemList()
 		{
 			MakeProjectDatabase();
 			Program.DatabaseFolder = m_DatabaseFolder;
@@ -216,29 +216,75 @@ namespace Fenrerix
 			Program.QuerySettings = new QuerySettings();
 			Program.QuerySettings.QueryList.Add(query);
 
-			ProblemListForm form = new ProblemListForm(m_Project);
-			// A failure would show the error dialog: it is closed, and the test fails on the list.
-			Timer closeDialogs = new Timer();
-			closeDialogs.Interval = 3000;
-			closeDialogs.Tick += delegate { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) open.Close(); };
-			closeDialogs.Start();
+			return new ProblemListForm(m_Project);
+		}
+
+		// Clicks a tool of the list, as its menus and toolbar do. A failure would show the error
+		// dialog: it is closed, and the test fails on the list.
+		static void Click(ProblemListForm form, ToolBase tool, ListToolItem item)
+		{
+			using (Timer closeDialogs = new Timer())
+			{
+				closeDialogs.Interval = 3000;
+				closeDialogs.Tick += delegate { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) open.Close(); };
+				closeDialogs.Start();
+				form.ultraListToolbars_ToolClick(tool, new ToolClickEventArgs(tool, item));
+			}
+		}
+
+		static string Titles(ProblemListForm form)
+		{
+			UltraGrid grid = form.uGridProblemList;
+			return string.Join(", ", Enumerable.Range(0, grid.Rows.Count).Select(i => grid.Rows[i].Cells["Title"].Value));
+		}
+
+		static void Close(ProblemListForm form)
+		{
+			Program.FormsList.Remove(form);
+			form.Dispose();
+		}
+
+		// A saved query picked from the Queries menu brings its view: the list shows the view's
+		// columns in its order, and the query's rows in the view's sort order.
+		[Fact]
+		public void ASavedQueryShowsItsViewsColumnsInTheSortOrder()
+		{
+			ProblemListForm form = MakeProblemList();
 			try
 			{
 				ListTool queries = new ListTool("UserDefinedQueries");
-				form.ultraListToolbars_ToolClick(queries, new ToolClickEventArgs(queries, new ListToolItem(query.Name)));
-				UltraGrid grid = form.uGridProblemList;
-				UltraGridBand band = grid.DisplayLayout.Bands[0];
+				Click(form, queries, new ListToolItem("Not closed"));
+				UltraGridBand band = form.uGridProblemList.DisplayLayout.Bands[0];
 				string columns = string.Join(" ", band.Columns.Cast<UltraGridColumn>().Where(c => !c.Hidden)
 					.OrderBy(c => c.Header.VisiblePosition).Select(c => c.Header.Caption));
 				Assert.Equal("Title Status Product", columns);
-				string rows = string.Join(" ", Enumerable.Range(0, grid.Rows.Count).Select(i => grid.Rows[i].Cells["Title"].Value));
-				Assert.Equal("cpu disk", rows);
+				Assert.Equal("cpu fan, disk full", Titles(form));
 			}
 			finally
 			{
-				closeDialogs.Dispose();
-				Program.FormsList.Remove(form);
-				form.Dispose();
+				Close(form);
+			}
+		}
+
+		// The search box's text is looked for in the title, the details and each memo field: within
+		// the rows of the current query, or in all reports.
+		[Fact]
+		public void SearchWithinResultsKeepsTheQueryAndSearchTextLooksInAllReports()
+		{
+			ProblemListForm form = MakeProblemList();
+			try
+			{
+				ListTool queries = new ListTool("UserDefinedQueries");
+				Click(form, queries, new ListToolItem("Not closed"));
+				form.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>()).Single().Text = "FAN";
+				Click(form, new ButtonTool("SearchWithin"), null);
+				Assert.Equal("cpu fan", Titles(form));
+				Click(form, new ButtonTool("SearchText"), null);
+				Assert.Equal("cpu fan, fan noise", Titles(form));
+			}
+			finally
+			{
+				Close(form);
 			}
 		}
 	}
