@@ -222,6 +222,7 @@ namespace Fenrerix
 			Get<TextBox>(editor, "txtNewChoice").Text = "More";
 			Get<Button>(editor, "buttonAdd").PerformClick();
 			Get<Button>(editor, "buttonMoveUp").PerformClick();
+			Assert.Equal(new[] { "More", subchoices[0] }, Get<ListBox>(editor, "lstChoices").Items.Cast<string>());
 			Get<Button>(editor, "buttonCancel").PerformClick();
 			editor.Close();
 			Assert.Equal(subchoices, subchoice.SubchoiceItems.SubchoiceGroups.Select(g => g.Subchoices.Single()));
