@@ -60,10 +60,12 @@ namespace Fenrerix
 		{
 			ProblemReport report = new ProblemReport();
 			report.Title = title;
+			report.Originator = "Olga Old";
+			report.StatusID = (int)Status.New;
 			report.Details = details + "see " + title + ".txt";
 			report.OrigDate = report.ModDate = DateTime.Now;
 			report.Attachments.Add(new Attachment { Filename = title + ".txt", Start = details.Length + 4, FieldName = "Details" });
-			new PrtrackerInterface(databaseFolder).SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(report), folder, "olga", (int)Action.Originate);
+			new PrtrackerInterface(databaseFolder).SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(report), folder, "Olga Old", (int)Action.Originate);
 			string attachments = Path.Combine(databaseFolder, folder, "Attachments", number.ToString());
 			Directory.CreateDirectory(attachments);
 			File.WriteAllText(Path.Combine(attachments, title + ".txt"), "contents of " + title);
