@@ -367,8 +367,12 @@ namespace Infragistics.Win.UltraWinGrid
 					column.Apply();
 					columns.Add(column);
 				}
+				// A designer's column whose data source column is still to come keeps its settings.
+				List<UltraGridColumn> waiting = new List<UltraGridColumn>();
+				foreach (UltraGridColumn column in band.Columns) if (!table.Columns.Contains(column.Key)) waiting.Add(column);
 				band.Columns.Clear();
 				foreach (UltraGridColumn column in columns) band.Columns.Put(column);
+				foreach (UltraGridColumn column in waiting) band.Columns.Put(column);
 				// Designer positions are laid from the lowest up, so each lands where it was set.
 				columns.Sort((a, b) => a.Header.StoredPosition.CompareTo(b.Header.StoredPosition));
 				foreach (UltraGridColumn column in columns)
