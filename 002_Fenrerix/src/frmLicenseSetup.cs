@@ -177,6 +177,7 @@ namespace Fenrerix
 			// 
 			// lblRegistrationNumber
 			// 
+			this.lblRegistrationNumber.AutoSize = true;
 			this.lblRegistrationNumber.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 			this.lblRegistrationNumber.Location = new System.Drawing.Point(28, 59);
 			this.lblRegistrationNumber.Name = "lblRegistrationNumber";
@@ -187,6 +188,7 @@ namespace Fenrerix
 			// 
 			// lblLicenseDescription
 			// 
+			this.lblLicenseDescription.AutoSize = true;
 			this.lblLicenseDescription.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 			this.lblLicenseDescription.Location = new System.Drawing.Point(16, 91);
 			this.lblLicenseDescription.Name = "lblLicenseDescription";
@@ -197,6 +199,7 @@ namespace Fenrerix
 			// 
 			// lblLicenseCode
 			// 
+			this.lblLicenseCode.AutoSize = true;
 			this.lblLicenseCode.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 			this.lblLicenseCode.Location = new System.Drawing.Point(257, 59);
 			this.lblLicenseCode.Name = "lblLicenseCode";
