@@ -67,7 +67,9 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public UltraExplorerBarItem() { }
 		public UltraExplorerBarItem(string key) { Key = key; }
 		public string Key { get; set; }
-		public string Text { get; set; }
+		private string m_Text;
+		/// <summary>Shown at once in the bar's list.</summary>
+		public string Text { get { return m_Text; } set { m_Text = value; if (ListItem != null) ListItem.Text = value; } }
 		public string ToolTipText { get; set; }
 		public object Tag { get; set; }
 		public ItemSettings Settings { get { return m_Settings; } }
