@@ -1270,9 +1270,6 @@ namespace Fenrerix
 					SetupLicense();
 					return;
 				}
-				// Each start over the user limit records a violation in the server's key file.
-				if (OperationMode == OperationMode.Online)
-					Key.ViolationCount = Server.IncrementViolationCount();
 				// This is the number of violations left before ViolationCountLimit, clamped at
 				// zero. For example, 350 recorded violations leaves 50, which is within
 				// ViolationAlertMargin, so a warning appears.

@@ -266,18 +266,5 @@ namespace Fenrerix
 				Assert.Equal(i < 5 ? "" : "Mien Manager", key.Pirate);
 			}
 		}
-
-		// Each start of an unregistered copy with more users than licensed records a violation
-		// in the key file; the nags wait for the alert margin.
-		[Fact]
-		public void AStartOverTheUserLimitRecordsAViolation()
-		{
-			Program.Settings.ShowLicenseSetup = "no";
-			MethodInfo checkLicense = typeof(Program).GetMethod("CheckLicense", BindingFlags.NonPublic | BindingFlags.Static);
-			checkLicense.Invoke(null, null);
-			checkLicense.Invoke(null, null);
-			Assert.Equal(2, Key.Load(m_Folder + @"\prtracker.key").ViolationCount);
-			Assert.Equal(2, Program.Key.ViolationCount);
-		}
 	}
 }
