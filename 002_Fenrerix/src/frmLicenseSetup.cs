@@ -391,25 +391,11 @@ namespace Fenrerix
 					return;
 			}
 
-			int userCount1 = 0, userCount6xx = 0, userCount5xx = 0, userCount4xx = 0;
-			DateTime endDate = DateTime.Today;
+			int userCount1, userCount6xx, userCount5xx, userCount4xx;
+			DateTime endDate;
 			// All four checks run on every OK press; the if-chain below decides which one wins,
-			// with subscription first and then 6xx, 5xx and 4xx. A code the key refuses to compute
-			// counts for no users.
-			try
-			{
-				Key.ComputeSubscriptionValues( txtRegistrationNumber.Text, txtLicenseCode.Text,
-											   "LICENSE-SECRET-PLACEHOLDER", out userCount1, out endDate );
-				userCount6xx = Key.ComputeLicensedUserCount( 6, txtRegistrationNumber.Text,
-														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
-				userCount5xx = Key.ComputeLicensedUserCount( 5, txtRegistrationNumber.Text,
-														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
-				userCount4xx = Key.ComputeLicensedUserCount( 4, txtRegistrationNumber.Text,
-														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
-			}
-			catch( PrtrackerException )
-			{
-			}
+			// with subscription first and then 6xx, 5xx and 4xx.
+			ComputeUserCounts( out userCount1, out endDate, out userCount6xx, out userCount5xx, out userCount4xx );
 
 			// A recorded pirate mark rejects every entry before any computed count is looked at,
 			// even a correct code; it stays until cleared with Ctrl+Alt+F7 on the license code
@@ -534,14 +520,7 @@ namespace Fenrerix
 			{
 				UIMessageBox.Show( Program.Text.MsgInvalidLicense, Program.Text.InvalidLicense,
 									MessageBoxButtons.OK, MessageBoxIcon.Warning );
-				// The counter is static, so failures add up across every opening of this dialog in
-				// the process; the post-increment compares the old value, so the fifth failed
-				// entry is the first to record the pirate mark and save the key.
-				if( m_InvalidLicenseCount++ > 3 )
-				{
-					Program.Key.Pirate = Program.Settings.User;
-					Program.Key.Save( Program.DatabaseFolder + @"\prtracker.key" );
-				}
+				CountInvalidLicense();
 			}
 			else if( userCount6xx == 0 )
 			{
@@ -559,6 +538,44 @@ namespace Fenrerix
 			// with OK whatever the license outcome.
 			Program.Settings.ShowLicenseSetup = chkDontShow.Checked ? "no" : "yes";
 			DialogResult = DialogResult.OK;
+		}
+
+		//////////////////////////////////////////////////////
+		//////////////////////////////////////////////////////
+		private void ComputeUserCounts( out int userCount1, out DateTime endDate, out int userCount6xx,
+										out int userCount5xx, out int userCount4xx )
+		{
+			userCount1 = userCount6xx = userCount5xx = userCount4xx = 0;
+			endDate = DateTime.Today;
+			// A code the key refuses to compute counts for no users.
+			try
+			{
+				Key.ComputeSubscriptionValues( txtRegistrationNumber.Text, txtLicenseCode.Text,
+											   "LICENSE-SECRET-PLACEHOLDER", out userCount1, out endDate );
+				userCount6xx = Key.ComputeLicensedUserCount( 6, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+				userCount5xx = Key.ComputeLicensedUserCount( 5, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+				userCount4xx = Key.ComputeLicensedUserCount( 4, txtRegistrationNumber.Text,
+														txtLicenseCode.Text, "LICENSE-SECRET-PLACEHOLDER" );
+			}
+			catch( PrtrackerException )
+			{
+			}
+		}
+
+		//////////////////////////////////////////////////////
+		//////////////////////////////////////////////////////
+		private static void CountInvalidLicense()
+		{
+			// The counter is static, so failures add up across every opening of this dialog in
+			// the process; the post-increment compares the old value, so the fifth failed
+			// entry is the first to record the pirate mark and save the key.
+			if( m_InvalidLicenseCount++ > 3 )
+			{
+				Program.Key.Pirate = Program.Settings.User;
+				Program.Key.Save( Program.DatabaseFolder + @"\prtracker.key" );
+			}
 		}
 
 		//////////////////////////////////////////////////////
