@@ -654,5 +654,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				Size = Size.Empty;
 			}
 		}
+		// The toolbars are strips on the form itself, so a dock area takes no room of its own.
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, 0, 0, specified);
+		}
 	}
 }
