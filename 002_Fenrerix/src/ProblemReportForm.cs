@@ -36,7 +36,7 @@ namespace Fenrerix
 		private PrtrackerTextBox m_Title = new PrtrackerTextBox();
 		private PrtrackerTextBox m_Originator = new PrtrackerTextBox();
 		private NumberedChoiceControl m_Priority = new NumberedChoiceControl();
-		private PrtrackerTextBox m_Status = new PrtrackerTextBox();
+		private PrtrackerComboBox m_Status = new PrtrackerComboBox();
 		private AssignmentControl m_Investigator = new AssignmentControl();
 		private AssignmentControl m_Resolver = new AssignmentControl();
 		private AssignmentControl m_Verifier = new AssignmentControl();
@@ -406,8 +406,7 @@ namespace Fenrerix
 
 			m_Title.Text = problemReport.Title ?? "";
 			m_Originator.Text = problemReport.Originator ?? "";
-			if (problemReport.Priority > 0)
-				m_Priority.NumberOfChoice = problemReport.Priority;
+			m_Priority.NumberOfChoice = problemReport.Priority;
 			m_Status.Text = Print.GetStatusString(problemReport.StatusID);
 			m_Investigator.Text = problemReport.Investigator ?? "";
 			m_Resolver.Text = problemReport.Resolver ?? "";
@@ -496,12 +495,16 @@ namespace Fenrerix
 		{
 			bool edit = m_Action != 0;
 			bool modify = m_Action == Action.Modify;
-			bool assign = modify || m_Action == Action.Assign ||
-				(m_Action == Action.Originate && Program.UserHasPrivilegeForAction(Action.Assign, m_ProjectConfiguration));
+			bool assign = modify || m_Action == Action.Assign || (m_Action == Action.Originate &&
+				m_ProjectConfiguration.WhenToAssign != AssignmentOption.Mandatory && Program.UserHasPrivilegeForAction(Action.Assign, m_ProjectConfiguration));
+			bool regress = modify && m_ProjectConfiguration.AllowStatusModification;
 
 			SetReadOnly(m_Title, !(modify || m_Action == Action.Originate));
 			SetReadOnly(m_Originator, true);
-			SetReadOnly(m_Status, true);
+			// Modify may set the report back to an earlier status of the workflow where the project allows it.
+			foreach (Status status in new Status[] { Status.New, Status.Assigned, Status.Investigating, Status.Resolved, Status.Verified })
+				if (regress && (int)status < m_ProblemReport.StatusID) m_Status.Items.Add(Print.GetStatusString((int)status));
+			SetReadOnly(m_Status, !regress);
 			SetReadOnly(m_Priority, !(assign || m_Action == Action.Originate));
 			foreach (Control control in new Control[] { m_Investigator, m_Resolver, m_Verifier, m_EstInvHours, m_EstResHours, m_EstVerHours })
 				SetReadOnly(control, !assign);
@@ -613,6 +616,8 @@ namespace Fenrerix
 				if (UIMessageBox.Show(Program.Text.MsgPartialAssign, Program.Text.Assign, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 					return Refuse(m_Investigator, null);
 			}
+			if (m_Action == Action.Originate && m_ProjectConfiguration.WhenToAssign == AssignmentOption.Overt && m_Investigator.Text == "" && m_Resolver.Text == "")
+				return Refuse(m_Investigator, string.Format(Program.Text.MsgCustomFieldValueRequired, Program.Text.AssignedTo));
 			return true;
 		}
 
@@ -649,7 +654,7 @@ namespace Fenrerix
 				problemReport.ActResHours = m_ActResHours.Hours;
 				problemReport.ActVerHours = m_ActVerHours.Hours;
 				problemReport.Details = m_Details.Text;
-				problemReport.StatusID = StatusAfter(m_Action, problemReport.StatusID);
+				problemReport.StatusID = StatusAfter(m_Action, problemReport);
 				problemReport.AssignedTo = AssignedTo(problemReport);
 				problemReport.ModDate = DateTime.Now;
 				if (m_Action == Action.Originate)
@@ -696,13 +701,22 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// Actions 1 to 8 end in the status of the same number (Originate gives New, Close gives
-		/// Closed); Append and Modify keep the status.
+		/// Actions 1 to 8 end in the status of the same number (Originate gives New, or Assigned when
+		/// the report names its investigator or resolver; Close gives Closed); Append keeps the status,
+		/// Modify takes the one the Status box shows. The Resolve or Verify at which the project closes
+		/// reports (WhenToClose 4 or 6) closes it, after a Yes where the project prompts first.
 		/// </summary>
-		internal static int StatusAfter(Action action, int status)
+		private int StatusAfter(Action action, ProblemReport problemReport)
 		{
+			for (int status = 1; action == Action.Modify && status <= (int)Status.Closed; status++)
+				if (Print.GetStatusString(status) == m_Status.Text) return status;
 			if (action == Action.Append || action == Action.Modify)
-				return status;
+				return problemReport.StatusID;
+			if (action == Action.Originate && (problemReport.Investigator != "" || problemReport.Resolver != ""))
+				return (int)Status.Assigned;
+			if (action != Action.Close && (int)action == m_ProjectConfiguration.WhenToClose && (!m_ProjectConfiguration.PromptBeforeClose ||
+				UIMessageBox.Show(Program.Text.MsgAskToClose, Program.Text.Close, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
+				return (int)Status.Closed;
 			return (int)action;
 		}
 

@@ -344,6 +344,7 @@ namespace Fenrerix
 		public String Msg5xxLicense { get { return m_Msg5xxLicense; } }
 		public String MsgAllUsersInProject { get { return m_MsgAllUsersInProject; } }
 		public String MsgAlreadyAConfiguredUser { get { return m_MsgAlreadyAConfiguredUser; } }
+		public String MsgAskToClose { get { return m_MsgAskToClose; } }
 		public String MsgAtLeast1Field { get { return m_MsgAtLeast1Field; } }
 		public String MsgAttachmentAlreadyExists { get { return m_MsgAttachmentAlreadyExists; } }
 		public String MsgAttachmentSizeAlertUpload { get { return m_MsgAttachmentSizeAlertUpload; } }

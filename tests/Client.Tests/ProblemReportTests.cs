@@ -199,18 +199,73 @@ namespace Fenrerix
 		public void NextAndPreviousWalkTheListsOrder()
 		{
 			ProblemListForm list = OpenList("delta", Status.New, "alpha", Status.New, "charlie", Status.New, "bravo", Status.New);
+			ProblemReport alpha = Program.GetProblemReport(2, "Demo");
+			alpha.Priority = 1;
+			Program.Server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(alpha), "Demo", "alice", (int)Action.Modify);
 			list.GotoProblemInList(2);
 			ProblemReportForm form = new ProblemReportForm(m_Configuration);
 			form.ViewProblemReport(2);
 			form.ParentProblemListForm = list;
+			Assert.StartsWith("1 ", Find(form, "Priority").Text);
 			List<string> titles = new List<string>();
 			foreach (string key in new string[] { "Next", "Next", "Next", "Next", "Previous" })
 			{
 				Menu(form, key);
-				titles.Add(Find(form, "Title").Text);
+				titles.Add(Find(form, "Title").Text + Find(form, "Priority").Text);
 			}
-			// At the end of the list Next stays on the last report.
+			// At the end of the list Next stays on the last report; a report without a priority shows none.
 			Assert.Equal(new string[] { "bravo", "charlie", "delta", "delta", "charlie" }, titles);
+		}
+
+		/// <summary>
+		/// Takes the action on report <paramref name="number"/> (a new report for Originate) in its form
+		/// and gives the status it is saved with; in the form's list box named <paramref name="box"/>
+		/// <paramref name="value"/> is picked where the form leaves the box editable.
+		/// </summary>
+		Status Take(Action action, int number, string box = null, string value = null)
+		{
+			ProblemReportForm form = new ProblemReportForm(m_Configuration);
+			form.Show();
+			if (action == Action.Originate)
+				form.OriginateProblemReport();
+			else
+				form.EditProblemReport(Program.GetProblemReport(number, "Demo"), action);
+			Find(form, "Title").Text = "Disk full";
+			ComboBox combo = box == null ? null : (ComboBox)Find(form, box);
+			if (combo != null && !(bool)combo.GetType().GetProperty("ReadOnly").GetValue(combo))
+				combo.SelectedItem = value;
+			Assert.True(form.SaveProblemReport());
+			form.Close();
+			return (Status)Program.GetProblemReport(number, "Demo").StatusID;
+		}
+
+		[Fact]
+		public void TheProjectsWorkflowSettingsGiveTheStatusAfterEachAction()
+		{
+			// An originated report naming its investigator is Assigned where the originator may assign;
+			// where assigning is a separate step the box stays read-only and the report is New.
+			m_Configuration.WhenToAssign = AssignmentOption.Overt;
+			Assert.Equal(Status.Assigned, Take(Action.Originate, 1, "Investigator", "alice"));
+			m_Configuration.WhenToAssign = AssignmentOption.Transient;
+			Assert.Equal(Status.Assigned, Take(Action.Originate, 2, "Investigator", "alice"));
+			Assert.Equal(Status.New, Take(Action.Originate, 3));
+			m_Configuration.WhenToAssign = AssignmentOption.Mandatory;
+			Assert.Equal(Status.New, Take(Action.Originate, 4, "Investigator", "alice"));
+
+			// Close separately (8), when verified (6), when resolved (4).
+			Assert.Equal(Status.Resolved, Take(Action.Resolve, 1));
+			Assert.Equal(Status.Verified, Take(Action.Verify, 1));
+			m_Configuration.WhenToClose = 6;
+			Assert.Equal(Status.Resolved, Take(Action.Resolve, 2));
+			Assert.Equal(Status.Closed, Take(Action.Verify, 2));
+			m_Configuration.WhenToClose = 4;
+			Assert.Equal(Status.Closed, Take(Action.Resolve, 3));
+			Assert.Equal((int)Action.Resolve, Program.GetProblemReport(3, "Demo").Transactions.Last().Action);
+
+			// Modify keeps the status, unless the project lets it go back to an earlier one.
+			Assert.Equal(Status.Closed, Take(Action.Modify, 3, "Status", Program.Text.Resolved));
+			m_Configuration.AllowStatusModification = true;
+			Assert.Equal(Status.Resolved, Take(Action.Modify, 3, "Status", Program.Text.Resolved));
 		}
 
 		[Fact]
