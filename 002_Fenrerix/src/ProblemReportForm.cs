@@ -502,6 +502,7 @@ namespace Fenrerix
 			SetReadOnly(m_Title, !(modify || m_Action == Action.Originate));
 			SetReadOnly(m_Originator, true);
 			// Modify may set the report back to an earlier status of the workflow where the project allows it.
+			m_Status.Items.Clear();
 			foreach (Status status in new Status[] { Status.New, Status.Assigned, Status.Investigating, Status.Resolved, Status.Verified })
 				if (regress && (int)status < m_ProblemReport.StatusID) m_Status.Items.Add(Print.GetStatusString((int)status));
 			SetReadOnly(m_Status, !regress);
