@@ -1500,11 +1500,12 @@ namespace Fenrerix
 		private void BindTemplate(string memberName)
 		{
 			ExManager.AddEventTag("BindTemplate={0}",memberName);
+			// Mono leaves a removed binding on the text box's events: it must write no more.
+			foreach (Binding binding in txtTemplate.DataBindings) binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
 			txtTemplate.DataBindings.Clear();
-			txtTemplate.DataBindings.Add("Text",m_ProjectConfiguration,memberName);
 			// Edits are written to the configuration on every keystroke. This keeps the bound
 			// value current even if the radio button changes before the text box loses focus.
-			txtTemplate.DataBindings.DefaultDataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
+			txtTemplate.DataBindings.Add("Text",m_ProjectConfiguration,memberName,false,DataSourceUpdateMode.OnPropertyChanged);
 			txtTemplate.Focus();
 			txtTemplate.SelectionLength=0;
 		}

@@ -284,6 +284,24 @@ namespace Fenrerix
 		}
 
 		[Fact]
+		public void EachTransactionKeepsTheTemplateTypedForIt()
+		{
+			frmConfigureProject configure = new frmConfigureProject();
+			configure.ProjectConfiguration = Project.GetProjectConfiguration("Demo");
+			configure.Show();
+			Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = Get<Infragistics.Win.UltraWinTabControl.UltraTabControl>(configure, "ultraTabControl1");
+			tabs.SelectedTab = tabs.Tabs[1];
+			TextBox template = Get<TextBox>(configure, "txtTemplate");
+			template.Text = "Found by $U";
+			Get<RadioButton>(configure, "optResolve").Checked = true;
+			template.Text = "Fixed by $U";
+			Get<RadioButton>(configure, "optAssign").Checked = true;
+			Get<Button>(configure, "buttonOK").PerformClick();
+			ProjectConfiguration saved = Project.GetProjectConfiguration("Demo");
+			Assert.Equal(new[] { "Found by $U", "Fixed by $U", "" }, new[] { saved.TemplateNew, saved.TemplateResolve, saved.TemplateAssign });
+		}
+
+		[Fact]
 		public void TheDesignerRefusesReservedTakenAndInvalidNamesAndFreesThoseOfDeletedFields()
 		{
 			ProblemReportConfiguration configuration = Project.GetProjectConfiguration("Demo").ProblemReportConfiguration;
