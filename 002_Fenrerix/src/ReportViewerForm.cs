@@ -692,7 +692,7 @@ namespace Fenrerix{
 					if (rules.FieldName.Contains(" "))	// V5.1.4.10
 					{
 						if (rules.FieldName == "Status Abbreviation")
-							selectString = selectString + "[StatusLookUp].[" + rules.FieldName + "],";
+							selectString = selectString + "[StatusLookUp].[StatusAbbreviation],";
 						else
 							selectString = selectString + "[Problem Reports].[" + rules.FieldName + "],";
 					}

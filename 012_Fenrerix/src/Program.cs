@@ -236,7 +236,7 @@ namespace Fenrerix
                 if (queryRule.FieldName.Contains(" "))
                 {
                     if (queryRule.FieldName == "Status Abbreviation")
-                        fields = fields + "[StatusLookUp].[" + queryRule.FieldName + "],";
+                        fields = fields + "[StatusLookUp].[StatusAbbreviation],";
                     else
                         fields = fields + "[Problem Reports].[" + queryRule.FieldName + "],";
                 }

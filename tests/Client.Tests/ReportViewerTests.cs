@@ -152,6 +152,23 @@ namespace Fenrerix
 		}
 
 		[Fact]
+		public void AReportRunsForAQueryWithAStatusRule()
+		{
+			Query open = new Query();
+			open.Name = "Open";
+			open.Rules.Add(new QueryRule("Status Abbreviation", "[like]", "[NA]", "A"));
+			open.Condition = "A";
+			Program.QuerySettings.QueryList.Add(open);
+			ProblemListForm list = new ProblemListForm(Project.GetProjectConfiguration("Example"));
+			list.Show();
+			ReportViewerForm viewer = OpenFromMenu(list, "Status Summary");
+			viewer.cbQuery.SelectedItem = "Open";
+			viewer.LoadReport();
+			List<string> texts = Texts(viewer);
+			Assert.Equal(new[] { "New", "4" }, texts.GetRange(texts.IndexOf("New"), 2));
+		}
+
+		[Fact]
 		public void AnAddedReportIsSavedListedAndRunsForTheQueryAndARemovedOneLeavesTheMenu()
 		{
 			string layout = Path.Combine(m_DatabaseFolder, "titles.xml");

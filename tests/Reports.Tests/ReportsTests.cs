@@ -108,11 +108,31 @@ public class ReportsTests : IDisposable
     [InlineData("xls", "<Data ss:Type=\"String\">Alpha crash</Data>")]
     public void ExporterWritesTheReportsRowsInTheFormatOfTheExtension(string extension, string expected)
     {
+        string written = Export(extension, "");
+        Assert.Contains(expected, written);
+        Assert.Contains("Alpha crash", written);
+        Assert.Contains("Beta typo", written);
+        Assert.DoesNotContain("Gamma slow", written);
+    }
+
+    [Fact]
+    public void ExporterRunsTheReportForAQueryWithAStatusRule()
+    {
+        // The user's saved query "Assigned": Status is Assigned.
+        Directory.CreateDirectory(m_Folder + "/user/PR-Tracker");
+        File.WriteAllText(m_Folder + "/user/PR-Tracker/QuerySettings.xml", "<QuerySettings><QueryList><Query><Name>Assigned</Name><Rules><QueryRule><FieldName>Status Abbreviation</FieldName>"
+            + "<FieldValue>[A]</FieldValue><Relation>[like]</Relation><Letter>A</Letter></QueryRule></Rules><Condition>A</Condition></Query></QueryList></QuerySettings>");
+        Assert.Contains("Alpha crash", Export("txt", "query=Assigned"));
+    }
+
+    // Runs the exporter over the Transaction Log for March into out.<extension> and gives the file.
+    string Export(string extension, string arguments)
+    {
         Directory.CreateDirectory(m_Folder + "/user/PR-Tracker");
         File.WriteAllText(m_Folder + "/exporter.xml", "<Settings><DatabaseFolder>" + Windows(m_DatabaseFolder) + "</DatabaseFolder></Settings>");
         string output = m_Folder + "/out." + extension;
-        ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" project=Example \"report=Transaction Log\" \"htmlreportname={2}\" startdate=2026-03-01 enddate=2026-03-31",
-            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Fenrerix.ReportExporter.exe"), Windows(m_Folder + "/exporter.xml"), Windows(output)));
+        ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" project=Example \"report=Transaction Log\" \"htmlreportname={2}\" startdate=2026-03-01 enddate=2026-03-31 {3}",
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Fenrerix.ReportExporter.exe"), Windows(m_Folder + "/exporter.xml"), Windows(output), arguments));
         start.UseShellExecute = false;
         start.RedirectStandardError = true;
         start.EnvironmentVariables["XDG_DATA_HOME"] = m_Folder + "/user";
@@ -123,12 +143,7 @@ public class ReportsTests : IDisposable
             exporter.WaitForExit();
             Assert.True(exporter.ExitCode == 0, errors);
         }
-
-        string written = File.ReadAllText(output);
-        Assert.Contains(expected, written);
-        Assert.Contains("Alpha crash", written);
-        Assert.Contains("Beta typo", written);
-        Assert.DoesNotContain("Gamma slow", written);
+        return File.ReadAllText(output);
     }
 
     [Fact]
