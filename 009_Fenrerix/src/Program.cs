@@ -516,6 +516,9 @@ namespace Fenrerix
 
         private static string GetNumberedChoiceInString(ProjectConfiguration projectConfiguration, string fieldName, int number)
         {
+            List<string> priorityChoices = projectConfiguration.ProblemReportConfiguration.PrioritySettings.Choices;
+            if (fieldName == "Priority")
+                return number >= 1 && number <= priorityChoices.Count ? priorityChoices[number - 1] : "";
             foreach (Field field in projectConfiguration.ProblemReportConfiguration.Fields)
             {
                 if (field.Name == fieldName)

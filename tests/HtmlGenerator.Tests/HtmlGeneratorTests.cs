@@ -39,7 +39,7 @@ public class HtmlGeneratorTests : IDisposable
         Program.ViewSettings.ViewList.Add(newestFirst);
         Program.ReadRecentPrhFilesList();
 
-        File.WriteAllText(m_Folder + "/pr.html", "<h1>[$Title]</h1><p>[$ProjectName] [$ProblemCount]</p>");
+        File.WriteAllText(m_Folder + "/pr.html", "<h1>[$Title]</h1><p>[$ProjectName] [$ProblemCount]</p><p>[$Priority]/[$Priority:s]</p>");
         File.WriteAllText(m_Folder + "/list.html", "<table>\n<tr><td>Number</td><td>Title</td></tr>\n<tr><td>[$$Number]</td><td>[$Title]</td></tr>\n</table>\n<p>[$ProjectName]: [$ProblemCount]</p>");
         m_Prh.ProjectName = "Example";
         m_Prh.QueryName = Program.Text.ListAllProblems;
@@ -67,6 +67,7 @@ public class HtmlGeneratorTests : IDisposable
 
         Assert.Contains("<h1>Report 1</h1><p>Example 3", Output("pr1.html"));
         Assert.Contains("<h1>Report 2 &lt;b&gt;</h1>", Output("pr2.html"));
+        Assert.Contains("<p>2 High/High</p>", Output("pr2.html"));
         string list = Output("ProblemList.html");
         Assert.Contains("<a href=\"pr3.html\">3</a></td><td>Report 3</td>", list);
         Assert.True(list.IndexOf("pr3.html") < list.IndexOf("pr1.html"));

@@ -2,7 +2,7 @@ using System.IO;
 using Fenrerix;
 
 /// <summary>
-/// Lays down the project "Example" in a database folder, its problem reports saved through
+/// Lays down the project "Example" in a database folder, its problem reports (priority = number) saved through
 /// PrtrackerInterface as the server saves them (database row and .xml copy). Repair.Tests and
 /// HtmlGenerator.Tests both compile this file.
 /// </summary>
@@ -23,6 +23,7 @@ public static class ExampleProject
             ProblemReport problemReport = new ProblemReport();
             problemReport.Number = number;
             problemReport.Title = titles[number - 1];
+            problemReport.Priority = number;
             problemReport.Originator = "tester";
             problemReport.StatusID = (int)Status.New;
             server.SaveProblemReport(Helper<ProblemReport>.SerializeToXmlString(problemReport), "Example", "tester", (int)Fenrerix.Action.Originate);
