@@ -889,8 +889,11 @@ namespace Fenrerix
         {
             ProjectConfiguration projCfg = GetProjectConfiguration(projectFolder);
             ProjectDb projDb = GetProjectDb(projectFolder, projCfg);
-            projDb.DeleteProblemReport(prNumber);
             string xmlFilename = string.Format("{0}\\{1}\\Xml\\{2}.xml", m_DatabaseLocation, projectFolder, prNumber);
+            // A report that was never read has no XML file yet: it is made first, as on reading.
+            if (!File.Exists(xmlFilename))
+                MakeMissingProblemReportXmlFiles(projectFolder);
+            projDb.DeleteProblemReport(prNumber);
             string deletedXmlFilename = xmlFilename + ".deleted";
             File.Copy(xmlFilename, deletedXmlFilename, true);
             File.Delete(xmlFilename);

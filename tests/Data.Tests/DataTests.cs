@@ -179,10 +179,15 @@ public class DataTests : IDisposable
     public void DeletedReportIsGoneAndItsXmlKeptAside()
     {
         Save(NewReport("first"), "Demo", Fenrerix.Action.Originate);
+        // The second has no XML file yet, as a starter report that was never read.
+        Save(NewReport("second"), "Demo", Fenrerix.Action.Originate);
+        File.Delete(m_DatabaseFolder + "/Demo/Xml/2.xml");
         m_Server.DeleteProblemReport(1, "Demo");
+        m_Server.DeleteProblemReport(2, "Demo");
         Assert.Throws<ProblemReportDoesntExist>(() => new ProjectDb(m_DatabaseFolder + "/Demo/Demo.mdb").GetPrData(1, new ProjectConfiguration()));
         Assert.False(File.Exists(m_DatabaseFolder + "/Demo/Xml/1.xml"));
         Assert.True(File.Exists(m_DatabaseFolder + "/Demo/Xml/1.xml.deleted"));
+        Assert.Equal("second", Helper<ProblemReport>.LoadFromXmlFile(m_DatabaseFolder + "/Demo/Xml/2.xml.deleted").Title);
     }
 
     [Fact]
