@@ -289,7 +289,7 @@ namespace Fenrerix
             // The float literal .80f widens to double as roughly 0.800000011920929, not exactly
             // 0.8.
             Percentage = .80f;
-            Width = 640;
+            Width = 940;
             Height = 480;
         }
     }
