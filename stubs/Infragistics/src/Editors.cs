@@ -105,6 +105,12 @@ namespace Infragistics.Win.UltraWinEditors
 				}
 			}
 		}
+		/// <summary>Entered by Tab or click, the box selects its text (after the click has placed the caret), so typing replaces it.</summary>
+		protected override void OnEnter(EventArgs e)
+		{
+			base.OnEnter(e);
+			BeginInvoke((MethodInvoker)delegate { Select(0, Text.Length); });
+		}
 		public char PromptChar { get; set; }
 		public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskClipMode { get; set; }
 		public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
