@@ -149,7 +149,7 @@ public class ReportsTests : IDisposable
     [Fact]
     public void TransactionLogHoldsTheQuerysReportsInTheDateRange()
     {
-        List<string> texts = Run(Settings("Transaction Log", "WHERE [Problem Reports].Priority = 1"));
+        List<string> texts = Run(Settings("Transaction Log", "WHERE [Problem Reports].Priority = 3 or [Problem Reports].Priority = 1"));
         Assert.Contains("Transaction Log", texts);
         Assert.Contains("Example (Priority one)", texts);
         Assert.Contains("Alpha crash", texts);
@@ -173,7 +173,7 @@ public class ReportsTests : IDisposable
     [Fact]
     public void WorkRemainingAddsTheQuerysClauseToTheLayouts()
     {
-        List<string> texts = Run(Settings("Work Remaining by User and Priority", "WHERE [Problem Reports].Priority = 1"));
+        List<string> texts = Run(Settings("Work Remaining by User and Priority", "WHERE [Problem Reports].Priority = 3 or [Problem Reports].Priority = 1"));
         int ann = texts.IndexOf("ann");
         Assert.True(ann >= 0);
         Assert.Equal(new[] { "ann", "1", "2", "12" }, texts.GetRange(ann, 4));
