@@ -68,8 +68,11 @@ namespace Infragistics.Win.UltraWinEditors
 			button.Text = string.IsNullOrEmpty(editorButton.Text) ? "..." : editorButton.Text;
 			button.Dock = DockStyle.Right;
 			button.Width = 28;
+			// Mono draws no overlaid caption in a button lower than 22; laid out beside its (absent) image, it does
+			button.TextImageRelation = TextImageRelation.ImageBeforeText;
 			button.Click += delegate { if (EditorButtonClick != null) EditorButtonClick(this, new EditorButtonEventArgs(editorButton)); };
 			Controls.Add(button);
+			m_TextBox.AutoSize = false; // the text box is as high as the button beside it
 			m_TextBox.BringToFront();
 		}
 	}
