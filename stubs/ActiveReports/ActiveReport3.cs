@@ -8,6 +8,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Xml;
 using DataDynamics.ActiveReports.Document;
@@ -22,6 +23,8 @@ namespace DataDynamics.ActiveReports
 		private SectionCollection m_Sections = new SectionCollection();
 		private Dictionary<string, object> m_NamedItems = new Dictionary<string, object>();
 		private Document.Document m_Document = new Document.Document("");
+		private static Graphics s_Graphics = Graphics.FromImage(new Bitmap(1, 1));
+		private static Font s_Font = new Font(FontFamily.GenericSansSerif, 9f);
 
 		public string Name
 		{
@@ -112,7 +115,7 @@ namespace DataDynamics.ActiveReports
 				float top = m_PageSettings.Margins.Top;
 				top = Place(page, header, null, top);
 				int firstRow = row;
-				while (detail != null && row < rows.Count && (row == firstRow || top + detail.Height <= footerTop))
+				while (detail != null && row < rows.Count && (row == firstRow || top + Height(detail, rows[row]) <= footerTop))
 				{
 					top = Place(page, detail, rows[row], top);
 					row++;
@@ -128,17 +131,31 @@ namespace DataDynamics.ActiveReports
 				return top;
 			foreach (ARControl control in section.Controls)
 			{
-				if (!control.Visible)
-					continue;
-				string text = control.Text;
-				if (row != null && control.DataField != "")
-				{
-					PropertyDescriptor field = TypeDescriptor.GetProperties(row)[control.DataField];
-					text = field == null ? "" : Convert.ToString(field.GetValue(row), CultureInfo.CurrentCulture);
-				}
-				page.Items.Add(new PageItem(m_PageSettings.Margins.Left + control.Left, top + control.Top, control.Width, text));
+				if (control.Visible)
+					page.Items.Add(new PageItem(m_PageSettings.Margins.Left + control.Left, top + control.Top, control.Width, Text(control, row)));
 			}
-			return top + section.Height;
+			return top + Height(section, row);
+		}
+
+		// A text that wraps to more lines than its section's height holds grows the section (as CanGrow
+		// does in ActiveReports), so the sections below it move down.
+		private static float Height(Section section, object row)
+		{
+			float height = section.Height;
+			foreach (ARControl control in section.Controls)
+			{
+				if (control.Visible)
+					height = Math.Max(height, control.Top + s_Graphics.MeasureString(Text(control, row), s_Font, (int)(control.Width * 96)).Height / 96);
+			}
+			return height;
+		}
+
+		private static string Text(ARControl control, object row)
+		{
+			if (row == null || control.DataField == "")
+				return control.Text;
+			PropertyDescriptor field = TypeDescriptor.GetProperties(row)[control.DataField];
+			return field == null ? "" : Convert.ToString(field.GetValue(row), CultureInfo.CurrentCulture);
 		}
 	}
 

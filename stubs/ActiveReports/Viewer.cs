@@ -79,7 +79,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					e.Graphics.FillRectangle(Brushes.White, x, y, page.Width * scale, page.Height * scale);
 					e.Graphics.DrawRectangle(Pens.Gray, x, y, page.Width * scale, page.Height * scale);
 					foreach (PageItem item in page.Items)
-						e.Graphics.DrawString(item.Text, font, Brushes.Black, new RectangleF(x + item.Left * scale, y + item.Top * scale, item.Width * scale, font.Height * 2));
+						e.Graphics.DrawString(item.Text, font, Brushes.Black, new RectangleF(x + item.Left * scale, y + item.Top * scale, item.Width * scale, (page.Height - item.Top) * scale));
 					y += page.Height * scale + 10;
 				}
 			}
