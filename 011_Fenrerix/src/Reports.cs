@@ -149,7 +149,7 @@ namespace Fenrerix
                     }
                     
                     if (reportSettings.WhereClause != "")
-                        whereClause = whereClause + innerClause + " AND (" + (reportSettings.WhereClause).Replace("WHERE", "") + ")";
+                        whereClause = whereClause + innerClause + " AND (" + reportSettings.WhereClause.Substring(5) + ")";
                     else                    
                         whereClause = whereClause + innerClause;
                    
@@ -159,7 +159,7 @@ namespace Fenrerix
                 case ReportType.SummaryReport:
 
                     if (reportSettings.WhereClause != "")
-                        whereClause = whereClause + " AND (" + (reportSettings.WhereClause).Replace("WHERE", "") + ")";
+                        whereClause = whereClause + " AND (" + reportSettings.WhereClause.Substring(5) + ")";
 
                     return CleanUpDuplicateSelectFields(selectString, reportSettings.SelectFields) + " " + fromTablesString + " " + whereClause.Replace("#EndDate#", "#" + JetDate(reportSettings.EndDate) + " 23:59:59#").Replace("#StartDate#", "#" + JetDate(reportSettings.StartDate) + "#") + " " + CombineOrderBy(orderByString, reportSettings.OrderBy);
                     

@@ -149,7 +149,7 @@ public class ReportsTests : IDisposable
     [Fact]
     public void TransactionLogHoldsTheQuerysReportsInTheDateRange()
     {
-        List<string> texts = Run(Settings("Transaction Log", "WHERE [Problem Reports].Priority = 3 or [Problem Reports].Priority = 1"));
+        List<string> texts = Run(Settings("Transaction Log", "WHERE [Problem Reports].Priority = 3 or [Problem Reports].Priority = 1 or [Problem Reports].Title like '%WHERE%'"));
         Assert.Contains("Transaction Log", texts);
         Assert.Contains("Example (Priority one)", texts);
         Assert.Contains("Alpha crash", texts);
