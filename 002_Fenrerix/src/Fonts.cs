@@ -15,11 +15,11 @@ namespace Fenrerix
 		{
 			foreach(Control c in frm.Controls)
 			{
-				// GetType().ToString() returns the full name, so the unqualified "TextBox" case
-				// never matches a System.Windows.Forms.TextBox.
+				// GetType().ToString() returns the full name, so the cases below use
+				// fully qualified type names.
 				switch(c.GetType().ToString())
 				{
-					case "TextBox":
+					case "System.Windows.Forms.TextBox":
 						if(Program.Settings.AppFont != null)
 							c.Font = new Font(Program.Settings.AppFont.Name, (float)Program.Settings.AppFont.Size);
 						else
