@@ -2161,6 +2161,8 @@ namespace Fenrerix
         // A new print document is created for each print, with the current window caption as its
         // header.
         ultraPrintDocument1 = new Infragistics.Win.Printing.UltraPrintDocument(this.components);
+        ultraPrintDocument1.PrinterSettings = printDialog1.PrinterSettings;
+        printDialog1.Document = ultraPrintDocument1;
         ultraPrintDocument1.DocumentName = Program.Text.PRTrackerProblemList;
 
         ultraPrintDocument1.Header.TextCenter = this.Text;
