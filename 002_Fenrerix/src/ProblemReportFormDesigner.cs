@@ -907,9 +907,9 @@ namespace Fenrerix
 			switch(e.KeyCode){
 					// Create a new designer control when the user hits enter.
 				case Keys.Return:
-					// CheckedItem is used as is. If the Pointer item is checked, the Pointer key
-					// reaches CreateNewDesignerControl and hits its default branch.
-					CreateNewDesignerControl(toolbox.SelectedGroup.CheckedItem.Key,PT_DEFAULTLOCATION);
+					// Nothing is created when no item or the Pointer item is checked.
+					if(toolbox.SelectedGroup.CheckedItem!=null && toolbox.SelectedGroup.CheckedItem.Key!="Pointer")
+						CreateNewDesignerControl(toolbox.SelectedGroup.CheckedItem.Key,PT_DEFAULTLOCATION);
 					break;
 					// Get the last selected toolbox item when the user presss the diretion key up
 				case Keys.Up:
