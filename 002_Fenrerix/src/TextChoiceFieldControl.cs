@@ -144,8 +144,9 @@ namespace Fenrerix
 		public override void VerifyField()
 		{
 			base.VerifyField();
-			// Resets the message after the base check, so a message set by the base is cleared
-			// here.
+			// Stops if the base check set a message; otherwise resets the message.
+			if (!string.IsNullOrEmpty(this.InvalidMessage))
+				return;
 			this.InvalidMessage = "";
 
 			//if there are no choices

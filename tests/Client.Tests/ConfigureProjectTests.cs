@@ -327,6 +327,12 @@ namespace Fenrerix
 			Assert.DoesNotContain("build", ProblemReportFormDesigner.ListOfUsedFieldNames);
 			Assert.DoesNotContain("build number", ProblemReportFormDesigner.ListOfUsedFieldLabels);
 			Assert.DoesNotContain("text1", ProblemReportFormDesigner.ListOfUsedFieldLabels);
+
+			NewTextChoiceFieldControl choice = AddField<NewTextChoiceFieldControl>(designer, "TextChoice", "Build.Kind", 40);
+			choice.Items = new List<string> { "Debug" };
+			choice.FieldLength = 10;
+			choice.VerifyField();
+			Assert.Equal(string.Format(Program.Text.MsgInvalidFieldName, "Build.Kind"), choice.InvalidMessage);
 		}
 	}
 }
