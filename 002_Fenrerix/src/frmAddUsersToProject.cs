@@ -159,13 +159,13 @@ namespace Fenrerix
 
 		private void frmAddUsersToProject_Activated(object sender, System.EventArgs e)
 		{
-			// Activated is raised each time the form regains focus, so this message repeats while
-			// the list is empty.
-			if(lstUsers.Items.Count==0)
+			// Activated is raised each time the form regains focus, so the list is disabled before
+			// the message is shown, and the message is shown only while the list is still enabled.
+			if(lstUsers.Items.Count==0 && this.lstUsers.Enabled)
 			{
-				UIMessageBox.Show(Program.Text.MsgAllUsersInProject,"PR-Tracker",MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
 				this.buttonAdd.Enabled=false;
 				this.lstUsers.Enabled=false;
+				UIMessageBox.Show(Program.Text.MsgAllUsersInProject,"PR-Tracker",MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
 			}
 		}
 	}
