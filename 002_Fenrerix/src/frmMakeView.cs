@@ -437,12 +437,18 @@ namespace Fenrerix
         {
             ExManager.AddEvent("lstInView_DoubleClick");
 
+            if (lstInView.SelectedItem == null)
+                return;
+
             DeleteFromViewList();
         }
 
         private void lstNotInView_DoubleClick(object sender, System.EventArgs e)
         {
             ExManager.AddEvent("lstNotInView_DoubleClick");
+
+            if (lstNotInView.SelectedItem == null)
+                return;
 
             AddToViewList();
         }
