@@ -219,7 +219,7 @@ namespace Fenrerix
             // 
             // buttonHelp
             // 
-            this.buttonHelp.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.buttonHelp.DialogResult = System.Windows.Forms.DialogResult.None;
             resources.ApplyResources(this.buttonHelp, "buttonHelp");
             this.buttonHelp.Name = "buttonHelp";
             this.buttonHelp.Click += new System.EventHandler(this.buttonHelp_Click);
