@@ -389,7 +389,8 @@ namespace Fenrerix
             }
 
             this.ugridUserList.DisplayLayout.Bands[0].Columns[0].SortIndicator = SortIndicator.Ascending;
-            this.ugridUserList.ActiveRow = this.ugridUserList.Rows[activeIndex];
+            if (activeIndex >= 0 && activeIndex < this.ugridUserList.Rows.Count)
+                this.ugridUserList.ActiveRow = this.ugridUserList.Rows[activeIndex];
             this.ugridUserList.DisplayLayout.AutoFitStyle = AutoFitStyle.ExtendLastColumn;
             this.labelLicensedUsers.Text = string.Format(Program.Text.LabelLicense, t, count);
             // When SubscribedUsers equals 100000 the licence text is blanked.
