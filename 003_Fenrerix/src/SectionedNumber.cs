@@ -19,7 +19,7 @@ namespace Fenrerix
 			// Invalid input leaves the display value null, which the other members treat as empty.
 			if (IsValidSectionedNumber(displayValue.Trim()))
 			{
-				m_DisplayValue = displayValue;
+				m_DisplayValue = displayValue.Trim();
 			}
 			else
 			{
@@ -131,6 +131,7 @@ namespace Fenrerix
 		{
 			// identify each section
 			if (this.m_DisplayValue == null) return 0;
+			if (this.m_DisplayValue == "")   return 0;
 			
 			string[] sections = this.m_DisplayValue.Split('.');
 			// Section is 1-based; values past the end return 0, and 0 or a negative value indexes

@@ -10,6 +10,7 @@ public class SectionedNumberTests
     {
         SectionedNumber number = new SectionedNumber("1.12.3");
         Assert.Equal("000010001200003", number.DatabaseValue);
+        Assert.Equal("000010001200003", new SectionedNumber(" 1.12.3 ").DatabaseValue);
         SectionedNumber read = new SectionedNumber();
         read.DatabaseValue = "0000100012";
         Assert.Equal("1.12", read.DisplayValue);
