@@ -86,7 +86,7 @@ namespace Fenrerix
                         case "text": return m_Value;
                         case "date": if (m_Value == "") return DBNull.Value; return Convert.ToDateTime(m_Value);
                         case "sectioned number": return m_Value;
-                        case "bool": return Convert.ToBoolean(m_Value);
+                        case "bool": if (m_Value == "") return DBNull.Value; return Convert.ToBoolean(m_Value);
                         case "int": if (m_Value == "") return DBNull.Value; return Convert.ToInt32(m_Value);
                         case "single": if (m_Value == "") return DBNull.Value; return Convert.ToSingle(m_Value);
                         // In release builds an unknown DataType gives DBNull.Value after the
