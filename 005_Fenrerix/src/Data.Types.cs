@@ -327,7 +327,7 @@ namespace Fenrerix
         public float Version()
         {
             return FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileMajorPart +
-                FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileMinorPart / 100;
+                FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileMinorPart / 100f;
         }
 
         internal float Keyfile_Version()
