@@ -373,21 +373,24 @@ namespace Fenrerix
 
 			string createQuery = string.Format("CREATE DATABASE [Prtracker_{0}] " + 
 				"ON " + 
-				"(NAME = '{0}_data', FILENAME = '{2}', SIZE = 10) " + 
+				"(NAME = '{0}_data', FILENAME = '{1}', SIZE = 10) " + 
 				"LOG ON " +  
-				"(NAME = '{2}',SIZE = 10)", Folder, dbPathname, logPathname);
+				"(NAME = '{0}_log', FILENAME = '{2}', SIZE = 10)", Folder, dbPathname, logPathname);
 
-			SqlConnection connection = new SqlConnection(m_ConnectionString);
+			SqlConnection connection = new SqlConnection("data source=localhost; integrated security=SSPI;");
+			connection.Open();
 			SqlCommand cmd = new SqlCommand(createQuery, connection);
 			cmd.ExecuteNonQuery();
+			connection.Close();
 
 			m_Catalog = new Catalog();
-			m_Catalog.ActiveConnection = connection;
+			m_Catalog.ActiveConnection = m_ConnectionString;
 
 			CreateProblemReportTable(m_Catalog, projectConfiguration);
 			CreateTransactionTable(m_Catalog, projectConfiguration);
 			CreateAttachmentsTable(m_Catalog, projectConfiguration);
 			CreateHyperlinksTable(m_Catalog, projectConfiguration);
+			CreateChecksumsTable(m_Catalog);
 			CreateStatusLookupTable(m_Catalog);
 		}
 
@@ -690,7 +693,7 @@ namespace Fenrerix
 			foreach  (Field field in projectConfiguration.ProblemReportConfiguration.Fields) 
 			{
 				Column column = this.m_ProblemReportsTable.Columns[field.Name];        
-				if (column.Type == DataTypeEnum.adVarWChar)
+				if (column.Type == DataTypeEnum.adVarWChar && field.Type != FieldType.SectionedNumber)
 				{
 					if (column.DefinedSize != field.Length)
 					{
@@ -1033,7 +1036,7 @@ namespace Fenrerix
 			if (sqlWhereClause.ToLower().StartsWith("where")) sqlWhereClause = sqlWhereClause.Substring(5).Trim();
 			
 			List<ProblemReport> problemReports = new List<ProblemReport>();
-			string commandStr = "SELECT Number FROM [Problem Reports] WHERE " + sqlWhereClause;
+			string commandStr = "SELECT Number FROM [Problem Reports]" + (sqlWhereClause.Length > 0 ? " WHERE " + sqlWhereClause : "");
 			OleDbDataAdapter dataAdapter = new OleDbDataAdapter(commandStr, m_DbConnection);
 			DataSet dataSet = new DataSet();
 			dataAdapter.Fill(dataSet);

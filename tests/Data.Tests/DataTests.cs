@@ -211,9 +211,11 @@ public class DataTests : IDisposable
         configuration.ProblemReportConfiguration.GetField("Product").Length = 60;
         SaveConfiguration(configuration);
         m_Server.UpdateDatabaseDesign("Demo");
+        m_Server.UpdateDatabaseDesign("Demo");
 
         ProblemReport report = Read(1, "Demo");
         Assert.Equal("Tracker", report.GetFieldValue("Product"));
+        Assert.Equal(new SectionedNumber("6.1.2").DatabaseValue, report.GetFieldValue("Version"));
         report.GetFieldSetting("Product").Value = new string('x', 50);
         Save(report, "Demo", Fenrerix.Action.Modify);
         Assert.Equal(50, ((string)Read(1, "Demo").GetFieldValue("Product")).Length);
