@@ -254,9 +254,18 @@ namespace Fenrerix
                 tlpButtons.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 5F));
                 tlpButtons.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
                 tlpButtons.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-                ButtonStatements(ButtonResponseType.Yes, 1);
-                ButtonStatements(ButtonResponseType.No, 3);
-                ButtonStatements(ButtonResponseType.Cancel, 5);
+                if (m_MessageBoxButtons == MessageBoxButtons.AbortRetryIgnore)
+                {
+                    ButtonStatements(ButtonResponseType.Abort, 1);
+                    ButtonStatements(ButtonResponseType.Retry, 3);
+                    ButtonStatements(ButtonResponseType.Ignore, 5);
+                }
+                else
+                {
+                    ButtonStatements(ButtonResponseType.Yes, 1);
+                    ButtonStatements(ButtonResponseType.No, 3);
+                    ButtonStatements(ButtonResponseType.Cancel, 5);
+                }
                 
             }
             else if (m_numberButtons == NumberButtons.Two)
@@ -272,6 +281,11 @@ namespace Fenrerix
                 {
                     ButtonStatements(ButtonResponseType.Yes, 1);
                     ButtonStatements(ButtonResponseType.No, 3);
+                }
+                else if (m_MessageBoxButtons == MessageBoxButtons.RetryCancel)
+                {
+                    ButtonStatements(ButtonResponseType.Retry, 1);
+                    ButtonStatements(ButtonResponseType.Cancel, 3);
                 }
                 else
                 {
