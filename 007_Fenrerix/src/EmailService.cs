@@ -15,6 +15,8 @@ namespace Fenrerix
 	    /// </summary>
 	    private System.DateTime m_Today = System.DateTime.Today;
 
+	    private readonly object m_TickLock = new object();
+
         private System.ComponentModel.IContainer components = null;
 
         public EmailService()
@@ -30,8 +32,8 @@ namespace Fenrerix
             timer.Interval = 60000;
 			//This event occurs once per minute
 			timer.Elapsed += new ElapsedEventHandler(OnTimer);
-            // Elapsed is raised on a thread-pool thread, so a tick lasting longer than a minute
-            // can overlap the next one.
+            // Elapsed is raised on a thread-pool thread, so a tick that starts while the previous
+            // one is still running is skipped.
             timer.Enabled = true;
 		    Program.NotifyingUsers = false;
         }
@@ -57,6 +59,10 @@ namespace Fenrerix
         // Specify what you want to happen when the Elapsed event is raised.
 	    private void OnTimer(object source, ElapsedEventArgs e)
 	    {
+		    if (!System.Threading.Monitor.TryEnter(m_TickLock))
+			    return;
+		    try
+		    {
 		    // The flag is true only while new-assignment notices go out and is cleared before
 		    // inboxes are read.
 		    Program.NotifyingUsers = true;
@@ -83,6 +89,11 @@ namespace Fenrerix
 					ExManager.LogException(ex);
 				}
 			}
+		    }
+		    finally
+		    {
+			    System.Threading.Monitor.Exit(m_TickLock);
+		    }
 	    }
 
         protected override void Dispose( bool disposing )
