@@ -683,9 +683,10 @@ namespace Fenrerix {
 		DialogResult SaveChanges() {
 			DialogResult Result = UIMessageBox.Show(Program.Text.MsgSaveChanges, Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 			if (Result == DialogResult.Yes) {
-				// On Yes the caller goes on even if the user cancels the Save As dialog inside
-				// menuSave_Click. Only Cancel in this message box stops the caller.
+				// On Yes, if the settings are still unsaved afterwards (for example the user
+				// cancels the Save As dialog inside menuSave_Click), Cancel is returned so the caller stops.
 				menuSave_Click();
+				if (m_SettingsChanged) Result = DialogResult.Cancel;
 			}
 			return Result;
 		}
@@ -706,15 +707,16 @@ namespace Fenrerix {
 				openFileDialog.Filter = "*.prh|*.PRH";
 				openFileDialog.FileName = "*.prh";
 				if (openFileDialog.ShowDialog(this) == DialogResult.OK) {
-					// The path is set before loading so that LoadPrhSettingsToForm gives the
-					// caption and the recent list the new file. Any exception while loading is
-					// swallowed, and the form keeps what it showed before.
+					// The file is read first, then the path is set before LoadPrhSettingsToForm so
+					// that it gives the caption and the recent list the new file. Any exception
+					// while loading is shown and logged, and the form keeps what it showed before.
+					PrhSettings loadedSettings = Helper<PrhSettings>.LoadFromXmlFile(openFileDialog.FileName);
 					m_PrhPathname = openFileDialog.FileName;
 					this.Text = MakeCaption();
-					m_Settings = Helper<PrhSettings>.LoadFromXmlFile(m_PrhPathname);
+					m_Settings = loadedSettings;
 					LoadPrhSettingsToForm(m_Settings);
 				}
-			}catch (Exception) { }
+			}catch (Exception err) { ExManager.LogException(err); ExManager.DisplayException(err); }
 		}
 
 		void menuSave_Click() {
