@@ -277,7 +277,7 @@ namespace Fenrerix
         private string TranslateWildCardCharacters(string text)
         {
             string newText = text.Replace("[!","[^");
-            newText = newText.Replace("?"," ");
+            newText = newText.Replace("?","_");
             return newText.Replace("*","%");
         }
     }
