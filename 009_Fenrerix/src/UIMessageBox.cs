@@ -221,8 +221,8 @@ namespace Fenrerix {
 			//The actually number of buttongs are 3,5, and 7 because of the space between.
 			if (m_numberButtons == NumberButtons.Three) {
 				// Buttons sit in the odd columns, 80 pixels wide with 5-pixel gaps. The 50%
-				// columns on each side centre them. Every three-button set, including
-				// AbortRetryIgnore, shows Yes, No and Cancel.
+				// columns on each side centre them. AbortRetryIgnore shows Abort, Retry and
+				// Ignore; YesNoCancel shows Yes, No and Cancel.
 				tlpButtons.ColumnCount = 7;
 				tlpButtons.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
 
@@ -235,9 +235,15 @@ namespace Fenrerix {
 				tlpButtons.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 80));
 
 				tlpButtons.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
-				ButtonStatements(ButtonResponseType.Yes, 1);
-				ButtonStatements(ButtonResponseType.No, 3);
-				ButtonStatements(ButtonResponseType.Cancel, 5);
+				if (m_MessageBoxButtons == MessageBoxButtons.AbortRetryIgnore) {
+					ButtonStatements(ButtonResponseType.Abort, 1);
+					ButtonStatements(ButtonResponseType.Retry, 3);
+					ButtonStatements(ButtonResponseType.Ignore, 5);
+				} else {
+					ButtonStatements(ButtonResponseType.Yes, 1);
+					ButtonStatements(ButtonResponseType.No, 3);
+					ButtonStatements(ButtonResponseType.Cancel, 5);
+				}
 			} else if (m_numberButtons == NumberButtons.Two) {
 				tlpButtons.ColumnCount = 5;
 				tlpButtons.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
@@ -251,6 +257,9 @@ namespace Fenrerix {
 				if (m_MessageBoxButtons == MessageBoxButtons.YesNo) {
 					ButtonStatements(ButtonResponseType.Yes, 1);
 					ButtonStatements(ButtonResponseType.No, 3);
+				} else if (m_MessageBoxButtons == MessageBoxButtons.RetryCancel) {
+					ButtonStatements(ButtonResponseType.Retry, 1);
+					ButtonStatements(ButtonResponseType.Cancel, 3);
 				} else {
 					ButtonStatements(ButtonResponseType.OK, 1);
 					ButtonStatements(ButtonResponseType.Cancel, 3);
@@ -430,7 +439,8 @@ namespace Fenrerix {
 			IconStatements(MIcon);
 
 			// Blocks until a button or key handler closes the form; the choice is then read from
-			// UIReturnButton.
+			// UIReturnButton. Closing from the title bar leaves the Cancel result set here.
+			UIReturnButton = DialogResult.Cancel;
 			newMessageBox.ShowDialog();
 			newMessageBox.Dispose();
 
