@@ -251,10 +251,10 @@ namespace Fenrerix
             this.Name = view.Name;
             this.SortField = view.SortField;
             this.SortDirection = view.SortDirection;
-            // The lists are assigned by reference, so after the copy both views share the same
-            // field and group lists, and changing one changes the other.
-            this.ViewFields = view.ViewFields;
-            this.GroupByList = view.GroupByList;
+            // The lists and fields are copied, so after the copy each view has its own field and
+            // group lists, and changing one leaves the other as it was.
+            this.ViewFields = view.ViewFields.ConvertAll(viewField => new ViewField(viewField.Name, viewField.Width));
+            this.GroupByList = new List<string>(view.GroupByList);
         }
 
         public bool IsValidForProject(ProblemReportConfiguration problemReportConfiguration)
