@@ -364,7 +364,7 @@ namespace Fenrerix
 						else
 							Server = new WebServiceInterface(Settings.PrtrackerAsmxUrl,
 						Settings.LoginName,
-						Settings.Password != "" ? Settings.Password : Key.Wpcwd(Settings.EncryptedPassword));
+						Settings.Password != "" ? Settings.Password : Key.DecryptPassword(Settings.EncryptedPassword));
 						break;
 					default:
 						// An unknown mode leaves Server unset, so VerifyConnection throws and this

@@ -434,7 +434,7 @@ namespace Fenrerix {
                 txtLoginName.Enabled = true;
                 txtLoginName.Text = Program.Settings.LoginName;
                 txtPassword.Enabled = true;
-                txtPassword.Text = Key.Wpcwd(Program.Settings.EncryptedPassword);
+                txtPassword.Text = Key.DecryptPassword(Program.Settings.EncryptedPassword);
                 chkRememberPassword.Enabled = true;
                 if (txtPassword.Text != "") 
                     chkRememberPassword.Checked = true;
@@ -556,7 +556,7 @@ namespace Fenrerix {
                     // Without Remember password the stored encrypted password is cleared, while
                     // the plain Password setting is still set for this session.
                     if (chkRememberPassword.Checked) 
-                        Program.Settings.EncryptedPassword = Key.Ewcp(txtPassword.Text.Trim());
+                        Program.Settings.EncryptedPassword = Key.EncryptPassword(txtPassword.Text.Trim());
                     else 
                         Program.Settings.EncryptedPassword = "";
                 }
@@ -655,7 +655,7 @@ namespace Fenrerix {
                         // A stored password is shown decoded and Remember password is ticked so
                         // that saving again keeps it.
                         if (Program.Settings.EncryptedPassword != "") {
-                            txtPassword.Text = Key.Wpcwd(Program.Settings.EncryptedPassword);
+                            txtPassword.Text = Key.DecryptPassword(Program.Settings.EncryptedPassword);
                             chkRememberPassword.Checked = true;
                         }
                     }

@@ -524,13 +524,13 @@ namespace Fenrerix
             return e;
         }
 
-        static public string Ewcp(string text)
+        static public string EncryptPassword(string text)
         {
             m_CharacterSum = SEED;
             return Encrypt(text);
         }
 
-        static public string Wpcwd(string text)
+        static public string DecryptPassword(string text)
         {
             m_CharacterSum = SEED;
             return Decrypt(text);
