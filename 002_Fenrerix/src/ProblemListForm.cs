@@ -1054,7 +1054,6 @@ namespace Fenrerix
     private void uGridProblemList_BeforeRowDeactivate(object sender, System.ComponentModel.CancelEventArgs e)
     {
       Debug.Print("uGridProblemList_BeforeRowDeactivate called");
-      UltraGridRow ultraGridRow = uGridProblemList.ActiveRow;
     }
 
     private void uGridProblemList_BeforeRowActivate(object sender, Infragistics.Win.UltraWinGrid.RowEventArgs e)
@@ -2735,8 +2734,6 @@ namespace Fenrerix
     private void uGridProblemList_AfterGroupPosChanged(object sender, Infragistics.Win.UltraWinGrid.AfterGroupPosChangedEventArgs e)
     {
 
-      GroupHeader[] groupHeaders = e.GroupHeaders;
-      PosChanged posChanged = e.PosChanged;
     }
 
     private void PrintProblemReport()

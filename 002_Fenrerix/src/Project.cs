@@ -58,8 +58,6 @@ namespace Fenrerix
 
             try
             {
-                string databaseFilename = "";
-                string projectFolderName = "";
                 Cursor.Current = Cursors.Arrow;
 
                 // The configuration file is refreshed through the cache before it is read.

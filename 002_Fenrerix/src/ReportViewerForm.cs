@@ -721,7 +721,6 @@ namespace Fenrerix{
 			else
 			{
 				// Set up the OrderBy for the report; v5.1.3.0
-				string orderBy = string.Empty;
 				
 				Query query = Program.QuerySettings.GetQuery(this.cbQuery.Text);
 				View view = Program.ViewSettings.GetView(query.View);

@@ -159,7 +159,6 @@ namespace Fenrerix {
 
         private void buttonSetup_Click(object sender, EventArgs e) {
             ProjectConfiguration pc = new ProjectConfiguration();
-            ProblemReportConfiguration prc = new ProblemReportConfiguration();
 
             ExManager.AddEvent("buttonSetup_Click");
             // Get the selected project

@@ -270,7 +270,6 @@ namespace Fenrerix
             Query query = m_QuerySettings.QueryList[lstQueries.SelectedIndex];
             m_QuerySettings.QueryList.RemoveAt(lstQueries.SelectedIndex);
             m_QuerySettings.QueryList.Insert(lstQueries.SelectedIndex - 1, query);
-            string name = lstQueries.SelectedItem.ToString();
             // The new index is worked out from the old selection, which has not moved yet: 3 moved
             // up is selected at 2.
             CopyQuerySettingsToForm(m_QuerySettings, lstQueries.SelectedIndex - 1);
@@ -282,7 +281,6 @@ namespace Fenrerix
             Query query = m_QuerySettings.QueryList[lstQueries.SelectedIndex];
             m_QuerySettings.QueryList.RemoveAt(lstQueries.SelectedIndex);
             m_QuerySettings.QueryList.Insert(lstQueries.SelectedIndex + 1, query);
-            string name = lstQueries.SelectedItem.ToString();
             CopyQuerySettingsToForm(m_QuerySettings, lstQueries.SelectedIndex + 1);
             lstQueries.Focus();
         }

@@ -601,9 +601,7 @@ namespace Fenrerix
 			// create a checksums table
 			Table checksumsTable = new Table();
 			checksumsTable.Name = "Checksums";
-			Column groupNumberColumn = new Column();
 			checksumsTable.Columns.Append("GroupNumber", DataTypeEnum.adInteger, 0);
-			Column checksumColumn = new Column();
 			checksumsTable.Columns.Append("Checksum", DataTypeEnum.adInteger, 0);
 			catalog.Tables.Append(checksumsTable);
 		}

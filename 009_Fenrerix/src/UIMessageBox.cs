@@ -106,7 +106,6 @@ namespace Fenrerix {
 
 			int MaxMessageWidthTab = ButtonHeight + TableToTextTitleHeightPADDING + HeightOffset;
 
-			int BtnHeightOffSet = TableToTextTitleHeightPADDING;
 
 			int TwoButtonWidth = 255;
 			int MultiButtonWidth = 170;
@@ -116,14 +115,11 @@ namespace Fenrerix {
 			//by figuring out how many words are in the message and adjusting from there.
 			int MessageWords = Message.Length * 5;
 			int heightTimes = 25;
-			int HeightMessageWords = MessageWords * heightTimes;
 
 			//This little bit of code was actually pretty hard to figure out.  In short it figures out the proper size 
 			//by figuring out how many words are in the title and adjusting from there.
 
 			int TitleWords = title.Length * 5;
-			int heightWordTimes = 25;
-			int HeightTitleWords = TitleWords * heightWordTimes;
 
 			int WidthSize = 0;
 			int HeightDimensions = 0;

@@ -254,7 +254,6 @@ namespace Fenrerix
 
         private static string GetOrderByString()
         {
-            string orderByClause = string.Empty;
             Query query = Program.QuerySettings.GetQuery(Program.CurrentReportSettings.QueryName);
             // The view's sort field and direction are used. The result is empty when the query
             // has no view or the view no longer exists.
