@@ -36,7 +36,7 @@ namespace Fenrerix
                 {
                     // Only an OK result hands back the edited list; any other result returns the
                     // original value unchanged.
-                    return (object)ceForm.GetFinalChoices();
+                    return ceForm.GetFinalChoices();
                 }
             }
             finally

@@ -1571,7 +1571,7 @@ namespace Fenrerix
 
 			// Checkbox controls may have no separate label, so Label can be null.
 			if(control.Label!=null)panelMain.Controls.Add(control.Label);
-			panelMain.Controls.Add((Control)control.Sizer);
+			panelMain.Controls.Add(control.Sizer);
 			
 			// Take care of the tab index
 			if(!(control is HoursField))

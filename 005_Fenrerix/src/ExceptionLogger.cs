@@ -52,7 +52,7 @@ namespace Fenrerix
           exceptionReport.Fields.Add(new FieldSetting("Signature Code", (float)exInfo.SignatureCode, FieldType.Number));
           exceptionReport.Fields.Add(new FieldSetting("First Version Reported", new SectionedNumber(exInfo.Version).DatabaseValue, FieldType.SectionedNumber));
           exceptionReport.Fields.Add(new FieldSetting("Last Version Reported", new SectionedNumber(exInfo.Version).DatabaseValue, FieldType.SectionedNumber));
-          exceptionReport.Fields.Add(new FieldSetting("Product", (object)exInfo.Product, FieldType.Text));
+          exceptionReport.Fields.Add(new FieldSetting("Product", exInfo.Product, FieldType.Text));
           exceptionReport.Fields.Add(new FieldSetting("Stack Trace", exInfo.Trace, FieldType.Memo));
           exceptionReport.Fields.Add(new FieldSetting("Error Data", exInfo.ErrorData, FieldType.Memo));
           exceptionReport.Fields.Add(new FieldSetting("Response", "", FieldType.Memo));

@@ -283,7 +283,7 @@ namespace Fenrerix
 			myDataAdapter.Fill(myDataSet, "Transactions");
 			foreach (DataRow r in (myDataSet.Tables["Transactions"].Rows))
 			{
-				dataRow = (DataRow)r;
+				dataRow = r;
 				Transaction transaction = new Transaction();
 				transaction.DateTime = (DateTime)dataRow["DateTime"];
 				transaction.PrNumber = (int)dataRow["PrNumber"];
@@ -300,7 +300,7 @@ namespace Fenrerix
 			myDataAdapter.Fill(myDataSet, "Attachments");
 			foreach (DataRow r in (myDataSet.Tables["Attachments"].Rows))
 			{
-				dataRow = (DataRow)r;
+				dataRow = r;
 				try
 				{
 					Attachment attachment = new Attachment();
@@ -321,7 +321,7 @@ namespace Fenrerix
 			myDataAdapter.Fill(myDataSet, "Hyperlinks");
 			foreach (DataRow r in (myDataSet.Tables["Hyperlinks"].Rows))
 			{
-				dataRow = (DataRow)r;
+				dataRow = r;
 				try
 				{
 					Hyperlink hyperlink = new Hyperlink();
