@@ -24,14 +24,14 @@ namespace Fenrerix
         {
             // The length is fixed at 50. With no setter and [Browsable(false)], it cannot be
             // edited in the property grid.
-            get { return 50; }
+            get { return ProjectDb.SectionedNumberLength; }
         }
 
         public override Field MakeField()
         {
             Field f = base.MakeField();
             // Forces 50 when saving, whatever length the Field was loaded with.
-            f.Length = 50;
+            f.Length = ProjectDb.SectionedNumberLength;
             return f;
         }
     }
