@@ -1,5 +1,5 @@
 // Stand-in for the Windows Firewall COM type library (NetFwTypeLib, hnetcfg.dll): the interfaces and
-// enums that 002's WindowsFirewallController names, and the classes behind the ProgIDs that it asks
+// enums that the client's WindowsFirewallController names, and the classes behind the ProgIDs that it asks
 // for (HNetCfg.FwMgr, HNetCfg.FwOpenPort, HNetCfg.FwAuthorizedApplication), which Mono cannot
 // activate. The firewall keeps its settings, opened ports and authorised programs in Firewall.xml
 // under the common application data folder (/usr/share/Windows under Mono).

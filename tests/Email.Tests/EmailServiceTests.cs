@@ -7,7 +7,7 @@ using Fenrerix;
 using Xunit;
 
 /// <summary>
-/// The local SMTP (port 2525) and POP3 (port 1110) servers of 007_Fenrerix/mail/mailservers.sh,
+/// The local SMTP (port 2525) and POP3 (port 1110) servers of Fenrerix.EmailService/mail/mailservers.sh,
 /// started before the tests and stopped after them.
 /// </summary>
 public class MailServers : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// The server program (bin/Fenrerix.Server.exe) on a free port of 127.0.0.1 and the web service
-/// (001_part/webservice.sh: nginx + fastcgi-mono-server4 on 127.0.0.1:8769) in front of it, both
+/// (Fenrerix.WebServices/webservice.sh: nginx + fastcgi-mono-server4 on 127.0.0.1:8769) in front of it, both
 /// reading the Settings.xml that is laid down here, started before the tests and stopped after them.
 /// </summary>
 public class ServerHosts : IDisposable
@@ -74,7 +74,7 @@ public class ServerHosts : IDisposable
 
 	void WebService(string command)
 	{
-		ProcessStartInfo start = new ProcessStartInfo("sh", Path.Combine(m_Root, "001_part", "webservice.sh") + " " + command + " " + m_WebRun);
+		ProcessStartInfo start = new ProcessStartInfo("sh", Path.Combine(m_Root, "Fenrerix.WebServices", "webservice.sh") + " " + command + " " + m_WebRun);
 		start.UseShellExecute = false;
 		Process.Start(start).WaitForExit();
 	}
