@@ -38,12 +38,14 @@ namespace Fenrerix
 		}
 
 		/// <summary>
-		/// Rebuilds a label from saved data. It does not repeat the colour and visibility setup
-		/// done by the parameterless constructor.
+		/// Rebuilds a label from saved data. Like a new label it hides the base caption and text
+		/// box; it keeps label1's designer colours, those of a label that is not selected.
 		/// </summary>
 		public DesignerLabel(UserDefinedLabel label)
 		{
 			InitializeComponent();
+			Label.Visible = false;
+			this.textBox.Visible = false;
 			Text = label.Text;
 			BaseTabIndex = label.TabIndex;
 			this.Top = label.Y;
@@ -220,6 +222,7 @@ namespace Fenrerix
     {
 		public AssignedToLabel() : base()
         {
+			base.Text = Program.Text.AssignedTo;
         }
 
 		[Category("Appearance")]

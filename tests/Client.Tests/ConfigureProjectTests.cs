@@ -175,10 +175,14 @@ namespace Fenrerix
 			Assert.Equal(new[] { "Disk", "Net" }, saved.GetField("Area").SubchoiceItems.SubchoiceGroups.Select(g => g.Subchoices.Single()));
 			Assert.Equal("Where it happens", saved.Labels.Single().Text);
 
-			// Through a second designer unchanged: the same fields and label.
-			ProblemReportConfiguration again = Store(Save(OpenDesigner(saved)));
+			// Through a second designer unchanged: the same fields and label, which shows only its text.
+			ProblemReportFormDesigner second = OpenDesigner(saved);
+			DesignerLabel loaded = Fields(second).OfType<DesignerLabel>().Single();
+			Assert.False(loaded.Label.Visible || loaded.textBox.Visible);
+			ProblemReportConfiguration again = Store(Save(second));
 			Assert.Equal(saved.Fields.Select(Xml), again.Fields.Select(Xml));
 			Assert.Equal(Helper<UserDefinedLabel>.SerializeToXmlString(saved.Labels.Single()), Helper<UserDefinedLabel>.SerializeToXmlString(again.Labels.Single()));
+			Assert.Equal(Program.Text.AssignedTo, new AssignedToLabel().MakeLabel().Text);
 		}
 
 		/// <summary>
