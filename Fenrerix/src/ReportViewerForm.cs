@@ -598,7 +598,7 @@ namespace Fenrerix{
 		public void PreviewReport(ReportSettings reportSettings)
 		{
 			Reports rpts = new Reports();
-			ActiveReport3 rpt = (ActiveReport3)rpts.LoadReport(CurrentReportSettings, this.Report);
+			ActiveReport3 rpt = (ActiveReport3)rpts.LoadReport(reportSettings, this.Report);
 			if(rpt != null)
 			{
 				ShowReport(rpt);
@@ -788,7 +788,7 @@ namespace Fenrerix{
 				// Tool keys are the names given to the ButtonTools in InitializeComponent; any key
 				// other than refresh is treated as an export.
 				case "Refresh Report":
-					RefreshReport();
+					buttonRefresh_Click(sender, e);
 					break;
 				default:
 					ExportReport(e.Tool.Key, FilePath);

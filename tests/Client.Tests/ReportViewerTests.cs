@@ -149,6 +149,13 @@ namespace Fenrerix
 			Assert.DoesNotContain("Beta typo", texts);
 			Assert.DoesNotContain("Gamma slow", texts);
 			Assert.DoesNotContain("Delta hang", texts);
+
+			// The settings handed to a preview are the ones it runs.
+			ReportSettings shown = Helper<ReportSettings>.Clone(settings);
+			shown.QueryName = "Shown";
+			viewer.Report = new DataDynamics.ActiveReports.ActiveReport3();
+			viewer.PreviewReport(shown);
+			Assert.Contains("Example (Shown)", Texts(viewer));
 		}
 
 		[Fact]
