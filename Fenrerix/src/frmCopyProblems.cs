@@ -328,7 +328,7 @@ namespace Fenrerix
         {
             ExManager.AddEvent("gridProjectList_DoubleClickRow");
             // The destination is whatever row was last activated; if none was, m_ProjectFolder is
-            // still the empty string.
+            // still the empty string and Doit does nothing.
             Doit(Program.ActiveProblemListForm.ProjectConfiguration.Folder, m_ProjectFolder);
         }
 
@@ -407,6 +407,8 @@ namespace Fenrerix
 
         private void Doit(string sourceFolder, string destFolder)
         {
+            // No project row has been activated yet, so there is no destination.
+            if (destFolder == "") return;
             // Find the problem configurations for both projects
             string sourcePath = string.Format("{0}\\ProjectConfiguration.xml", sourceFolder);
             // Both configurations are refreshed through the cache before loading.
@@ -427,6 +429,7 @@ namespace Fenrerix
                 {
                     this.Cursor = Cursors.WaitCursor;
                     buttonOK.Enabled = false;
+                    gridProjectList.Enabled = false;
                     uStatusBar.Visible = true;
                     List<int> problemList = MakeProblemList();
                     CopyProblemsToAnotherProject(problemList);

@@ -164,6 +164,17 @@ namespace Fenrerix
 			Program.ActiveProblemListForm.Show();
 			Program.ActiveProblemListForm.DoViewQuery();
 
+			// With no other project to pick, OK has no destination: nothing is copied.
+			ProjectItem otherProject = Program.Key.ProjectList.Single(p => p.Folder == "Other");
+			Program.Key.ProjectList.Remove(otherProject);
+			using (frmCopyProblems none = new frmCopyProblems())
+			{
+				none.Show();
+				((Button)none.Controls.Find("buttonOK", true).Single()).PerformClick();
+			}
+			Program.Key.ProjectList.Add(otherProject);
+			Assert.Equal(1, Program.Server.GetLastPrNumber("Other"));
+
 			frmCopyProblems form = new frmCopyProblems();
 			form.Show();
 			form.Controls.Find("txtCopyTemplate", true).Single().Text = "$U copied PR $N of $P";
@@ -171,6 +182,8 @@ namespace Fenrerix
 			grid.ActiveRow = grid.Rows[0];
 			Assert.Equal(1, grid.Rows.Count);
 			((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
+			// No other row can be picked or double-clicked while the batches are sent.
+			Assert.False(grid.Enabled);
 
 			Assert.Equal(3, Program.Server.GetLastPrNumber("Other"));
 			Assert.Single(Program.GetProblemReport(1, "Other").Transactions);
