@@ -1011,6 +1011,7 @@ namespace Fenrerix {
 					case "(":
 						if(nextToken == "and") return false;
 						if(nextToken == "or") return false;
+						if(nextToken == ")") return false;
 						break;
 					case ")":
 						if(IsLetter(nextToken)) return false;
@@ -1029,6 +1030,7 @@ namespace Fenrerix {
 						if(nextToken == "and") return false;
 						if(nextToken == "or") return false;
 						if(nextToken == ")") return false;
+						if(nextToken == "") return false;
 						break;
 				}
 				priorToken = token;

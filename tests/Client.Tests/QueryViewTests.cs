@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
@@ -116,6 +117,33 @@ namespace Fenrerix
 					new QueryRule("Status Abbreviation", "[like]", "[NA]", "A"),
 					new QueryRule("Title", "contains", "CPU", "B"),
 					new QueryRule("Due", "is null", "", "C")));
+		}
+
+		// The query dialog refuses a condition that ends in "not" or holds an empty pair of
+		// parentheses.
+		[Fact]
+		public void TheQueryDialogRefusesAConditionEndingInNotOrWithEmptyParentheses()
+		{
+			ProblemListForm form = MakeProblemList();
+			Program.ActiveProblemListForm = form;
+			try
+			{
+				using (frmMakeQuery dialog = new frmMakeQuery())
+				{
+					MethodInfo tokens = typeof(frmMakeQuery).GetMethod("GetConditionTokens", BindingFlags.NonPublic | BindingFlags.Instance);
+					MethodInfo inOrder = typeof(frmMakeQuery).GetMethod("VerifyTokensAreInValidOrder", BindingFlags.NonPublic | BindingFlags.Instance);
+					TextBox condition = (TextBox)dialog.Controls.Find("txtCondition", true).Single();
+					foreach (string text in new[] { "A and not", "A or ()", "not (A or B)" })
+					{
+						condition.Text = text;
+						Assert.Equal(text == "not (A or B)", (bool)inOrder.Invoke(dialog, new[] { tokens.Invoke(dialog, null) }));
+					}
+				}
+			}
+			finally
+			{
+				Close(form);
+			}
 		}
 
 		// Every field the rule control offers, with every relation it offers for that field's type
