@@ -172,6 +172,13 @@ namespace Fenrerix
             set { m_ShowToolbar = value; }
         }
 
+        private string m_ShowGroupByPanel = "yes";
+        public string ShowGroupByPanel 
+        { 
+            get {return m_ShowGroupByPanel; }
+            set { m_ShowGroupByPanel = value; }
+        }
+
         private string m_ProblemSelectedAfterQuery = "last";
         public string ProblemSelectedAfterQuery 
         { 

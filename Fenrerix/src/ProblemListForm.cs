@@ -1897,6 +1897,7 @@ namespace Fenrerix
       else  
         uGridProblemList.DisplayLayout.Bands[0].ColHeadersVisible = false;
       ultraListToolbars.Toolbars["ToolbarFileMenus"].Visible = Program.Settings.ShowToolbar == "yes";
+      uGridProblemList.DisplayLayout.GroupByBox.Hidden = Program.Settings.ShowGroupByPanel != "yes";
 
       if (view.SortDirection == SortDirection.Ascending) 
         uGridProblemList.DisplayLayout.Bands[0].Columns["SortField"].SortIndicator = SortIndicator.Ascending;

@@ -271,6 +271,15 @@ namespace Fenrerix
 				Program.Settings.ShowToolbar = "no";
 			}
 
+			if ((this.chkGroupBy.Checked))
+			{
+				Program.Settings.ShowGroupByPanel = "yes";
+			}
+			else
+			{
+				Program.Settings.ShowGroupByPanel = "no";
+			}
+
 			if(optSelectFirst.Checked)
 			{
 				Program.Settings.ProblemSelectedAfterQuery = "first";
@@ -371,6 +380,11 @@ namespace Fenrerix
 			if (Program.Settings.ShowToolbar == "yes")
 			{
 				this.chkShowToolbar.Checked = true;
+			}
+
+			if (Program.Settings.ShowGroupByPanel == "yes")
+			{
+				this.chkGroupBy.Checked = true;
 			}
 
 			// Any value other than "first", including null, selects the last item.

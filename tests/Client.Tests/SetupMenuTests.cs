@@ -170,5 +170,20 @@ namespace Fenrerix
 				Assert.Equal(i < 5 ? "" : "Mien Manager", Key.Load(m_Folder + @"\prtracker.key").Pirate);
 			}
 		}
+
+		// View > Options shows the group-by panel's saved choice, and OK saves the box's.
+		[Fact]
+		public void ViewOptionsShowsAndSavesTheGroupByPanelChoice()
+		{
+			using (frmViewOptions options = new frmViewOptions())
+			{
+				options.Show();
+				CheckBox groupBy = Get<CheckBox>(options, "chkGroupBy");
+				Assert.True(groupBy.Checked);
+				groupBy.Checked = false;
+				Get<Button>(options, "buttonOK").PerformClick();
+			}
+			Assert.Equal("no", Helper<Settings>.LoadFromXmlFile(CommandLineSettings.SettingsPath).ShowGroupByPanel);
+		}
 	}
 }
