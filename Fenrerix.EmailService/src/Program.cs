@@ -114,7 +114,7 @@ namespace Fenrerix
 				client = new POP3MimeMail(
 					Key.EmailNofificationSettings.EmailHost,
 					Key.EmailNofificationSettings.IncommingPort,
-					false, // No SSL
+					Key.EmailNofificationSettings.EnableSSL,
 					Key.EmailNofificationSettings.EmailAccount,
 					Key.EmailNofificationSettings.EmailPassword);
 				// The value is in milliseconds: 60000 ms is 60 seconds.

@@ -2,7 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Mail;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Fenrerix;
 using Xunit;
 
@@ -190,6 +193,30 @@ public class EmailServiceTests : IClassFixture<MailServers>, IDisposable
 		Assert.Equal("Mailed in", saved.Title);
 		Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(m_DatabaseFolder + "/Demo/Attachments/1/dump.bin"));
 		Assert.Empty(m_Servers.Messages("prtracker"));
+	}
+
+	// With the account's "Use SSL", the mailbox is read over TLS: the service opens with a TLS
+	// handshake (first byte 22) instead of waiting for a plain POP3 greeting.
+	[Fact]
+	public void IncomingMailIsReadOverTlsWhenTheAccountUsesSsl()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Program.Key.EmailNofificationSettings.EnableSSL = true;
+		Program.Key.EmailNofificationSettings.IncommingPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+		Task<int> firstByte = Task.Run(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				client.ReceiveTimeout = 5000;
+				return client.GetStream().ReadByte();
+			}
+		});
+
+		Program.ReadEmailProblemReports();
+
+		listener.Stop();
+		Assert.Equal(22, firstByte.Result);
 	}
 
 	[Fact]
