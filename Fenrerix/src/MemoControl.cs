@@ -29,8 +29,9 @@ namespace Fenrerix
                 public List<Hyperlink> Hyperlinks = new List<Hyperlink>();
 
                 /// <summary>
-                /// Text length and caret position captured on the first KeyDown of a run, compared
-                /// on the first KeyUp to find how far the following links moved.
+                /// Text length and caret position captured on the first KeyDown of a run (the length
+                /// again by a paste, which moves the links itself), compared on the first KeyUp to
+                /// find how far the following links moved.
                 /// </summary>
                 private int m_Length;
                 private int m_SelectionStart;
@@ -611,8 +612,8 @@ namespace Fenrerix
                 }
 
                 /// <summary>
-                /// Puts plain text on the clipboard, and keeps private copies of the links: every
-                /// attachment the selection touches, but only the hyperlinks it fully contains.
+                /// Puts plain text on the clipboard, and keeps private copies of the links it fully
+                /// contains; a cut widens the selection to whole attachments and copies again.
                 /// </summary>
                 private void HandleCopy()
                 {
@@ -626,7 +627,7 @@ namespace Fenrerix
                         m_AttachmentsClipboard.Clear();
                         foreach (Attachment attachment in Attachments)
                         {
-                                if (SelectedTextOverlapsAttachment(attachment))
+                                if (SelectionStart <= attachment.Start && attachment.End <= SelectionStart + SelectionLength)
                                 {
                                         Attachment clone = Helper<Attachment>.Clone(attachment);
                                         // Stored relative to the selection start; for example, an
@@ -678,6 +679,7 @@ namespace Fenrerix
                         }
 
                         int pasteLocation = this.SelectionStart;
+                        int length = this.Text.Length;
 
                         string pasteText = Clipboard.GetText();
                         // Assigning SelectedText replaces the current selection with the pasted
@@ -691,8 +693,8 @@ namespace Fenrerix
                                 // first one's links in place.
                                 Attachment attachment = Helper<Attachment>.Clone(copied);
                                 attachment.Start += pasteLocation;
-                                // The KeyUp pass that follows would otherwise shift these links
-                                // again by the pasted length.
+                                // The shift below would otherwise move these links again by
+                                // the pasted length.
                                 attachment.JustPasted = true;   // prevent from UpdateLinkPositions
                                 this.Attachments.Add(attachment);
                                 Debug.Print("HandlePaste: Filename={0}  Start={1}", attachment.FieldName, attachment.Start);
@@ -705,6 +707,11 @@ namespace Fenrerix
                                 this.Hyperlinks.Add(hyperlink);
                                 Debug.Print("HandlePaste: LinkText={0}  Start={1}", hyperlink.LinkText, hyperlink.Start);
                         }
+                        // A paste from the Edit menu with the mouse has no KeyUp, so the links
+                        // after the paste point move here; the length is taken again so the
+                        // KeyUp pass of Ctrl+V or Shift+Insert does not move them twice.
+                        UpdateLinkPositions(pasteLocation, this.Text.Length - length);
+                        m_Length = this.Text.Length;
                         // The repaint waits for the next key or mouse up, through
                         // ManageLinkMarking.
                         if (m_HyperlinksClipboard.Count > 0 || m_AttachmentsClipboard.Count > 0)
@@ -947,7 +954,8 @@ namespace Fenrerix
 
                 /// <summary>
                 /// Widens the selection to whole attachments and colors it red. If the selection
-                /// was what the clipboard held, the clipboard is updated to the new text too.
+                /// was what the clipboard held, it is copied again, so the clipboard holds the new
+                /// text and its attachments.
                 /// </summary>
                 private void SelectOverlappedAttachments()
                 {
@@ -977,7 +985,7 @@ namespace Fenrerix
 
                         this.SelectionColor = Color.Red;
                         if (selectionIsTheClipboard)
-                                Clipboard.SetText(this.SelectedText);
+                                HandleCopy();
                 }
 
                 /// <summary>
@@ -1392,7 +1400,7 @@ namespace Fenrerix
                                             link.LinkText = frm.LinkText;
                                             link.Url = frm.WebAddress;
                                             this.SelectedText = link.LinkText;
-                                            this.UpdateLinkPositions(this.SelectionStart + 1, difference);
+                                            this.UpdateLinkPositions(link.Start + 1, difference);
                                     }
                                 }
                                 catch
@@ -1512,11 +1520,11 @@ namespace Fenrerix
                                         hyperlink.LinkText = hyperlink.LinkText.Substring(0, start - hyperlink.Start);
                                 else
                                 {
-                                        // This branch covers a range strictly inside the link, but
-                                        // removes only one character, which matches the
+                                        // This branch covers a range strictly inside the link and
+                                        // removes the whole range, one character for the
                                         // single-character delete.
                                         string before = hyperlink.LinkText.Substring(0, start - hyperlink.Start);
-                                        string after = hyperlink.LinkText.Substring(start - hyperlink.Start + 1);
+                                        string after = hyperlink.LinkText.Substring(end - hyperlink.Start);
                                         hyperlink.LinkText = before + after;
                                 }
                                 Debug.Print("DeleteOrUpdateHyperlinks: LinkText={0} start={1}", hyperlink.LinkText, hyperlink.Start);

@@ -192,6 +192,21 @@ namespace Fenrerix
 				Key(memo, 0x101, Keys.V);
 			}
 			AssertLinksInPlace(memo, 3);
+
+			// Pasted through the Edit menu with the mouse: no key up follows.
+			Menu(form, "Paste");
+			AssertLinksInPlace(memo, 4);
+			// Part of a filename copied and pasted is plain text.
+			memo.Select(61, 8);
+			Menu(form, "Copy");
+			memo.Select(4, 0);
+			Menu(form, "Paste");
+			AssertLinksInPlace(memo, 4);
+			// "ik" deleted from inside the last "wiki" leaves the link "wi".
+			memo.Select(78, 2);
+			Key(memo, 0x100, Keys.Delete);
+			Key(memo, 0x101, Keys.Delete);
+			Assert.Equal("wi", memo.Text.Substring(memo.Hyperlinks[0].Start, memo.Hyperlinks[0].Length));
 			form.Close();
 		}
 	
