@@ -653,8 +653,14 @@ namespace Fenrerix
                 {
                         // The copy has to run before the delete, which removes the links from
                         // Attachments and Hyperlinks.
+                        int length = this.Text.Length;
                         HandleCopy();
                         HandleDelete();
+                        // A cut from the Edit menu with the mouse has no KeyUp, so the links
+                        // after the cut move here; the length is taken again so the KeyUp pass
+                        // of Ctrl+X or Shift+Delete does not move them twice.
+                        UpdateLinkPositions(this.SelectionStart, this.Text.Length - length);
+                        m_Length = this.Text.Length;
                 }
 
                 /// <summary>

@@ -202,8 +202,12 @@ namespace Fenrerix
 			memo.Select(4, 0);
 			Menu(form, "Paste");
 			AssertLinksInPlace(memo, 4);
+			// Cut through the Edit menu with the mouse: the links move back.
+			memo.Select(0, 2);
+			Menu(form, "Cut");
+			AssertLinksInPlace(memo, 4);
 			// "ik" deleted from inside the last "wiki" leaves the link "wi".
-			memo.Select(78, 2);
+			memo.Select(76, 2);
 			Key(memo, 0x100, Keys.Delete);
 			Key(memo, 0x101, Keys.Delete);
 			Assert.Equal("wi", memo.Text.Substring(memo.Hyperlinks[0].Start, memo.Hyperlinks[0].Length));
